@@ -1,0 +1,37 @@
+using UnityEngine;
+
+public class AnnieSummonPorosBehavior : MonoBehaviour {
+	
+	private float timeToWait;
+	
+	private void OnEnable() {
+		timeToWait = 0.01f;
+		
+		SoftPauseScript.instance.AddToHandler(Enums.UpdateType.SoftUpdate, SoftUpdate);
+	}
+	
+	private void OnDisable() {
+		SoftPauseScript.instance.RemoveFromHandler(Enums.UpdateType.SoftUpdate, SoftUpdate);
+	}
+	
+	private void SoftUpdate(GameObject e) {
+		timeToWait -= Time.deltaTime;
+
+		if(timeToWait <= 0) {			
+			SummonPoros();
+			
+			if(AnnieBossManager.instance != null) {
+				AnnieBossManager.instance.SetNewAction();
+			}
+			
+			this.enabled = false;
+		}
+	}
+	
+	public void SummonPoros() {
+		if(LaneManager.instance != null) {
+			LaneManager.instance.enabled = true;
+		}
+	}
+	
+}

@@ -1,0 +1,83 @@
+using UnityEngine;
+
+public class TwitchPunchedBodyMovementBehavior : MonoBehaviour {
+	public float			speed;
+	public AnimationCurve	verticalMovementCurve;
+	public float			verticalMovementDuration;
+	public float			timeToReachZeroSpeed;
+
+	private Transform		myTransform;
+
+	private float			currentTime;
+	private float			originalYRelativeToCamera;
+
+	private bool			firstBounce;
+	private bool			secondBounce;
+	private bool			thirdBounce;
+	private bool			fourthBounce;
+
+	private float			realTime;
+	private float			actualSpeed;
+
+	private void Awake() {
+		myTransform = transform;
+	}
+
+	private void OnEnable() {
+		firstBounce = false;
+		secondBounce = false;
+		thirdBounce = false;
+		fourthBounce = false;
+
+		currentTime = 0f;
+		originalYRelativeToCamera = myTransform.position.y;
+		realTime = 0f;
+		actualSpeed = speed;
+
+		SoftPauseScript.instance.AddToHandler(Enums.UpdateType.EarlySoftUpdate, SoftUpdate);
+	}
+
+	private void OnDisable() {
+		SoftPauseScript.instance.RemoveFromHandler(Enums.UpdateType.EarlySoftUpdate, SoftUpdate);
+	}
+
+	private void SoftUpdate(GameObject dispatcher) {
+		if (!TwitchAnimationController.instance.isPaused) {
+			currentTime += Time.deltaTime;
+			realTime += Time.deltaTime;
+			if (realTime >= verticalMovementDuration) {
+				actualSpeed = Mathf.Lerp(speed, 0, (realTime - verticalMovementDuration - timeToReachZeroSpeed) / timeToReachZeroSpeed);
+			}
+			float newX = myTransform.position.x + actualSpeed * Time.deltaTime;
+
+			float currentTimeRatio = currentTime / verticalMovementDuration;
+			if (currentTimeRatio >= 0.7f && !firstBounce) {
+				firstBounce = true;
+				if (BossManager.instance.currentManager.currentHealth > 0) {
+					BPRSoundManager.instance.PlaySound(Constants.instance.BOSS_GETTING_UP_SOUND);
+				}
+				else {
+					BPRSoundManager.instance.PlaySound(Constants.instance.BOSS_LANDS_SOUND, 0.8f);
+				}
+			}
+			if (currentTimeRatio >= 1 && !secondBounce) {
+				secondBounce = true;
+				BPRSoundManager.instance.PlaySound(Constants.instance.BOSS_LANDS_SOUND, 0.8f);
+			}
+			if (currentTimeRatio >= 1.25f && !thirdBounce) {
+				thirdBounce = true;
+				BPRSoundManager.instance.PlaySound(Constants.instance.BOSS_LANDS_SOUND, 0.8f);
+			}
+			if (currentTimeRatio >= 1.4f && !fourthBounce) {
+				fourthBounce = true;
+				BPRSoundManager.instance.PlaySound(Constants.instance.BOSS_LANDS_SOUND, 0.8f);
+			}
+
+			float currentStartingY = originalYRelativeToCamera;
+			float currentChangeInY = verticalMovementCurve.Evaluate(currentTimeRatio);
+			float newY = currentStartingY + currentChangeInY;
+
+			myTransform.position = new Vector3(newX, newY, myTransform.position.z);
+		}
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class BPRGameCenterManager : SocialGamingManager
+{
+	public BPRGameCenterManager ()
+	{
+
+	}
+}

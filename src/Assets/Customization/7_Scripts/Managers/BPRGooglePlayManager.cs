@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class BPRGooglePlayManager : SocialGamingManager
+{
+	public BPRGooglePlayManager ()
+	{
+	}
+}

@@ -1,0 +1,108 @@
+using UnityEngine;
+
+public class SingedMoveTowardsPlayerBehavior : MonoBehaviour {
+
+    public int numPorosToGrabbableRange;
+    public float towardsSpeed;
+    public float awaySpeed;
+
+    public bool shouldMoveBackOverTime;
+    public float timeToDecrementPoro;
+
+    public bool shouldMove;
+    public bool isMoving;
+
+    private Transform myTransform;
+    private Transform playerTransform;
+    private SingedFlingBehavior fling;
+
+    private int numPorosGrabbed;
+
+    private float initialPosition;
+    private float currentTime;
+
+    private bool movingBackDueToDecrement;
+
+    private void Awake() {
+        myTransform = transform;
+        playerTransform = ChampionManager.instance.playerTransform;
+        fling = GetComponent<SingedFlingBehavior>();
+
+        ResetNumPorosGrabbed();
+    }
+
+    public void ResetNumPorosGrabbed() {
+        numPorosGrabbed = 0;
+
+        movingBackDueToDecrement = false;
+    }
+
+    public void GrabPoro() {
+        currentTime = 0;
+        numPorosGrabbed = Mathf.Min(numPorosGrabbed + 1, numPorosToGrabbableRange);
+    }
+
+    public void DecrementPoro() {
+        currentTime = 0;
+        movingBackDueToDecrement = true;
+        numPorosGrabbed = Mathf.Max(numPorosGrabbed - 1, 0);
+    }
+
+    public void ResetPosition() {
+        SetPosition(0);
+    }
+
+    public void SetPosition(float position) {
+        initialPosition = position;
+    }
+
+    private void OnEnable() {
+        if (initialPosition == 0) {
+            initialPosition = myTransform.position.x - playerTransform.position.x;
+        }
+        currentTime = 0;
+
+        SoftPauseScript.instance.AddToHandler(Enums.UpdateType.EarlySoftUpdate, SoftUpdate);
+    }
+
+    private void OnDisable() {
+        SoftPauseScript.instance.RemoveFromHandler(Enums.UpdateType.EarlySoftUpdate, SoftUpdate);
+    }
+
+    private void SoftUpdate(GameObject dispatcher) {
+        if (shouldMove) {
+            int numGrabbedForComparison = numPorosGrabbed - ((fling.enabled && fling.hasGrabbedPoro) ? 1 : 0);
+
+            float startDistance = playerTransform.position.x + initialPosition;
+            float finalDistance = playerTransform.position.x + 1.25f;
+            float computedDistance = startDistance - (startDistance - finalDistance) * ((float)numGrabbedForComparison / numPorosToGrabbableRange);
+
+            if (myTransform.position.x > computedDistance) {
+                isMoving = true;
+                myTransform.Translate(-towardsSpeed * Time.deltaTime, 0, 0);
+                if (myTransform.position.x < computedDistance) {
+                    isMoving = false;
+                    myTransform.position = new Vector3(computedDistance, myTransform.position.y, myTransform.position.z);
+                }
+            } else if (myTransform.position.x < computedDistance) {
+                isMoving = true;
+                float speed = movingBackDueToDecrement ? towardsSpeed / 4.0f : awaySpeed;
+                myTransform.Translate(speed * Time.deltaTime, 0, 0);
+                if (myTransform.position.x > computedDistance) {
+                    isMoving = false;
+                    myTransform.position = new Vector3(computedDistance, myTransform.position.y, myTransform.position.z);
+
+                    movingBackDueToDecrement = false;
+                }
+            }
+
+            if (shouldMoveBackOverTime) {
+                currentTime += Time.deltaTime;
+                if (currentTime >= timeToDecrementPoro) {
+                    DecrementPoro();
+                }
+            }
+        }
+    }
+
+}

@@ -1,0 +1,118 @@
+using UnityEngine;
+
+public class KatarinaCollisionBehavior : BossCollisionBehavior {
+
+    public bool hasStartedSqueeze;
+    public bool hasBeenSqueezed;
+    public bool hasBeenPulled;
+
+    private Transform myTransform;
+    private Transform playerTransform;
+    private BoxCollider box;
+    private float originalBoxSize;
+    private bool hasCollided;
+    private RunAlongTrackBehavior run;
+    private KatarinaMoveTowardsPlayerBehavior movement;
+    private AdjustZPositionBasedOnYPosition zAdjustment;
+    private ShadowBehavior shadow;
+
+    // Use this for initialization
+    void Awake() {
+        myTransform = this.transform;
+        GameObject player = ChampionManager.instance.player;
+        playerTransform = player.transform;
+        box = GetComponent<BoxCollider>();
+        originalBoxSize = box.size.x;
+        hasCollided = false;
+        hasStartedSqueeze = false;
+        hasBeenSqueezed = false;
+        hasBeenPulled = false;
+        run = GetComponent<RunAlongTrackBehavior>();
+        movement = GetComponent<KatarinaMoveTowardsPlayerBehavior>();
+        zAdjustment = GetComponent<AdjustZPositionBasedOnYPosition>();
+        shadow = GetComponent<ShadowBehavior>();
+    }
+
+    void OnTriggerStay(Collider trig) {
+        if (trig.name.Contains("poro hit box") && !hasCollided && hasStartedSqueeze) {
+            hasCollided = true;
+            TossSelf();
+            box.enabled = false;
+        }
+    }
+
+    void OnTriggerExit(Collider trig) {
+        if (trig.name.Contains("poro hit box")) {
+            hasCollided = false;
+        }
+    }
+
+    public override void PrepSqueeze(Transform grab) {
+        if (!hasStartedSqueeze) {
+            hasStartedSqueeze = true;
+            KatarinaBossManager.instance.TakeHit();
+            GetComponent<MoveToLaneBehavior>().ClearEventListener();
+            GetComponent<MoveToLaneBehavior>().enabled = false;
+            KatarinaAnimationController.instance.PlayGrabbedAnimation();
+            run.enabled = false;
+            movement.enabled = false;
+            shadow.followParent = false;
+            shadow.followBlitz = true;
+            myTransform.parent = grab;
+            float z = .00001f;
+            if (playerTransform.name.Contains("nautilus")) {
+                z = .01f;
+            } else if (playerTransform.name.Contains("thresh")) {
+                z = -.00001f;
+            }
+            myTransform.localPosition = new Vector3(0f, 0f, z);
+            box.size = new Vector3(.4f, box.size.y, box.size.z);
+        }
+    }
+
+    public override void SqueezeSelf() {
+        if (!hasBeenSqueezed) {
+            hasBeenSqueezed = true;
+        }
+    }
+
+    public override void PullSelf(bool fromPowerup = false) {
+        hasBeenPulled = true;
+        KatarinaAnimationController.instance.PlayPulledAnimation();
+    }
+
+    protected override void TossSelf() {
+        if (playerTransform.name.Contains("nautilus")) {
+            Vector3 boxPos = myTransform.localPosition;
+            myTransform.parent = playerTransform.Find("grab");
+            myTransform.localPosition = boxPos;
+        }
+        myTransform.parent = null;
+        shadow.followParent = false;
+        shadow.followBlitz = false;
+        shadow.baseY = PlayerAnimationController.instance.ShadowY();
+        run.enabled = true;
+        box.size = new Vector3(originalBoxSize, box.size.y, box.size.z);
+        KatarinaAnimationController.instance.PlayTossedAnimation();
+        SpeedManager.instance.ResetSpeed();
+        PlayerAnimationController.instance.ResumeAllAnimations();
+        PlayerAnimationController.instance.PlayBossUppercutAnimation();
+        hasCollided = false;
+        hasStartedSqueeze = false;
+        hasBeenSqueezed = false;
+        hasBeenPulled = false;
+    }
+
+    public void SetBoxEnabled(bool enabled) {
+        box.enabled = enabled;
+    }
+
+    public override void ReenableBox() {
+        if (box != null) {
+            box.enabled = true;
+        }
+        if (zAdjustment != null) {
+            zAdjustment.enabled = true;
+        }
+    }
+}

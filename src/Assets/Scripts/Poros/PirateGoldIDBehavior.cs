@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class PirateGoldIDBehavior : MonoBehaviour
+{
+    public int pirateID;
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class TitleScreenDebugButtonBehavior : MonoBehaviour 
+{
+	
+	void Start()
+	{
+		gameObject.SetActive(false);
+	}
+	
+	void OnClick()
+	{
+	}
+}

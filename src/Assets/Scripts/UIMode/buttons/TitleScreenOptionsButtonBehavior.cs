@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class TitleScreenOptionsButtonBehavior : MonoBehaviour 
+{
+	void OnPress(bool down)
+	{
+		if(down)
+		{
+			BPRSoundManager.instance.PlaySound(Constants.instance.MENU_BUTTON_CLICK_SOUND);
+		}
+	}
+	
+	void OnClick()
+	{
+		PopupManager.instance.currentPopup = Enums.PopupType.Options;
+	}
+}

@@ -1,0 +1,77 @@
+using UnityEngine;
+
+public class LissandraShootingBehavior : MonoBehaviour {
+	public int numTimesToShoot;
+	public float timeToTrack;
+	public float followSpeed;
+	public float timeToWaitAfterShots;
+	[HideInInspector] public bool ableToPerformShot;
+
+	public float modifier;
+
+	private float modifiedTimeToTrack;
+	private FollowPlayerBehavior follow;
+	private LissandraChargeIceShotBehavior charge;
+	private int numTimesShot;
+	private float currentTimeTracked;
+	private float currentTimeWaiting;
+
+	void Awake() {
+		follow = GetComponent<FollowPlayerBehavior>();
+		charge = GetComponent<LissandraChargeIceShotBehavior>();
+	}
+
+	void OnEnable() {
+		ableToPerformShot = true;
+		numTimesShot = 0;
+		currentTimeTracked = 0;
+		currentTimeWaiting = 0;
+
+		modifiedTimeToTrack = timeToTrack * (1f-modifier);
+		follow.ySpeed = followSpeed * (1 + modifier);
+
+		follow.enabled = false;
+		charge.enabled = false;
+		SoftPauseScript.instance.AddToHandler(Enums.UpdateType.SoftUpdate, SoftUpdate);
+	}
+
+	void OnDisable() {
+		SoftPauseScript.instance.RemoveFromHandler(Enums.UpdateType.SoftUpdate, SoftUpdate);
+
+		if (LissandraAnimationController.instance != null) {
+			LissandraAnimationController.instance.PlayRunningAnimation();
+		}
+
+		if (follow != null) {
+			follow.enabled = false;
+		}
+		if (charge != null) {
+			charge.enabled = false;
+		}
+	}
+
+	void SoftUpdate(GameObject dispatcher) {
+		if (ableToPerformShot) {
+			if (!follow.enabled) {
+				numTimesShot++;
+				if (numTimesShot > numTimesToShoot) {
+					currentTimeWaiting += Time.deltaTime;
+					if (currentTimeWaiting >= timeToWaitAfterShots) {
+						LissandraBossManager.instance.SetNewAction();
+						enabled = false;
+					}
+				} else {
+					follow.enabled = true;
+					currentTimeTracked = 0;
+				}
+			} else if (follow.enabled) {
+				currentTimeTracked += Time.deltaTime;
+				if (currentTimeTracked >= modifiedTimeToTrack) {
+					follow.enabled = false;
+					charge.enabled = true;
+					ableToPerformShot = false;
+				}
+			}
+		}
+	}
+}

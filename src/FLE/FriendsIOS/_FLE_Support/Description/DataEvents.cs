@@ -1,0 +1,3 @@
+namespace LormeVel.FLE {
+	public delegate void DataEventHandlerFunction(CEvent e);
+}

@@ -1,0 +1,4 @@
+namespace LormeVel.FLE
+{
+	public delegate void EventHandlerFunction();
+}

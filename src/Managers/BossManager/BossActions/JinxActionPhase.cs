@@ -1,0 +1,33 @@
+using System;
+using Enums;
+
+[System.Serializable]
+public class JinxActionPhase
+{
+	public Enums.JinxActions[] actions = new Enums.JinxActions[] {};
+	
+	public JinxActions this[int index]
+	{
+		get { return actions[index]; }
+		set { actions[index] = value; }
+	}
+	
+	public int Length
+	{
+		get { return actions.Length; }
+	}
+	
+	public long LongLength
+	{
+		get { return actions.LongLength; }
+	}
+	
+	public bool Contains(Enums.JinxActions action)
+	{
+		for(int i = 0; i < actions.Length; i++)
+		{
+			if(actions[i] == action) { return true; }
+		}
+		return false;
+	}
+}

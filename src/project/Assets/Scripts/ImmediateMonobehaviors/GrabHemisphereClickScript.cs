@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class GrabHemisphereClickScript : MonoBehaviour
+{
+	public LayerMask layerMask;
+}

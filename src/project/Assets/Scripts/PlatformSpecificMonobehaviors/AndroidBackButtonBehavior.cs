@@ -1,0 +1,8 @@
+using UnityEngine;
+#if UNITY_ANDROID
+
+public class AndroidBackButtonBehavior : MonoBehaviour 
+{
+}
+
+#endif

@@ -1,0 +1,9 @@
+namespace pridaza
+{
+    public enum ClipType
+    {
+        AudioClip,
+        ClipFromSoundManager,
+        ClipFromGroup
+    }
+}
