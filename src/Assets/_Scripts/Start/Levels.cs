@@ -1,0 +1,81 @@
+using UnityEngine;
+
+//	The project's start: each level's scene, as Unity would load it, in its plainest working form (no art).
+//	The host hands Build to the engine, which calls it with the index of each level it loads.
+public static class Levels
+{
+	public static void Build(int level)
+	{
+		if (level == Constants.instance.PRELOADER_SCREEN_INDEX)
+		{
+			BuildPreloader();
+		}
+		else if (level == Constants.instance.TITLE_SCREEN_INDEX)
+		{
+			BuildTitleScreen();
+		}
+	}
+
+	static void MainCamera()
+	{
+		GameObject camera = SceneBuilder.Make("Main Camera", null, typeof(Camera));
+		camera.tag = "MainCamera";
+		camera.transform.position = new Vector3(0f, 0f, -10f);
+	}
+
+	//	The UI that every screen keeps (PopupCollection keeps it): the popups over the screens.
+	static void BuildUIRoot()
+	{
+		Transform camera = SceneBuilder.Make("Camera", SceneBuilder.Make("UI Root", null).transform, typeof(Camera)).transform;
+		PopupCollection popups = SceneBuilder.Make<PopupCollection>("Popups", camera);
+
+		popups.confirmMessagePopup = SceneBuilder.Make("confirm message popup", camera, typeof(UIPanel));
+		SceneBuilder.Label("text", popups.confirmMessagePopup.transform, "");
+		popups.confirmMessagePopup.SetActive(false);
+
+		popups.confirmDialoguePopup = SceneBuilder.Make("confirm dialogue popup", camera, typeof(UIPanel), typeof(ProgressWarningPopupButtonsBehavior));
+		SceneBuilder.Label("text", popups.confirmDialoguePopup.transform, "");
+		popups.confirmDialoguePopup.SetActive(false);
+	}
+
+	static void BuildPreloader()
+	{
+		MainCamera();
+		BuildUIRoot();
+
+		SplashScreenTransitionBehavior splash = SceneBuilder.Make<SplashScreenTransitionBehavior>("Splashscreens", null);
+		splash.splashScreenPanels = new UIPanel[]
+		{
+			SceneBuilder.Make<UIPanel>("splashscreen", splash.transform),
+			SceneBuilder.Make<UIPanel>("splashscreen zh_CN", splash.transform)
+		};
+
+		GameObject preloader = SceneBuilder.Make("Preloader", null);
+		FadeInOrOutSpriteBehavior riotLogo = SceneBuilder.Make("riot logo", preloader.transform, typeof(tk2dSprite), typeof(FadeInOrOutSpriteBehavior)).GetComponent<FadeInOrOutSpriteBehavior>();
+		riotLogo.alphaCurve = AnimationCurve.Linear(0f, 0f, 1f, 1f);
+		riotLogo.enabled = false;
+
+		PreloaderLogoAnimationsBehavior logos = preloader.AddComponent<PreloaderLogoAnimationsBehavior>();
+		logos.timeToDelayRiotFadeIn = 0.25f;
+		logos.timeToFadeRiotIn = 0.5f;
+		logos.timeToStayOnRiot = 1f;
+		logos.timeToFadeRiotOut = 0.5f;
+		logos.timeToWaitToChangeScreens = 0.25f;
+		logos.enabled = false;
+
+		preloader.AddComponent<ExpansionFileManager>().enabled = false;
+		preloader.AddComponent<PreloaderCheckToLoadGameBehavior>().enabled = false;
+
+		CreateUniversalManagersScript create = preloader.AddComponent<CreateUniversalManagersScript>();
+		create.universalManagersPrefab = PrefabLibrary.UniversalManagers;
+		create.notificationCardPrefab = PrefabLibrary.NotificationCard;
+		create.debugPanelPrefab = PrefabLibrary.DebugPanel;
+		create.transitionPanelPrefab = PrefabLibrary.TransitionPanel;
+	}
+
+	static void BuildTitleScreen()
+	{
+		MainCamera();
+		SceneBuilder.Make("Title Panel", null, typeof(UIPanel));
+	}
+}

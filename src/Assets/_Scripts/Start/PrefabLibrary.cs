@@ -1,0 +1,69 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+//	The project's start: what each prefab would hold, in its plainest working form (no art).
+//	Prefabs are built once, as assets that never wake; Instantiate and the pools of PrefabManager clone them.
+public static class PrefabLibrary
+{
+	//	The pools PrefabManager makes before the title screen.
+	public static readonly string[] PreloadedNames = new string[0];
+
+	//	A boss's prefabs, by the name of its bundle.
+	private static Dictionary<string, string[]> bundles = new Dictionary<string, string[]>();
+	private static Dictionary<string, GameObject> built = new Dictionary<string, GameObject>();
+
+	public static string[] NamesInBundle(string bundle)
+	{
+		string[] names;
+		return bundles.TryGetValue(bundle, out names) ? names : new string[0];
+	}
+
+	static GameObject Asset(string name, System.Func<GameObject> build)
+	{
+		GameObject prefab;
+		if (!built.TryGetValue(name, out prefab))
+		{
+			prefab = Engine.BuildAsset(build);
+			prefab.name = name;
+			built[name] = prefab;
+		}
+		return prefab;
+	}
+
+	//	The prefab PrefabManager pools under the given name, or null when there is none.
+	public static GameObject Build(string name)
+	{
+		switch (name)
+		{
+		}
+		return null;
+	}
+
+	public static GameObject UniversalManagers
+	{
+		get
+		{
+			return Asset("UniversalManagers", delegate
+			{
+				return SceneBuilder.Make("UniversalManagers", null,
+					typeof(SoftPauseScript), typeof(EventManager), typeof(PrefabManager), typeof(BPRSoundManager),
+					typeof(SaveDataManager), typeof(ScreenManager), typeof(AnalyticsManager), typeof(PopupManager));
+			});
+		}
+	}
+
+	public static GameObject NotificationCard
+	{
+		get { return Asset("NotificationCard", delegate { return SceneBuilder.Make("NotificationCard", null, typeof(UIPanel)); }); }
+	}
+
+	public static GameObject DebugPanel
+	{
+		get { return Asset("DebugPanel", delegate { return SceneBuilder.Make("DebugPanel", null, typeof(UIPanel)); }); }
+	}
+
+	public static GameObject TransitionPanel
+	{
+		get { return Asset("TransitionPanel", delegate { return SceneBuilder.Make("TransitionPanel", null, typeof(UIPanel), typeof(TransitionManager)); }); }
+	}
+}
