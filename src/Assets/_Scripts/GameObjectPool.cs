@@ -79,7 +79,7 @@ public class GameObjectPool
 	}
 
 	//	Destroys every instance, spawned or not.
-	public void Clear()
+	public void DestroyPool()
 	{
 		foreach (GameObject obj in spawned)
 		{

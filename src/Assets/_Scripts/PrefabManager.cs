@@ -55,7 +55,7 @@ public class PrefabManager : MonoBehaviour
 			GameObjectPool pool;
 			if (pools.TryGetValue(name, out pool))
 			{
-				pool.Clear();
+				pool.DestroyPool();
 				pools.Remove(name);
 			}
 		}

@@ -29,13 +29,26 @@ public static class Levels
 		Transform camera = SceneBuilder.Make("Camera", SceneBuilder.Make("UI Root", null).transform, typeof(Camera)).transform;
 		PopupCollection popups = SceneBuilder.Make<PopupCollection>("Popups", camera);
 
-		popups.confirmMessagePopup = SceneBuilder.Make("confirm message popup", camera, typeof(UIPanel));
+		popups.confirmMessagePopup = Popup("confirm message popup", camera);
 		SceneBuilder.Label("text", popups.confirmMessagePopup.transform, "");
-		popups.confirmMessagePopup.SetActive(false);
+		SceneBuilder.Button("OK button", popups.confirmMessagePopup.transform, typeof(ConfirmMessageSecondaryPopupOKButtonBehavior));
 
-		popups.confirmDialoguePopup = SceneBuilder.Make("confirm dialogue popup", camera, typeof(UIPanel), typeof(ProgressWarningPopupButtonsBehavior));
+		popups.confirmDialoguePopup = Popup("confirm dialogue popup", camera);
+		popups.confirmDialoguePopup.AddComponent<ProgressWarningPopupButtonsBehavior>();
 		SceneBuilder.Label("text", popups.confirmDialoguePopup.transform, "");
-		popups.confirmDialoguePopup.SetActive(false);
+		SceneBuilder.Button("yes button", popups.confirmDialoguePopup.transform, typeof(ProgressWarningPopupYesButtonBehavior));
+		SceneBuilder.Button("no button", popups.confirmDialoguePopup.transform, typeof(ProgressWarningPopupNoButtonBehavior));
+
+		popups.legalPopup = Popup("legal popup", camera);
+		SceneBuilder.Button("OK button", popups.legalPopup.transform, typeof(ConfirmMessageSecondaryPopupOKButtonBehavior));
+	}
+
+	//	A popup starts hidden: PopupManager shows it.
+	static GameObject Popup(string name, Transform parent)
+	{
+		GameObject popup = SceneBuilder.Make(name, parent, typeof(UIPanel));
+		popup.SetActive(false);
+		return popup;
 	}
 
 	static void BuildPreloader()
@@ -76,6 +89,24 @@ public static class Levels
 	static void BuildTitleScreen()
 	{
 		MainCamera();
-		SceneBuilder.Make("Title Panel", null, typeof(UIPanel));
+		Transform title = SceneBuilder.Make("Title Panel", null, typeof(UIPanel)).transform;
+
+		Transform background = SceneBuilder.Make<TitleScreenBackgroundBehavior>("background", title).transform;
+		string[] layers = { "grass", "clouds" };
+		foreach (string layer in layers)
+		{
+			for (int i = 1; i <= 3; i++)
+			{
+				TweenPosition tween = SceneBuilder.Make<TweenPosition>(layer + " " + i, background);
+				tween.transform.localPosition = new Vector3((i - 1) * 1136f, 0f, 0f);
+				tween.duration = 20f;
+			}
+		}
+
+		SceneBuilder.Button("options button", title, typeof(TitleScreenOptionsButtonBehavior));
+		SceneBuilder.Button("legal button", title, typeof(TitleScreenLegalButtonBehavior));
+		SceneBuilder.Button("achievements button", title, typeof(AchievementsButtonBehavior));
+		SceneBuilder.Button("champions button", title, typeof(ChampionsButtonBehavior));
+		SceneBuilder.Button("debug button", title, typeof(TitleScreenDebugButtonBehavior));
 	}
 }

@@ -47,14 +47,32 @@ public static class PrefabLibrary
 			{
 				return SceneBuilder.Make("UniversalManagers", null,
 					typeof(SoftPauseScript), typeof(EventManager), typeof(PrefabManager), typeof(BPRSoundManager),
-					typeof(SaveDataManager), typeof(ScreenManager), typeof(AnalyticsManager), typeof(PopupManager));
+					typeof(SaveDataManager), typeof(ScreenManager), typeof(AnalyticsManager), typeof(PopupManager), typeof(NotificationsManager));
 			});
 		}
 	}
 
 	public static GameObject NotificationCard
 	{
-		get { return Asset("NotificationCard", delegate { return SceneBuilder.Make("NotificationCard", null, typeof(UIPanel)); }); }
+		get
+		{
+			return Asset("NotificationCard", delegate
+			{
+				GameObject panel = SceneBuilder.Make("NotificationCard", null, typeof(UIPanel));
+				GameObject card = SceneBuilder.Make("notification complete card", panel.transform, typeof(TweenPosition), typeof(NotificationCardTweenBehavior));
+				card.GetComponent<TweenPosition>().from = new Vector3(0f, 400f, 0f);
+				card.GetComponent<TweenPosition>().to = new Vector3(0f, 250f, 0f);
+				NotificationCardTweenBehavior tween = card.GetComponent<NotificationCardTweenBehavior>();
+				tween.timeToDelay = 2f;
+				tween.forwardDuration = 0.5f;
+				tween.reverseDuration = 0.5f;
+				tween.enabled = false;
+				SceneBuilder.Make<UISprite>("icon", card.transform);
+				SceneBuilder.Label("title", card.transform, "");
+				SceneBuilder.Label("description", card.transform, "");
+				return panel;
+			});
+		}
 	}
 
 	public static GameObject DebugPanel

@@ -1,0 +1,13 @@
+//	A game ended. Queued through EventManager.
+public class GameEndedEvent : IEvent
+{
+	public string GetName()
+	{
+		return "GameEndedEvent";
+	}
+
+	public object GetData()
+	{
+		return null;
+	}
+}

@@ -1,0 +1,13 @@
+//	Gold was collected. Queued through EventManager.
+public class GoldCollectedEvent : IEvent
+{
+	public string GetName()
+	{
+		return "GoldCollectedEvent";
+	}
+
+	public object GetData()
+	{
+		return null;
+	}
+}

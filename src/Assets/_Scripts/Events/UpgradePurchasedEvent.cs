@@ -1,0 +1,13 @@
+//	An upgrade was bought. Queued through EventManager.
+public class UpgradePurchasedEvent : IEvent
+{
+	public string GetName()
+	{
+		return "UpgradePurchasedEvent";
+	}
+
+	public object GetData()
+	{
+		return null;
+	}
+}
