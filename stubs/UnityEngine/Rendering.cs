@@ -68,6 +68,43 @@ namespace UnityEngine
 		public float endWidth = 1f;
 	}
 
+	public class LineRenderer : Renderer
+	{
+		public bool useWorldSpace = true;
+		[SerializeField]
+		private Vector3[] m_Positions = new Vector3[0];
+		[SerializeField]
+		private float m_StartWidth = 1f;
+		[SerializeField]
+		private float m_EndWidth = 1f;
+		[SerializeField]
+		private Color m_StartColor = Color.white;
+		[SerializeField]
+		private Color m_EndColor = Color.white;
+
+		public void SetWidth(float start, float end)
+		{
+			m_StartWidth = start;
+			m_EndWidth = end;
+		}
+
+		public void SetColors(Color start, Color end)
+		{
+			m_StartColor = start;
+			m_EndColor = end;
+		}
+
+		public void SetVertexCount(int count)
+		{
+			Array.Resize(ref m_Positions, count);
+		}
+
+		public void SetPosition(int index, Vector3 position)
+		{
+			m_Positions[index] = position;
+		}
+	}
+
 	public class Camera : Behaviour
 	{
 		public bool orthographic = true;

@@ -389,6 +389,21 @@ namespace UnityEngine
 			Write(message, LogType.Error);
 		}
 
+		public static void Log(object message, Object context)
+		{
+			Write(message, LogType.Log);
+		}
+
+		public static void LogWarning(object message, Object context)
+		{
+			Write(message, LogType.Warning);
+		}
+
+		public static void LogError(object message, Object context)
+		{
+			Write(message, LogType.Error);
+		}
+
 		public static void LogException(Exception exception)
 		{
 			Write(exception, LogType.Exception);

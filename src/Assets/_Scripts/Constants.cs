@@ -20,6 +20,16 @@ public class Constants
 	public string LIFETIME_GOLD_KEY = "lifetimeGold";
 	public string MUSIC_ENABLED_KEY = "musicEnabled";
 	public string SOUNDS_ENABLED_KEY = "soundsEnabled";
+	public string CURRENT_CHAMPION_KEY = "currentChampion";
+	public string HAS_PURCHASED_CHAMPION_KEY = "hasPurchasedChampion";
+	public string HAS_HAD_PERFECT_RUN_KEY = "hasHadPerfectRunWithChampion";
+	public string HAS_PLAYED_AS_THRESH_KEY = "hasPlayedAsThresh";
+	public string HAS_PLAYED_AS_NAUTILUS_KEY = "hasPlayedAsNautilus";
+	public string HAS_PLAYED_AS_URF_KEY = "hasPlayedAsUrf";
+	public string UPGRADE_ONE_KEY = "upgradeOne";
+	public string UPGRADE_TWO_KEY = "upgradeTwo";
+	public string HAS_PURCHASED_UPGRADE_KEY = "hasPurchasedUpgrade";
+	public string HAS_SHOWN_RESULTS_SCREEN_CALLOUT_KEY = "hasShownResultsScreenCallout";
 
 	//	Leaderboards (0-based)
 	public int INFINITE_MODE_LEADERBOARD_INDEX = 0;
@@ -40,6 +50,18 @@ public class Constants
 	public int BOOTS_OF_MOBILITY_BONUS = 25;
 	public int RUNE_OF_TENACITY_BONUS = 50;
 	public int NEEDLESSLY_LONG_REACH_BONUS = 25;
+
+	//	Prices (gold), in the order of Enums.PlayableChampions and Enums.UpgradeNames (0: free)
+	public int[] CHAMPION_PRICES = new int[] { 0, 1500, 2000, 2500, 1000, 3000, 2500, 3500, 3000, 4000, 5000 };
+	public int[] UPGRADE_PRICES = new int[] { 0, 500, 750, 1000, 1500, 1250 };
+
+	//	The player: speed up and down (units per second) and the hit box that bumps poros
+	public float PLAYER_MOVEMENT_SPEED = 1.5f;
+	public Vector3 PORO_HIT_BOX_CENTER = new Vector3(0.05f, 0f, 0f);
+	public Vector3 PORO_HIT_BOX_SIZE = new Vector3(0.1f, 0.1f, 1f);
+
+	//	Background chunks (units wide; they loop once this far behind the camera)
+	public float BACKGROUND_CHUNK_WIDTH = 3f;
 
 	//	Gold for poros (must not be 0: 0 means "not set yet")
 	public int SLOW_GOLD = 1;
@@ -122,6 +144,7 @@ public class Constants
 	public string SHOP_CHAMPION_PURCHASE_SOUND = "shop_champion_purchase";
 	public string CHAMPION_UNLOCK_SOUND = "champion_unlock";
 	public string ACHIEVEMENT_COMPLETE_SOUND = "achievement_complete";
+	public string TALLY_SOUND = "tally";
 
 	//	Player sounds
 	public string BLITZ_BUMP_SOUND = "blitz_bump";

@@ -42,7 +42,8 @@ public class PopupCollection : MonoBehaviour
 		case Enums.PopupType.Victory: return victoryPopup;
 		case Enums.PopupType.UpgradeSelection: return upgradeSelectionPopup;
 		case Enums.PopupType.OutroComic: return outroComicPopup;
-		case Enums.PopupType.ResumeCountdown: return resumeCountdownPopup;
+		case Enums.PopupType.ResumeCountdown:
+		case Enums.PopupType.Continue: return resumeCountdownPopup;
 		case Enums.PopupType.SetupSelectChampion: return selectChampionPopup;
 		case Enums.PopupType.SetupSelectItem: return selectItemPopup;
 		case Enums.PopupType.DebugPanel: return debugPanelPopup;

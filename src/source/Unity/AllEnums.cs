@@ -87,7 +87,8 @@ public enum BasePlayableChampions
     Blitz,
     Thresh,
     Nautilus,
-    Urf
+    Urf,
+    Invalid
 }
 
 public enum BossType
@@ -330,7 +331,8 @@ public enum SpecialPoroType
 	Poison,
 	MinionInAPoroSuit,
 	Static,
-    Angel
+    Angel,
+	Invalid
 }
 
 public enum PoroPattern {
@@ -357,7 +359,8 @@ public enum PoroSpeed {
 	Trap,
 	Fat,
 	Poison,
-	MinionInPoroSuit
+	MinionInPoroSuit,
+	Invalid
 }
 
 public enum ScreenType 
@@ -377,7 +380,8 @@ public enum PopupType
     ResumeCountdown,
     SetupSelectChampion,
     SetupSelectItem,
-    DebugPanel
+    DebugPanel,
+    Continue
 }
 
 public enum SecondaryPopupType

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using Enums = Enums;
  
 public class DefeatBossWithSkinAchievement : BPRAchievement
 {

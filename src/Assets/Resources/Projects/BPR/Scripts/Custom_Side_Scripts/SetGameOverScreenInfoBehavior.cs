@@ -140,8 +140,8 @@ public class SetGameOverScreenInfoBehavior : MonoBehaviour
 			achievementsAlert.SetActive(true);
 		}
 
-		StartingGameInfoManager.shouldDisplayTutorialAgain = PoroManager.instance.numPorosCaught < 10 && ChampionManager.instance.currentBaseChampion == Enums.BasePlayableChampions.Singed &&
-			!GameManager.instance.isInfiniteMode && BackgroundManager.instance.currentBackground == Enums.BackgroundSkuOrDuoName.Summoners_Rift && StatisticsManager.numSingedVictories < 1;
+		StartingGameInfoManager.shouldDisplayTutorialAgain = PoroManager.instance.numPorosCaught < 10 && ChampionManager.instance.currentBaseChampion == Enums.BasePlayableChampions.Blitz &&
+			!GameManager.instance.isInfiniteMode && BackgroundManager.instance.currentBackground == Enums.BackgroundAreas.SummonersRift && StatisticsManager.numSingedVictories < 1;
 
 		if (ChampionManager.instance.currentBaseChampion == Enums.BasePlayableChampions.Urf)
 		{
