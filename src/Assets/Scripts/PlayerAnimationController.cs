@@ -1104,7 +1104,7 @@ public class PlayerAnimationController : MonoBehaviour
 		}
 	}
 	
-	public virtual void PlayExpression(Enums.ExpressionType type, Enums.ExpressionPriority priority, float time = 0, bool overridePriority = false)
+	public virtual void PlayExpression(Enums.ExpressionType type, Enums.ExpressionPriority priority = Enums.ExpressionPriority.None, float time = 0, bool overridePriority = false)
 	{
 		if(!bodyAnimator.CurrentClip.name.Contains("cupcake"))
 		{

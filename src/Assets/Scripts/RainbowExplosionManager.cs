@@ -106,7 +106,7 @@ public class RainbowExplosionManager : MonoBehaviour {
 			}
 		}
 		
-		PowerupComboManager.instance.ResetCombo();
+		PowerupComboManager.instance.ResetCombo(false);
 		hasRecreatedSpawns = true;
 	}
 

@@ -56,13 +56,14 @@ public class BPRSoundManager : MonoBehaviour
 		return OptionsManager.musicEnabled ? musicVolume : 0f;
 	}
 
-	public void PlaySound(string name, float volume = 1f, System.Action onFinished = null)
+	//	A sound may come from an object on screen (source); it is heard the same.
+	public void PlaySound(string name, float volume = 1f, Transform source = null)
 	{
 		if (!OptionsManager.soundsEnabled)
 		{
 			return;
 		}
-		Play(name, LoadClipForName(false, name, true), volume, false, false, onFinished);
+		Play(name, LoadClipForName(false, name, true), volume, false, false, null);
 	}
 
 	public void PlayMusic(string name, float volume, float fadeInTime = 0f, bool loop = true, System.Action onFinished = null)

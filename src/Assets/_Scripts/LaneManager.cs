@@ -33,7 +33,7 @@ public class LaneManager : MonoBehaviour
 				{
 					for(int i = 0; i < levelInfo.specialSpawns.Length; i++)
 					{
-						if(levelInfo.specialSpawnLanes[i] >= 0 && _numRowsCleared == levelInfo.specialSpawnEndRows[i] && levelInfo.specialSpawns[i] == Enums.SpawnableTypes.UnderConstructionSign)
+						if(levelInfo.specialSpawnLanes[i] >= 0 && _numRowsCleared == levelInfo.specialSpawnEndRows[i] && levelInfo.specialSpawns[i] == Enums.SpecialSpawnableObjects.UnderConstructionSign)
 						{
 							//	Under construction sign
 							spawns[levelInfo.specialSpawnLanes[i]].laneContents[0].GetComponent<UnderConstructionSignBehavior>().enabled = false;
@@ -139,7 +139,7 @@ public class LaneManager : MonoBehaviour
 				{
 					for(int j = 0; j < levelInfo.specialSpawns.Length; j++)
 					{
-						if(levelInfo.specialSpawns[j] == Enums.SpawnableTypes.UnderConstructionSign && levelInfo.specialSpawnEndRows[j] == -1)
+						if(levelInfo.specialSpawns[j] == Enums.SpecialSpawnableObjects.UnderConstructionSign && levelInfo.specialSpawnEndRows[j] == -1)
 						{
 							spawns[i].InitialSpawn(isIntro);
 						}

@@ -193,7 +193,7 @@ public class VelKozBossManager : BossAttackManager
 		}
 		plasmaFission.enabled = false;
 		voidRift.enabled = false;
-		lifeformDisintegrationRay.enabled = false;
+		this.lifeformDisintegrationRay.enabled = false;
 
 		PrefabManager.instance.ObjectPool ("plasmaFission").UnspawnAll ();
 		PrefabManager.instance.ObjectPool ("plasmaFissionVertical").UnspawnAll ();

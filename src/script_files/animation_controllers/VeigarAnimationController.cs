@@ -6,6 +6,7 @@ Animation script for Veigar
 */
 public class VeigarAnimationController : BossAnimationController
 {
+    private const float RUN_FPS = 20f;
     private static VeigarAnimationController mInstance;
     public static VeigarAnimationController instance
     {

@@ -104,7 +104,8 @@ public enum BossType
     VelKoz,
     Annie,
     Katarina,
-    BaronNashor
+    BaronNashor,
+    Minion
 }
 
 public enum AchievementType{
@@ -335,13 +336,25 @@ public enum SpecialPoroType
 	Invalid
 }
 
+public enum PlayerAnimationType
+{
+	Head,
+	Body,
+	LeftArm,
+	RightArm,
+	Legs,
+	LanternChain,
+	Lantern
+}
+
 public enum PoroPattern {
 	One,
 	Two,
 	TwoWithSpace,
 	Three,
 	TwoWithThreeSpaces,
-	ThreeWithAltSpaces
+	ThreeWithAltSpaces,
+	None
 }
 
 public enum PoroSpeed {
@@ -360,6 +373,7 @@ public enum PoroSpeed {
 	Fat,
 	Poison,
 	MinionInPoroSuit,
+	Normal,
 	Invalid
 }
 

@@ -169,7 +169,7 @@ public class IntroSequenceBehavior : MonoBehaviour {
 		canGrab = true;
 		
 		// activate tutorialsequence only if necessary
-		if (!TutorialSequenceBehavior.instance.hasSeenTutorial || StartingGameInfoManager.forceTutorialAgain || (StartingGameInfoManager.shouldDisplayTutorialAgain && BackgroundManager.instance.currentBackground == Enums.Background.JungleChrysalis && ChampionManager.instance.currentBaseChampion == Enums.BaseChampionType.Normal && !GameManager.instance.isInfiniteMode && StatisticsManager.numSingedVictories < 1)) {
+		if (!TutorialSequenceBehavior.instance.hasSeenTutorial || StartingGameInfoManager.forceTutorialAgain || (StartingGameInfoManager.shouldDisplayTutorialAgain && BackgroundManager.instance.currentBackground == Enums.BackgroundAreas.SummonersRift && ChampionManager.instance.currentBaseChampion == Enums.BasePlayableChampions.Blitz && !GameManager.instance.isInfiniteMode && StatisticsManager.numSingedVictories < 1)) {
 			TutorialSequenceBehavior.instance.enabled = true;
 			IntroSequencePoroBehavior.instance.timeToMakePorosMove = 0.5f;
 			StartingGameInfoManager.shouldDisplayTutorialAgain = false;

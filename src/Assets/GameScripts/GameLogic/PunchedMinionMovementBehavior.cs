@@ -62,7 +62,7 @@ public class PunchedMinionMovementBehavior : MonoBehaviour {
 		float totalDistance = speed * (upMovementDuration + downMovementDuration);
 		practicalSpeed = totalDistance / (upMovementDuration + practicalDownMovementDuration);
 		
-		targetPosition = BossManager.instance.currentBoss != Enums.Boss.None ?
+		targetPosition = BossManager.instance.currentBoss != Enums.BossType.None ?
 			BossManager.instance.currentBossObject.transform.position :
 			new Vector3(myTransform.position.x - 2.5f, myTransform.position.y, myTransform.position.z);
 		

@@ -380,8 +380,8 @@ public class AstroNautilusAnimationController : PlayerAnimationController
         retract.enabled = false;
       }
       
-      if(doorState != Enums.DoorState.Hidden)
-        doorState = Enums.DoorState.Leaving;
+      if(doorState != 0)
+        doorState = 3;
       
       headAnimator.PlayFromFrame("stumble_blank", 0);
       bodyAnimator.PlayFromFrame((whimsy.enabled && !overrideWhimsy ? "cupcake_" : string.Empty) + "stumble_body", 0);
@@ -516,8 +516,8 @@ public class AstroNautilusAnimationController : PlayerAnimationController
 
       bodyTransform.localPosition = new Vector3(bodyTransform.localPosition.x, bodyTransform.localPosition.y, -25/1000f);
       
-      if(doorState != Enums.DoorState.Hidden)
-        doorState = Enums.DoorState.Leaving;
+      if(doorState != 0)
+        doorState = 3;
       
       headAnimator.PlayFromFrame("stumble_blank", 0);
       rightArmAnimator.PlayFromFrame("stumble_blank", 0);

@@ -85,7 +85,7 @@ public class PlayerVictoryMovementBehavior : MonoBehaviour
 
 	private void TweenTextOut()
 	{
-		BossDefeatEffectManager.instance.TweenOutText();
+		BossDefeatEffectManager.instance.TweenOutText(null);
 		if (!myTransform.name.Contains("thresh"))
 		{
 			Invoke("PlayJumpAnimation", 1.7f);

@@ -88,7 +88,7 @@ public class VeigarFatPoroBehavior : MonoBehaviour {
 
     private void ChangeLane(GameObject e)
     {
-        if (!VeigarBossManager.instance.isBeingHit && VeigarBossManager.instance.nextAction == Enums.VeigarAction.FreakingFat)
+        if (!VeigarBossManager.instance.isBeingHit && VeigarBossManager.instance.nextAction == Enums.VeigarActions.FatPoro)
         {
             laneMovement.OnArrival -= ChangeLane;
             laneMovement.overrideJump = true;

@@ -238,8 +238,8 @@ public class AnnieBossManager : BossAttackManager {
 				disintegrate.enabled = false;
 			}
 			
-			if(tibbers.enabled) {
-				tibbers.enabled = false;
+			if(this.tibbers.enabled) {
+				this.tibbers.enabled = false;
 			}
 			
 			if(shield.enabled) {

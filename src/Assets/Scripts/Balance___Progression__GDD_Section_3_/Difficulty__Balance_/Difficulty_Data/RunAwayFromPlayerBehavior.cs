@@ -56,7 +56,7 @@ public class RunAwayFromPlayerBehavior : MonoBehaviour
                 BossManager.instance.bossIsBeingHit ||
                 HealthManager.instance.lives <= 0 ||
                 !BossDefeatEffectManager.instance.hasStartedNewLevel ||
-                (ControlsManager.forcedLane >= Enums.LaneNumber.TopmostLane && ControlsManager.forcedLane <= Enums.LaneNumber.BottommostLane) ||
+                (ControlsManager.forcedLane >= 1 && ControlsManager.forcedLane <= Constants.instance.NUM_LANES) ||
 				shouldRunOffScreen
             );
         }
@@ -157,7 +157,7 @@ public class RunAwayFromPlayerBehavior : MonoBehaviour
         if (GetComponent<PoroCollisionBehavior>() != null && !GetComponent<PoroCollisionBehavior>().hasStartedSqueeze && reset)
         {
             int laneNumber = GetComponent<MoveToLaneBehavior>().currentLane;
-            ((PoroSpawn)LaneManager.instance.spawns[laneNumber].poroSpawn).ResetPoro(gameObject, value, speedType, laneNumber);
+            ((PoroSpawn)LaneManager.instance.spawns[laneNumber].poroSpawn).ResetPoro(gameObject, value, speedType, laneNumber, 0);
         }
         SetTimeBasedOnType();
     }

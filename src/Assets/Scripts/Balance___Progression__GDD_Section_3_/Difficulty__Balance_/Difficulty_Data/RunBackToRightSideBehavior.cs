@@ -87,7 +87,7 @@ public class RunBackToRightSideBehavior : MonoBehaviour
 
     void SoftUpdate(GameObject dispatcher)
     {
-        if (myTransform.parent == null && !GameManager.instance.isSummoningBoss && (BossManager.instance.currentBoss == Enums.BossTypes.None || !BossManager.instance.bossIsBeingHit)
+        if (myTransform.parent == null && !GameManager.instance.isSummoningBoss && (BossManager.instance.currentBoss == Enums.BossType.None || !BossManager.instance.bossIsBeingHit)
 			&& !ChampionManager.instance.player.GetComponent<GuardianAngelBehavior>().isReviving)
         {
             if (canStartRunning)

@@ -47,7 +47,7 @@ public class SlowPlayerBehavior : MonoBehaviour
                 followTarget.enabled = true;
                 tr.GetComponent<UnspawnAfterAnimationCompleteBehavior>().enabled = false;
                 tr.GetComponent<tk2dSpriteAnimator>().Play("slow_effect_start");
-				if (ChampionManager.instance.currentBaseChampion == Enums.BasePlayableChampionType.Blitz)
+				if (ChampionManager.instance.currentBaseChampion == Enums.BasePlayableChampions.Blitz)
 				{
 					BPRSoundManager.instance.PlaySound(Constants.instance.BLITZ_STUN_SOUND, 0.5f);
 				}

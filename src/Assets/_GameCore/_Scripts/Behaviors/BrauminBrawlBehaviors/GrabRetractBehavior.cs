@@ -194,7 +194,7 @@ public class GrabRetractBehavior : MonoBehaviour
 			{
 				if ((myTransform.localPosition.x <= CameraManager.instance.main.transform.position.x - .75f))
 				{
-					PlayerAnimationController.instance.doorState = (int)(Enums.DoorType.SPAWNED_IN_OPEN);
+					PlayerAnimationController.instance.doorState = 1;
 				}
 			}
 
