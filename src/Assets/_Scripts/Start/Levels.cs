@@ -2,7 +2,7 @@ using UnityEngine;
 
 //	The project's start: each level's scene, as Unity would load it, in its plainest working form (no art).
 //	The host hands Build to the engine, which calls it with the index of each level it loads.
-public static class Levels
+public static partial class Levels
 {
 	public static void Build(int level)
 	{
@@ -14,9 +14,21 @@ public static class Levels
 		{
 			BuildTitleScreen();
 		}
+		else if (level == Constants.instance.SETUP_SCREEN_INDEX)
+		{
+			BuildSetupScreen();
+		}
+		else if (level == Constants.instance.INTRO_COMIC_SCREEN_INDEX)
+		{
+			BuildIntroComic();
+		}
+		else if (level == Constants.instance.GAME_SCREEN_INDEX)
+		{
+			BuildGameScreen();
+		}
 	}
 
-	static void MainCamera()
+	public static void MainCamera()
 	{
 		GameObject camera = SceneBuilder.Make("Main Camera", null, typeof(Camera));
 		camera.tag = "MainCamera";
@@ -39,12 +51,13 @@ public static class Levels
 		SceneBuilder.Button("yes button", popups.confirmDialoguePopup.transform, typeof(ProgressWarningPopupYesButtonBehavior));
 		SceneBuilder.Button("no button", popups.confirmDialoguePopup.transform, typeof(ProgressWarningPopupNoButtonBehavior));
 
-		popups.legalPopup = Popup("legal popup", camera);
-		SceneBuilder.Button("OK button", popups.legalPopup.transform, typeof(ConfirmMessageSecondaryPopupOKButtonBehavior));
+		BuildMenuPopups(popups, camera);
+		BuildGamePopups(popups, camera);
+		BuildAchievementsPopup(popups, camera);
 	}
 
 	//	A popup starts hidden: PopupManager shows it.
-	static GameObject Popup(string name, Transform parent)
+	public static GameObject Popup(string name, Transform parent)
 	{
 		GameObject popup = SceneBuilder.Make(name, parent, typeof(UIPanel));
 		popup.SetActive(false);
@@ -84,29 +97,5 @@ public static class Levels
 		create.notificationCardPrefab = PrefabLibrary.NotificationCard;
 		create.debugPanelPrefab = PrefabLibrary.DebugPanel;
 		create.transitionPanelPrefab = PrefabLibrary.TransitionPanel;
-	}
-
-	static void BuildTitleScreen()
-	{
-		MainCamera();
-		Transform title = SceneBuilder.Make("Title Panel", null, typeof(UIPanel)).transform;
-
-		Transform background = SceneBuilder.Make<TitleScreenBackgroundBehavior>("background", title).transform;
-		string[] layers = { "grass", "clouds" };
-		foreach (string layer in layers)
-		{
-			for (int i = 1; i <= 3; i++)
-			{
-				TweenPosition tween = SceneBuilder.Make<TweenPosition>(layer + " " + i, background);
-				tween.transform.localPosition = new Vector3((i - 1) * 1136f, 0f, 0f);
-				tween.duration = 20f;
-			}
-		}
-
-		SceneBuilder.Button("options button", title, typeof(TitleScreenOptionsButtonBehavior));
-		SceneBuilder.Button("legal button", title, typeof(TitleScreenLegalButtonBehavior));
-		SceneBuilder.Button("achievements button", title, typeof(AchievementsButtonBehavior));
-		SceneBuilder.Button("champions button", title, typeof(ChampionsButtonBehavior));
-		SceneBuilder.Button("debug button", title, typeof(TitleScreenDebugButtonBehavior));
 	}
 }

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 //	The project's start: what each prefab would hold, in its plainest working form (no art).
 //	Prefabs are built once, as assets that never wake; Instantiate and the pools of PrefabManager clone them.
-public static class PrefabLibrary
+public static partial class PrefabLibrary
 {
 	//	The pools PrefabManager makes before the title screen.
 	public static readonly string[] PreloadedNames = new string[0];
@@ -18,7 +18,7 @@ public static class PrefabLibrary
 		return bundles.TryGetValue(bundle, out names) ? names : new string[0];
 	}
 
-	static GameObject Asset(string name, System.Func<GameObject> build)
+	public static GameObject Asset(string name, System.Func<GameObject> build)
 	{
 		GameObject prefab;
 		if (!built.TryGetValue(name, out prefab))
@@ -33,10 +33,16 @@ public static class PrefabLibrary
 	//	The prefab PrefabManager pools under the given name, or null when there is none.
 	public static GameObject Build(string name)
 	{
-		switch (name)
+		GameObject prefab = BuildMenuPrefab(name);
+		if (prefab == null)
 		{
+			prefab = BuildGamePrefab(name);
 		}
-		return null;
+		if (prefab == null)
+		{
+			prefab = BuildBossPrefab(name);
+		}
+		return prefab;
 	}
 
 	public static GameObject UniversalManagers
@@ -47,7 +53,8 @@ public static class PrefabLibrary
 			{
 				return SceneBuilder.Make("UniversalManagers", null,
 					typeof(SoftPauseScript), typeof(EventManager), typeof(PrefabManager), typeof(BPRSoundManager),
-					typeof(SaveDataManager), typeof(ScreenManager), typeof(AnalyticsManager), typeof(PopupManager), typeof(NotificationsManager));
+					typeof(SaveDataManager), typeof(ScreenManager), typeof(AnalyticsManager), typeof(PopupManager), typeof(NotificationsManager),
+					typeof(ChampionManager), typeof(UpgradeManager));
 			});
 		}
 	}
