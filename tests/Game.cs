@@ -9,6 +9,8 @@ static class Game
 	{
 		Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "bpr-tests-" + Guid.NewGuid().ToString("N"));
 		PlayerPrefs.Reload();
+		//	A new program starts unpaused, whatever the last game left.
+		SoftPauseScript.softPaused = false;
 		Engine.Start(Levels.Build);
 	}
 

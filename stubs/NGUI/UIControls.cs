@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 // A button colours its target widget (its own object's by default) by state and, when that widget is a sprite, gives it the state's sprite.
-// isEnabled stands for NGUI's enabled collider.
+// isEnabled stands for NGUI's enabled collider. A click runs its onClick delegates (set in the Inspector), as in NGUI.
 public class UIButton : MonoBehaviour
 {
 	private enum State
@@ -12,6 +12,9 @@ public class UIButton : MonoBehaviour
 		Disabled,
 	}
 
+	public static UIButton current;
+
+	public List<EventDelegate> onClick = new List<EventDelegate>();
 	public GameObject tweenTarget;
 	public Color hover = new Color(225f / 255f, 200f / 255f, 150f / 255f, 1f);
 	public Color pressed = new Color(183f / 255f, 163f / 255f, 123f / 255f, 1f);
@@ -60,6 +63,16 @@ public class UIButton : MonoBehaviour
 	protected void OnEnable()
 	{
 		UpdateColor(true);
+	}
+
+	protected void OnClick()
+	{
+		if (current == null && isEnabled)
+		{
+			current = this;
+			EventDelegate.Execute(onClick);
+			current = null;
+		}
 	}
 
 	// Gives the target widget the colour (and sprite) of the button's state at once; NGUI fades to it unless instant.
@@ -153,12 +166,16 @@ public class UIImageButton : MonoBehaviour
 }
 
 // Toggles of the same non-zero group are exclusive: turning one on turns the others off, and one cannot be turned off directly.
+// A click flips it; a change runs its onChange delegates (set in the Inspector), as in NGUI.
 public class UIToggle : MonoBehaviour
 {
 	// The enabled toggles, among which a group is looked for.
 	private static List<UIToggle> list = new List<UIToggle>();
 
+	public static UIToggle current;
+
 	public int group = 0;
+	public List<EventDelegate> onChange = new List<EventDelegate>();
 
 	[SerializeField]
 	private bool mIsActive = false;
@@ -185,6 +202,14 @@ public class UIToggle : MonoBehaviour
 		list.Remove(this);
 	}
 
+	protected void OnClick()
+	{
+		if (enabled)
+		{
+			value = !value;
+		}
+	}
+
 	private void Set(bool state)
 	{
 		if (mIsActive == state)
@@ -203,6 +228,10 @@ public class UIToggle : MonoBehaviour
 			}
 		}
 		mIsActive = state;
+		UIToggle previous = current;
+		current = this;
+		EventDelegate.Execute(onChange);
+		current = previous;
 	}
 }
 

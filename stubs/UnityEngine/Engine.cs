@@ -179,9 +179,10 @@ namespace UnityEngine
 					go.AwakeHierarchy();
 				}
 			}
+			// As Unity, which sends it like SendMessage: to the disabled scripts of active objects too.
 			foreach (MonoBehaviour mb in behaviours.ToArray())
 			{
-				if (mb.isActiveAndEnabled)
+				if (!mb.isDestroyed && mb.gameObject.activeInHierarchy)
 				{
 					mb.Message("OnLevelWasLoaded", level);
 				}

@@ -167,21 +167,3 @@ public class tk2dTiledSprite : tk2dBaseSprite
 		}
 	}
 }
-
-public class tk2dSlicedSprite : tk2dBaseSprite
-{
-	[SerializeField]
-	private Vector2 _dimensions = new Vector2(50.0f, 50.0f);
-
-	public Vector2 dimensions
-	{
-		get
-		{
-			return _dimensions;
-		}
-		set
-		{
-			_dimensions = value;
-		}
-	}
-}

@@ -102,6 +102,20 @@ public static class AchievementsManager
 		}
 	}
 
+	//	Reads every achievement anew from the save data (as the game starts, and after the save data changed); those held before stop listening.
+	public static void LoadAchievements()
+	{
+		if (mAchievements != null)
+		{
+			for (int i = 0; i < mAchievements.Count; i++)
+			{
+				mAchievements[i].resetSelf();
+			}
+		}
+		mNewAchievementThisGame = false;
+		CreateAchievements();
+	}
+
 	//	Drops every achievement's progress and starts them all again.
 	public static void ResetAchievements()
 	{

@@ -34,26 +34,23 @@ public static class ExtensionMethods
 		return t;
 	}
 
-	//	Shuffles the list in place and returns it.
 	public static List<int> ShuffleIntList(this List<int> list)
 	{
-		for (int i = list.Count - 1; i > 0; i--)
-		{
-			int j = Random.Range(0, i + 1);
-			int temp = list[i];
-			list[i] = list[j];
-			list[j] = temp;
-		}
-		return list;
+		return Shuffle(list);
+	}
+
+	public static List<float> ShuffleFloatList(this List<float> list)
+	{
+		return Shuffle(list);
 	}
 
 	//	Shuffles the list in place and returns it.
-	public static List<float> ShuffleFloatList(this List<float> list)
+	static List<T> Shuffle<T>(List<T> list)
 	{
 		for (int i = list.Count - 1; i > 0; i--)
 		{
 			int j = Random.Range(0, i + 1);
-			float temp = list[i];
+			T temp = list[i];
 			list[i] = list[j];
 			list[j] = temp;
 		}

@@ -249,6 +249,7 @@ public class PoroManager : MonoBehaviour
 	void Awake()
 	{
 		mInstance = this;
+		_highScore = SaveDataManager.instance.GetInt(Constants.instance.HIGH_SCORE_KEY, 0);
 	}
 
 	void OnEnable()

@@ -47,6 +47,16 @@ public class PrefabManager : MonoBehaviour
 		return pool;
 	}
 
+	//	The instances the pools keep woke in the level they were spawned in (they hold on to its camera and managers):
+	//	a new level spawns them anew from the prefabs.
+	void OnLevelWasLoaded(int level)
+	{
+		foreach (GameObjectPool pool in pools.Values)
+		{
+			pool.DestroyPool();
+		}
+	}
+
 	//	A boss's prefabs come in its own bundle: when the boss is gone, its pools go with it.
 	public void ClearPoolsForBundle(string bundle)
 	{

@@ -17,11 +17,13 @@ public class SaveDataManager : MonoBehaviour
 		mInstance = this;
 	}
 
-	//	Reads the options; the given values stand for those never saved.
+	//	Reads the options (the given values stand for those never saved), the achievements and the statistics.
 	public void LoadSaveData(bool musicEnabled, bool soundsEnabled)
 	{
 		OptionsManager.musicEnabled = GetBool(Constants.instance.MUSIC_ENABLED_KEY, musicEnabled);
 		OptionsManager.soundsEnabled = GetBool(Constants.instance.SOUNDS_ENABLED_KEY, soundsEnabled);
+		AchievementsManager.LoadAchievements();
+		StatisticsManager.InitializeStatistics();
 	}
 
 	public void Save()

@@ -54,7 +54,8 @@ public static partial class PrefabLibrary
 				return SceneBuilder.Make("UniversalManagers", null,
 					typeof(SoftPauseScript), typeof(EventManager), typeof(PrefabManager), typeof(BPRSoundManager),
 					typeof(SaveDataManager), typeof(ScreenManager), typeof(AnalyticsManager), typeof(PopupManager), typeof(NotificationsManager),
-					typeof(ChampionManager), typeof(UpgradeManager));
+					typeof(ChampionManager), typeof(UpgradeManager), typeof(CurrencyManager), typeof(AddGoldOnKeyPressScript),
+					typeof(TutorialSequenceBehavior));
 			});
 		}
 	}
@@ -69,6 +70,8 @@ public static partial class PrefabLibrary
 				GameObject card = SceneBuilder.Make("notification complete card", panel.transform, typeof(TweenPosition), typeof(NotificationCardTweenBehavior));
 				card.GetComponent<TweenPosition>().from = new Vector3(0f, 400f, 0f);
 				card.GetComponent<TweenPosition>().to = new Vector3(0f, 250f, 0f);
+				card.GetComponent<TweenPosition>().enabled = false;
+				card.transform.localPosition = new Vector3(0f, 400f, 0f);
 				NotificationCardTweenBehavior tween = card.GetComponent<NotificationCardTweenBehavior>();
 				tween.timeToDelay = 2f;
 				tween.forwardDuration = 0.5f;
@@ -82,9 +85,26 @@ public static partial class PrefabLibrary
 		}
 	}
 
+	//	The debug panel over every screen: its switches and buttons call DebugPanelBehavior (NGUI's On Value Change and
+	//	On Click lists in the Inspector).
 	public static GameObject DebugPanel
 	{
-		get { return Asset("DebugPanel", delegate { return SceneBuilder.Make("DebugPanel", null, typeof(UIPanel)); }); }
+		get
+		{
+			return Asset("DebugPanel", delegate
+			{
+				GameObject panel = SceneBuilder.Make("DebugPanel", null, typeof(UIPanel));
+				DebugPanelBehavior debug = SceneBuilder.Make<DebugPanelBehavior>("debug panel", panel.transform);
+				debug.SkipToBossToggle = DebugToggle("skip to boss toggle", debug, "OnSkipToBossToggleChange", "Skip to Boss: Off");
+				debug.UnlockInfiniteModeToggle = DebugToggle("unlock infinite mode toggle", debug, "OnUnlockInfiniteModeToggleChange", "Infinite Mode: Locked");
+				debug.UnlockLevelsToggle = DebugToggle("unlock levels toggle", debug, "OnUnlockLevelsToggleChange", "Locked");
+				debug.UnlockChampsToggle = DebugToggle("unlock champs toggle", debug, "OnUnlockChampsToggleChange", "Locked");
+				debug.UnlockItemsToggle = DebugToggle("unlock items toggle", debug, "OnUnlockItemsToggleChange", "Locked");
+				DebugButton("complete achievements button", debug, "OnCompleteAllAchievementsClick", "Complete All Achievements");
+				DebugButton("debug reset data button", debug, "OnResetDataClick", "Reset Data");
+				return panel;
+			});
+		}
 	}
 
 	public static GameObject TransitionPanel

@@ -28,7 +28,7 @@ public class SetupScreenSetUpMapButtonBehavior : MonoBehaviour
 			bossToUnlock = (Enums.BossType)area;
 			isUnlocked = true;
 			
-			if(bossToUnlock != Enums.BossType.Singed && DebugData.AreLevelsUnlocked == false )
+			if(bossToUnlock != Enums.BossType.None && DebugData.AreLevelsUnlocked == false )
 			{
 				string statisticToCheck = string.Format("num{0}VictoriesAs{1}", new string[]
 					{

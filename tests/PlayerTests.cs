@@ -1,0 +1,106 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+//	Blitzcrank's rules in a run, from the program's start: his grab reaches only along his own lane, and at game over
+//	Baron Nashor runs up behind him and eats him.
+public class PlayerTests
+{
+	static void Click(string name)
+	{
+		GameObject button = GameObject.Find(name);
+		Assert.NotNull(button);
+		button.SendMessage("OnPress", true);
+		button.SendMessage("OnPress", false);
+		button.SendMessage("OnClick");
+		Engine.Frame();
+	}
+
+	//	The title's play button, the intro comic's six pages, then the game screen with the tutorial marked seen
+	//	(another issue's); returns once the intro is over and the lanes let their poros go.
+	static void StartRun()
+	{
+		Game.ToTitleScreen();
+		Click("play button");
+		Assert.True(Game.RunUntil(delegate { return Application.loadedLevel == Constants.instance.INTRO_COMIC_SCREEN_INDEX && !ScreenManager.instance.isChangingScreens; }, 5f));
+		for (int i = 0; i < 6; i++)
+		{
+			Click("panel");
+		}
+		Assert.True(Game.RunUntil(delegate { return Application.loadedLevel == Constants.instance.GAME_SCREEN_INDEX; }, 5f));
+		TutorialSequenceBehavior.instance.hasSeenTutorial = true;
+		StartingGameInfoManager.shouldDisplayTutorialAgain = false;
+		Assert.True(Game.RunUntil(delegate { return IntroSequencePoroBehavior.instance.enabled; }, 10f));
+	}
+
+	static Transform Player
+	{
+		get { return ChampionManager.instance.playerTransform; }
+	}
+
+	static List<GameObject> Lane(int lane)
+	{
+		return LaneManager.instance.spawns[lane].laneContents;
+	}
+
+	static bool Grabbing()
+	{
+		Transform grab = Player.Find("grab");
+		return grab.GetComponent<GrabExpandBehavior>().enabled || grab.GetComponent<GrabRetractBehavior>().enabled;
+	}
+
+	//	Within the grab's reach (it flies 1.1 ahead) and running at him, not bumped back.
+	static bool Coming(GameObject poro)
+	{
+		return poro.transform.position.x - Player.position.x < 1f && poro.GetComponent<RunAwayFromPlayerBehavior>().enabled
+			&& !poro.GetComponent<RunAwayFromPlayerBehavior>().matchCamera;
+	}
+
+	[Fact]
+	public void TheGrabCatchesOnlyWhatRunsInBlitzcranksLane()
+	{
+		StartRun();
+
+		//	Lane 4's poro comes first; grabbed at from lane 3, the grab flies over it and comes back empty.
+		GameObject poro = Lane(4)[0];
+		Assert.True(Game.RunUntil(delegate { return Coming(poro); }, 10f));
+		Input.PressKey(KeyCode.Space);
+		Engine.Frame();
+		Assert.True(Grabbing());
+		Assert.True(Game.RunUntil(delegate { return !Grabbing(); }, 3f));
+		Assert.False(poro.GetComponent<PoroCollisionBehavior>().hasStartedSqueeze);
+		Assert.Equal(0, PoroManager.instance.numPorosCaught);
+
+		//	Down in its lane, the next grab catches it.
+		Input.HoldKey(KeyCode.DownArrow);
+		Engine.RunFrames(6);
+		Input.ReleaseKey(KeyCode.DownArrow);
+		Engine.Frame();
+		Assert.Equal(4, LaneManager.instance.ClosestLaneIndexToObject(Player));
+		Assert.True(Game.RunUntil(delegate { return Coming(poro); }, 10f));
+		Input.PressKey(KeyCode.Space);
+		Engine.Frame();
+		Assert.True(Game.RunUntil(delegate { return poro.GetComponent<PoroCollisionBehavior>().hasStartedSqueeze; }, 1f));
+		Assert.Equal(1, PoroManager.instance.numPorosCaught);
+	}
+
+	[Fact]
+	public void BaronNashorRunsUpAndEatsBlitzcrankAtGameOver()
+	{
+		StartRun();
+		Transform nashor = GameManager.instance.baronNashor.transform;
+		Assert.True(Player.position.x - nashor.position.x > 3f);
+
+		//	Up in the top lane he lets the poros by until the lives run out; Blitzcrank stops, Baron Nashor does not.
+		Input.HoldKey(KeyCode.UpArrow);
+		Engine.RunFrames(60);
+		Input.ReleaseKey(KeyCode.UpArrow);
+		Assert.True(Game.RunUntil(delegate { return EndGameBehavior.instance.gameIsOver; }, 30f));
+		Assert.True(Game.RunUntil(delegate { return EndGameBehavior.instance.hasBeenEaten; }, 10f));
+		Assert.True(nashor.position.x >= Player.position.x - 0.8f);
+
+		//	Once his jaws have closed (the eating clip's start), Blitzcrank is gone from view; he has come to a stop.
+		Assert.True(Game.RunUntil(delegate { return !Player.Find("sprites/body").GetComponent<MeshRenderer>().enabled; }, 3f));
+		Assert.True(Game.RunUntil(delegate { return SpeedManager.instance.currentSpeed == 0f; }, 3f));
+	}
+}
