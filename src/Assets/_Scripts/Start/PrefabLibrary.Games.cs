@@ -52,6 +52,8 @@ public static partial class PrefabLibrary
 			return Asset(name, delegate { return SceneBuilder.Make(name, null, typeof(tk2dSprite)); });
 		case "standBehindBraum":
 			return Asset(name, StandBehindBraum);
+		case "powerupCollect":
+			return Asset(name, delegate { return Effect(name, "powerup_collect", true); });
 		case "poroTeleportBeam":
 			return Asset(name, delegate { return Effect(name, "teleport_beam", true); });
 		case "angelPoro":
