@@ -2,8 +2,9 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-//	Blitzcrank's rules in a run, from the program's start: his grab reaches only along his own lane, and at game over
-//	Baron Nashor runs up behind him and eats him.
+//	Blitzcrank's rules in a run, from the program's start: his grab reaches only along his own lane, the extra life a
+//	cleared row leaves falls into that lane and comes at him to be grabbed, and at game over Baron Nashor runs up
+//	behind him and eats him.
 public class PlayerTests
 {
 	static void Click(string name)
@@ -102,5 +103,31 @@ public class PlayerTests
 		//	Once his jaws have closed (the eating clip's start), Blitzcrank is gone from view; he has come to a stop.
 		Assert.True(Game.RunUntil(delegate { return !Player.Find("sprites/body").GetComponent<MeshRenderer>().enabled; }, 3f));
 		Assert.True(Game.RunUntil(delegate { return SpeedManager.instance.currentSpeed == 0f; }, 3f));
+	}
+
+	[Fact]
+	public void TheExtraLifeAClearedRowLeavesFallsIntoItsLaneAndComesAtBlitzcrank()
+	{
+		StartRun();
+		//	As after fifty poros caught: the next row cleared leaves an extra life.
+		PoroManager.instance.nextLifePoros = Constants.instance.POROS_FOR_EXTRA_LIFE;
+		int lane = LaneManager.instance.ClosestLaneIndexToObject(Player);
+		GameObject poro = Lane(lane)[0];
+		Assert.True(Game.RunUntil(delegate { return Coming(poro); }, 10f));
+		Input.PressKey(KeyCode.Space);
+		Engine.Frame();
+		Assert.True(Game.RunUntil(delegate { return GameObject.Find("extraLifePickup(Clone)") != null; }, 3f));
+		GameObject pickup = GameObject.Find("extraLifePickup(Clone)");
+
+		//	It falls (untouchable) into the row's lane ahead of Blitzcrank, then runs along it at him, to be grabbed.
+		Assert.False(pickup.GetComponent<BoxCollider>().enabled);
+		Assert.True(Game.RunUntil(delegate { return pickup.GetComponent<MoveToLaneBehavior>().enabled; }, 3f));
+		Assert.True(pickup.GetComponent<BoxCollider>().enabled);
+		Assert.Equal(LaneManager.instance.lanes[lane].transform.position.y, pickup.transform.position.y, 3);
+		float ahead = pickup.transform.position.x - Player.position.x;
+		Assert.True(ahead > 1f);
+		Engine.RunFrames(60);
+		Assert.True(pickup.transform.position.x - Player.position.x < ahead - 0.1f);
+		Assert.True((Constants.instance.GRABBABLE_LAYER.value & 1 << pickup.layer) != 0);
 	}
 }

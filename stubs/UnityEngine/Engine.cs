@@ -77,9 +77,13 @@ namespace UnityEngine
 
 		public static void Reset()
 		{
+			// As when the application quits: every object is destroyed, with its OnDisable and OnDestroy.
 			foreach (GameObject go in gameObjects.ToArray())
 			{
-				go.isDestroyed = true;
+				if (ReferenceEquals(go.transform.parent, null))
+				{
+					DestroyNow(go);
+				}
 			}
 			gameObjects.Clear();
 			behaviours.Clear();
@@ -223,6 +227,7 @@ namespace UnityEngine
 
 			Send("Update");
 			RunInvocationsAndRoutines();
+			ParticleSystem.StepAll(Time.deltaTime);
 			Send("LateUpdate");
 
 			ProcessDestroyQueue();

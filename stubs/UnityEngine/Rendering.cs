@@ -155,6 +155,8 @@ namespace UnityEngine
 		}
 	}
 
+	// Particles are emitted while it plays (emissionRate a second, and by Emit), move by their velocity and die when their lifetime runs out;
+	// a system that does not loop stops emitting after its duration.
 	public class ParticleSystem : Component
 	{
 		public struct Particle
@@ -167,6 +169,8 @@ namespace UnityEngine
 			public Color32 color;
 		}
 
+		static List<ParticleSystem> all = new List<ParticleSystem>();
+
 		public float duration = 5f;
 		public float emissionRate = 10f;
 		public bool enableEmission = true;
@@ -178,7 +182,65 @@ namespace UnityEngine
 		public float playbackSpeed = 1f;
 		private bool playing;
 		private bool paused;
+		private float elapsed;
+		private float toEmit;
 		private List<Particle> particles = new List<Particle>();
+
+		public ParticleSystem()
+		{
+			all.Add(this);
+		}
+
+		internal static void StepAll(float deltaTime)
+		{
+			all.RemoveAll(delegate(ParticleSystem p) { return p.isDestroyed; });
+			foreach (ParticleSystem p in all.ToArray())
+			{
+				if (!p.gameObject.isAsset && p.gameObject.activeInHierarchy)
+				{
+					p.Step(deltaTime * p.playbackSpeed);
+				}
+			}
+		}
+
+		void Step(float deltaTime)
+		{
+			if (paused)
+			{
+				return;
+			}
+			for (int i = particles.Count - 1; i >= 0; i--)
+			{
+				Particle p = particles[i];
+				p.lifetime -= deltaTime;
+				p.position += p.velocity * deltaTime;
+				if (p.lifetime <= 0f)
+				{
+					particles.RemoveAt(i);
+				}
+				else
+				{
+					particles[i] = p;
+				}
+			}
+			if (!playing)
+			{
+				return;
+			}
+			elapsed += deltaTime;
+			bool emitting = loop || elapsed < duration;
+			if (emitting && enableEmission)
+			{
+				toEmit += emissionRate * deltaTime;
+				int count = (int)toEmit;
+				toEmit -= count;
+				Emit(count);
+			}
+			if (!emitting && particles.Count == 0)
+			{
+				playing = false;
+			}
+		}
 
 		public bool isPlaying
 		{
@@ -202,6 +264,10 @@ namespace UnityEngine
 
 		public void Play()
 		{
+			if (!playing)
+			{
+				elapsed = 0f;
+			}
 			playing = true;
 			paused = false;
 		}
@@ -224,6 +290,7 @@ namespace UnityEngine
 
 		public void Simulate(float t)
 		{
+			Step(t);
 		}
 
 		public void Emit(int count)

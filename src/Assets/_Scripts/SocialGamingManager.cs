@@ -31,13 +31,12 @@ public class SocialGamingManager
 		});
 	}
 
+	//	The platform answers whether the score was taken (not while nobody is signed in).
 	public void ReportScore(int score, int leaderboardIndex)
 	{
-		if (!isSignedIn)
+		Social.ReportScore(score, leaderboardIDs[leaderboardIndex], delegate(bool success)
 		{
-			Debug.Log("SocialGamingManager: not signed in; score " + score + " not reported");
-			return;
-		}
-		Social.ReportScore(score, leaderboardIDs[leaderboardIndex], null);
+			Debug.Log("SocialGamingManager: score " + score + (success ? " reported" : " not reported: nobody is signed in"));
+		});
 	}
 }

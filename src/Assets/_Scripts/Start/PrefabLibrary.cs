@@ -40,6 +40,14 @@ public static partial class PrefabLibrary
 		}
 		if (prefab == null)
 		{
+			prefab = BuildPoroPrefab(name);
+		}
+		if (prefab == null)
+		{
+			prefab = BuildChampionPrefab(name);
+		}
+		if (prefab == null)
+		{
 			prefab = BuildBossPrefab(name);
 		}
 		return prefab;
