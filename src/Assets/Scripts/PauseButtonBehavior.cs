@@ -25,7 +25,7 @@ public class PauseButtonBehavior : MonoBehaviour {
 			if(overridePopups || PopupManager.instance.currentPopup == Enums.PopupType.None || PopupManager.instance.currentPopup == Enums.PopupType.Pause) {
 				
 				if(Time.timeScale != 0) {
-					GameManager.instance.currentTimeScale = Time.timeScale;
+					GameManager.instance.currentTimeScale = Time.timeScale / GameManager.instance.gameTimeScale;
 					GameManager.instance.wasSoftPaused = SoftPauseScript.softPaused;
 				}
 				

@@ -17,11 +17,13 @@ public class SaveDataManager : MonoBehaviour
 		mInstance = this;
 	}
 
-	//	Reads the options (the given values stand for those never saved), the achievements and the statistics.
+	//	Reads the options (the given values stand for those never saved), whether the tutorial was seen, the achievements
+	//	and the statistics.
 	public void LoadSaveData(bool musicEnabled, bool soundsEnabled)
 	{
 		OptionsManager.musicEnabled = GetBool(Constants.instance.MUSIC_ENABLED_KEY, musicEnabled);
 		OptionsManager.soundsEnabled = GetBool(Constants.instance.SOUNDS_ENABLED_KEY, soundsEnabled);
+		TutorialSequenceBehavior.instance.hasSeenTutorial = GetBool(Constants.instance.HAS_SEEN_TUTORIAL_KEY, false);
 		AchievementsManager.LoadAchievements();
 		StatisticsManager.InitializeStatistics();
 	}

@@ -137,7 +137,7 @@ public class UrfAnimationController : PlayerAnimationController
             if (!isPunching)
             {
 
-                if (overrideCheck || bodyAnimator.CurrentClip == null || (bodyAnimator.CurrentClip != null && bodyAnimator.CurrentClip.name != ((whimsy.enabled && !overrideWhimsy)? "cupcake_" : string.Empty) + "run_body"))
+                if (overrideCheck || bodyAnimator.CurrentClip == null || (bodyAnimator.CurrentClip != null && bodyAnimator.CurrentClip.name != ((whimsy != null && whimsy.enabled && !overrideWhimsy)? "cupcake_" : string.Empty) + "run_body"))
                 {
                     tk2dSpriteAnimationClip clip = bodyAnimator.GetClipByName("run_body");
                     float fullTime = clip.frames.Length / clip.fps;

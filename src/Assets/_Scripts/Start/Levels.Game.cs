@@ -11,8 +11,93 @@ public static partial class Levels
 	const float LANE_START_X = 1.75f;
 
 	//	The game over popup is not here but with the game screen (BuildGameOver): it must wake before it is shown.
+	//	The victory popup, when the last boss is beaten: a gray overlay, the victory card whose two pieces fly in and meet
+	//	in a flash (their tween's On Finished calls MakeFlash), and the continue button that then rises, which leads to the
+	//	outro comic; the comic closes in on the champion and ends on the results.
 	static void BuildGamePopups(PopupCollection popups, Transform camera)
 	{
+		popups.victoryPopup = Popup("victory popup", camera);
+		Transform victory = popups.victoryPopup.transform;
+		SceneBuilder.Make("sprite", SceneBuilder.Make("overlay panel", victory).transform, typeof(tk2dSprite)).GetComponent<MeshRenderer>().enabled = false;
+
+		VictoryCardBehavior card = SceneBuilder.Make<VictoryCardBehavior>("victory card", SceneBuilder.Make("card panel", victory, typeof(UIPanel)).transform);
+		card.piece1OffScreenPosition1 = new Vector3(-1200f, 0f, 0f);
+		card.piece1CenterPosition = Vector3.zero;
+		card.piece2OffScreenPosition1 = new Vector3(1200f, 0f, 0f);
+		card.piece2CenterPosition = Vector3.zero;
+		card.flavorOffScreenX1 = -1200f;
+		card.timeToDelayEntrance = 0.5f;
+		card.timeToArriveOnScreen = 0.3f;
+		card.flavorTimeToArriveOnScreen = 0.3f;
+		card.timeToStayInMiddle = 1f;
+		TweenPosition piece1 = SceneBuilder.Make("piece 1", card.transform, typeof(tk2dSprite), typeof(TweenPosition)).GetComponent<TweenPosition>();
+		piece1.enabled = false;
+		piece1.onFinished.Add(new EventDelegate(card, "MakeFlash"));
+		SceneBuilder.Make("piece 2", card.transform, typeof(tk2dSprite), typeof(TweenPosition)).GetComponent<TweenPosition>().enabled = false;
+		Tween<TweenPosition>(SceneBuilder.Make("flavor", card.transform, typeof(UILabel), typeof(TweenPosition)));
+
+		GameObject flourish = SceneBuilder.Make("flourish", card.transform, typeof(tk2dSprite), typeof(tk2dSpriteAnimation), typeof(tk2dSpriteAnimator));
+		flourish.GetComponent<MeshRenderer>().enabled = false;
+		tk2dSpriteAnimationClip clip = new tk2dSpriteAnimationClip();
+		clip.name = "victory_flourish";
+		clip.frames = new tk2dSpriteAnimationFrame[8];
+		for (int i = 0; i < clip.frames.Length; i++)
+		{
+			clip.frames[i] = new tk2dSpriteAnimationFrame();
+		}
+		clip.fps = 20f;
+		clip.wrapMode = tk2dSpriteAnimationClip.WrapMode.Once;
+		flourish.GetComponent<tk2dSpriteAnimation>().clips = new tk2dSpriteAnimationClip[] { clip };
+		flourish.GetComponent<tk2dSpriteAnimator>().Library = flourish.GetComponent<tk2dSpriteAnimation>();
+		FadeInOrOutSpriteBehavior flourishFade = flourish.AddComponent<FadeInOrOutSpriteBehavior>();
+		flourishFade.alphaCurve = AnimationCurve.Linear(0f, 0f, 1f, 1f);
+		flourishFade.enabled = false;
+		VictoryFlash(card.transform);
+
+		GameObject continueButton = SceneBuilder.Button("continue button", victory, typeof(TweenPosition), typeof(VictoryContinueButtonBehavior));
+		TweenPosition rise = Tween<TweenPosition>(continueButton);
+		rise.from = new Vector3(0f, -600f, 0f);
+		rise.to = new Vector3(0f, -200f, 0f);
+		continueButton.transform.localPosition = rise.from;
+
+		popups.outroComicPopup = Popup("outro comic popup", camera);
+		OutroComicBehavior outro = popups.outroComicPopup.AddComponent<OutroComicBehavior>();
+		outro.preCircleTime = 1f;
+		outro.initialCircleScaleTime = 0.5f;
+		outro.winkTime = 1f;
+		outro.finalCircleScaleTime = 0.5f;
+		outro.blackScreenTime = 0.5f;
+		outro.enabled = false;
+		SceneBuilder.Make<UISprite>("panel", popups.outroComicPopup.transform);
+		Tween<TweenScale>(SceneBuilder.Make("circle", popups.outroComicPopup.transform, typeof(UISprite), typeof(TweenScale)));
+	}
+
+	//	The flash where the victory card's pieces meet: it turns, grows and fades (PunchEffectBackgroundFlashBehavior).
+	static void VictoryFlash(Transform card)
+	{
+		GameObject flash = SceneBuilder.Make("flash", card, typeof(tk2dSprite), typeof(RotateObjectBehavior), typeof(FadeInOrOutSpriteBehavior), typeof(ScaleSpriteUpOrDownBehavior));
+		flash.GetComponent<MeshRenderer>().enabled = false;
+		flash.GetComponent<RotateObjectBehavior>().rotateZ = true;
+		flash.GetComponent<RotateObjectBehavior>().enabled = false;
+		flash.GetComponent<FadeInOrOutSpriteBehavior>().alphaCurve = AnimationCurve.Linear(0f, 0f, 1f, 1f);
+		flash.GetComponent<FadeInOrOutSpriteBehavior>().enabled = false;
+		flash.GetComponent<ScaleSpriteUpOrDownBehavior>().scaleCurve = AnimationCurve.Linear(0f, 0f, 1f, 1f);
+		flash.GetComponent<ScaleSpriteUpOrDownBehavior>().enabled = false;
+		PunchEffectBackgroundFlashBehavior behaviour = flash.AddComponent<PunchEffectBackgroundFlashBehavior>();
+		behaviour.rotationPerSecond = 90f;
+		behaviour.fadeInEndAlpha = 1f;
+		behaviour.fadeInTime = 0.1f;
+		behaviour.scaleUpStartScale = 0.5f;
+		behaviour.scaleUpEndScale = 1f;
+		behaviour.scaleUpTime = 0.1f;
+		behaviour.timeToDelayFadeOut = 0.2f;
+		behaviour.fadeOutStartAlpha = 1f;
+		behaviour.fadeOutTime = 0.2f;
+		behaviour.timeToDelayScaleDown = 0.2f;
+		behaviour.scaleDownStartScale = 1f;
+		behaviour.scaleDownEndScale = 0.5f;
+		behaviour.scaleDownTime = 0.2f;
+		behaviour.enabled = false;
 	}
 
 	static void BuildGameScreen()
@@ -25,6 +110,14 @@ public static partial class Levels
 		bosses.nextBoss = Enums.BossType.Singed;
 		BuildSpeedManager(managers);
 		managers.AddComponent<PoroManager>();
+		//	The bob that graffiti poros share, and the armor bits' materials that armored poros throw off.
+		GlobalOscillatingMovementBehavior oscillation = managers.AddComponent<GlobalOscillatingMovementBehavior>();
+		oscillation.movementCurve = AnimationCurve.EaseInOut(0f, -1f, 1f, 1f);
+		oscillation.timeToExecuteCurve = 1f;
+		oscillation.yAmountToOscillate = 1f;
+		MaterialManager materials = managers.AddComponent<MaterialManager>();
+		materials.armorBits = new Material();
+		materials.warMageArmorBits = new Material();
 		managers.AddComponent<HealthManager>();
 		managers.AddComponent<TimeManager>().enabled = false;
 		//	Poros saved bring extra lives (Braum instead after two), row clears bring power-ups (poro snax the first two times).
@@ -67,6 +160,9 @@ public static partial class Levels
 		GameObject obj = GameObject.Find("Main Camera");
 		Camera camera = obj.GetComponent<Camera>();
 		camera.orthographicSize = 1f;
+		//	Where it belongs, 0.9 ahead of the player (who starts at x 0): the intro starts it elsewhere and brings it back
+		//	there; a game that starts with a boss (no intro) keeps it there.
+		obj.transform.position = new Vector3(0.9f, 0f, -10f);
 
 		CameraManager cameras = obj.AddComponent<CameraManager>();
 		cameras.main = camera;
@@ -133,13 +229,18 @@ public static partial class Levels
 
 		lanes.summonersRiftInfo = Level(25, plain);
 		lanes.piltoverInfo = Level(25, plain, Enums.SpawnableObjects.WhiteGraffitiPoro, Enums.SpawnableObjects.TanGraffitiPoro, Enums.SpawnableObjects.BrownGraffitiPoro, Enums.SpawnableObjects.ArmorPoro);
-		lanes.gladeInfo = Level(25, plain, Enums.SpawnableObjects.MagePoro, Enums.SpawnableObjects.TreeStumpObstacle, Enums.SpawnableObjects.WhiteMinionPoro);
-		lanes.freljordInfo = Level(25, plain, Enums.SpawnableObjects.ArmorPoro, Enums.SpawnableObjects.IcePillarObstacle, Enums.SpawnableObjects.TanMinionPoro);
+		lanes.gladeInfo = Level(25, plain, Enums.SpawnableObjects.MagePoro, Enums.SpawnableObjects.TreeStumpObstacle, Enums.SpawnableObjects.TrapPoro);
+		//	The jungle's under-construction sign closes lane 1 from the second row cleared until the boss is beaten.
+		lanes.gladeInfo.specialSpawns = new Enums.SpecialSpawnableObjects[] { Enums.SpecialSpawnableObjects.UnderConstructionSign };
+		lanes.gladeInfo.specialSpawnLanes = new int[] { 1 };
+		lanes.gladeInfo.specialSpawnStartRows = new int[] { 2 };
+		lanes.gladeInfo.specialSpawnEndRows = new int[] { -1 };
+		lanes.freljordInfo = Level(25, plain, Enums.SpawnableObjects.ArmorPoro, Enums.SpawnableObjects.IcePillarObstacle, Enums.SpawnableObjects.FatPoro);
 		lanes.bandleCityInfo = Level(25, plain, Enums.SpawnableObjects.TrapPoro, Enums.SpawnableObjects.YordleSnapTrapObstacle, Enums.SpawnableObjects.MagePoro);
 		lanes.bilgewaterInfo = Level(25, plain, Enums.SpawnableObjects.PiratePoro, Enums.SpawnableObjects.FirePoro, Enums.SpawnableObjects.BoulderObstacle);
-		lanes.zaunInfo = Level(25, plain, Enums.SpawnableObjects.PoisonPoro, Enums.SpawnableObjects.MudObstacle, Enums.SpawnableObjects.BrownMinionPoro);
+		lanes.zaunInfo = Level(25, plain, Enums.SpawnableObjects.PoisonPoro, Enums.SpawnableObjects.MudObstacle, Enums.SpawnableObjects.TrapPoro);
 		lanes.voidInfo = Level(25, plain, Enums.SpawnableObjects.GhostPoro, Enums.SpawnableObjects.WarMagePoro, Enums.SpawnableObjects.FatPoro);
-		lanes.twistedTreelineInfo = Level(25, plain, Enums.SpawnableObjects.GhostPoro, Enums.SpawnableObjects.TreeStumpObstacle, Enums.SpawnableObjects.MinionInAPoroSuit);
+		lanes.twistedTreelineInfo = Level(25, plain, Enums.SpawnableObjects.GhostPoro, Enums.SpawnableObjects.TreeStumpObstacle, Enums.SpawnableObjects.FatPoro);
 		lanes.noxusInfo = Level(25, plain, Enums.SpawnableObjects.FirePoro, Enums.SpawnableObjects.ArmorPoro, Enums.SpawnableObjects.WarMagePoro);
 		lanes.shurimaInfo = Level(25, plain, Enums.SpawnableObjects.FatPoro, Enums.SpawnableObjects.BoulderObstacle, Enums.SpawnableObjects.PoisonPoro);
 
@@ -153,7 +254,9 @@ public static partial class Levels
 		lanes.velkozInfo = Boss(plain);
 		lanes.annieInfo = Boss(plain);
 		lanes.katarinaInfo = Boss(plain);
-		lanes.baronNashorInfo = Boss(plain);
+		//	The minions belong to Baron Nashor's fight: punched back into him, they hurt him.
+		lanes.baronNashorInfo = Boss(new Enums.SpawnableObjects[] { W, Enums.SpawnableObjects.WhiteMinionPoro, T, Enums.SpawnableObjects.TanMinionPoro, B,
+			Enums.SpawnableObjects.MinionInAPoroSuit, Enums.SpawnableObjects.BrownMinionPoro, W, T, B });
 	}
 
 	static LaneTypeList Types(Enums.SpawnableObjects[] types)
@@ -308,13 +411,13 @@ public static partial class Levels
 		//	On a phone: pressing above or below the player moves him that way.
 		SceneBuilder.Make("touch area", SceneBuilder.Make("mobile panels", left).transform, typeof(BoxCollider), typeof(MoveOnPress));
 		TutorialLabel(left);
-		Tween<TweenAlpha>(SceneBuilder.Make("keys", left, typeof(UISprite), typeof(TweenAlpha)));
+		Hidden(SceneBuilder.Make("keys", left, typeof(UISprite), typeof(TweenAlpha)));
 
 		TutorialLabel(SceneBuilder.Make("middle tutorial panel", controls).transform);
 
 		Transform right = SceneBuilder.Make("right panel", controls).transform;
 		SceneBuilder.Make("grab hemisphere", right, typeof(BoxCollider), typeof(GrabHemisphereClickScript));
-		Tween<TweenAlpha>(SceneBuilder.Make("space bar", right, typeof(UISprite), typeof(TweenAlpha)));
+		Hidden(SceneBuilder.Make("space bar", right, typeof(UISprite), typeof(TweenAlpha)));
 		TutorialLabel(right);
 
 		TutorialLabel(SceneBuilder.Make("end tutorial panel", controls).transform);
@@ -333,22 +436,29 @@ public static partial class Levels
 		arrows.enabled = false;
 	}
 
-	//	A half of the screen that moves the player up or down while pressed; ControlsManager turns it on.
+	//	A half of the screen that moves the player up or down while pressed. On in the scene: its OnLevelWasLoaded registers
+	//	its update itself, so turning it on again (ControlsManager does) must not be a second OnEnable.
 	static void Hemisphere(string name, Transform web, bool isUp, float y)
 	{
 		Transform panel = SceneBuilder.Make(name + " panel", web).transform;
 		GameObject hemisphere = SceneBuilder.Make(name + " hemisphere", panel, typeof(BoxCollider), typeof(PressingHemisphereClickScript));
 		hemisphere.transform.localPosition = new Vector3(-0.75f, y, 0f);
 		hemisphere.GetComponent<PressingHemisphereClickScript>().isUp = isUp;
-		hemisphere.GetComponent<PressingHemisphereClickScript>().enabled = false;
 	}
 
 	//	A tutorial label: it fades in and out (TweenAlpha), its text in "text".
 	static void TutorialLabel(Transform panel)
 	{
 		GameObject label = SceneBuilder.Make("tutorial label", panel, typeof(UISprite), typeof(TweenAlpha));
-		Tween<TweenAlpha>(label).from = 0f;
+		Hidden(label);
 		SceneBuilder.Label("text", label.transform, "");
+	}
+
+	//	A picture of the tutorial, unseen until the tutorial fades it in (its TweenAlpha forward) and out (reverse).
+	static void Hidden(GameObject obj)
+	{
+		Tween<TweenAlpha>(obj).from = 0f;
+		obj.GetComponent<UISprite>().alpha = 0f;
 	}
 
 	//	A tween that waits to be played, going from its from to its to in half a second.

@@ -53,6 +53,7 @@ public static partial class Levels
 
 		BuildMenuPopups(popups, camera);
 		BuildGamePopups(popups, camera);
+		BuildPausePopups(popups, camera);
 		BuildAchievementsPopup(popups, camera);
 	}
 

@@ -123,7 +123,7 @@ public static partial class PrefabLibrary
 		manager.timeBeforeFatPoro = 1.5f;
 		manager.timeBeforeEventHorizon = 1.5f;
 		manager.timeBeforePrimordialBurst = 1.5f;
-		manager.numPorosToGrabPerPhase = new int[] { 3, 3, 3 };
+		manager.numPorosToGrabPerPhase = new int[] { 2, 2, 2 };
 		manager.phases = new VeigarActionPhase[]
 		{
 			VeigarPhase(Enums.VeigarActions.SummonPoros, Enums.VeigarActions.PrimordialBurst, Enums.VeigarActions.FatPoro),
@@ -174,7 +174,8 @@ public static partial class PrefabLibrary
 		punched.timeToReachZeroSpeed = 0.5f;
 		Add<VeigarBlinkAndDestroyBehavior>(veigar, false).timeToBlinkFor = 1.5f;
 
-		veigar.AddComponent<VeigarAnimationController>();
+		//	Off until the spawn has placed him: turning it on starts his entrance (and stops his lane movement).
+		Add<VeigarAnimationController>(veigar, false);
 		veigar.SetActive(false);
 		return veigar;
 	}

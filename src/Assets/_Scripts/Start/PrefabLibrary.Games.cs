@@ -160,7 +160,14 @@ public static partial class PrefabLibrary
 		{
 			clips.Add(Clip(t + "_toss", 6, 20f, false));
 			clips.Add(Clip(t + "_uppercut", 6, 20f, false));
-			clips.Add(Clip(t + "_uppercut_end", 6, 20f, false));
+			clips.Add(Clip(t + "_uppercut_end", 8, 20f, false));
+		}
+		//	The boss uppercut's end names its sprites: PunchEffectBackgroundManager closes a beaten boss's background (and
+		//	counts the boss beaten) once the seventh, "uppercut-07", shows.
+		tk2dSpriteAnimationClip uppercutEnd = clips[clips.Count - 1];
+		for (int i = 0; i < uppercutEnd.frames.Length; i++)
+		{
+			uppercutEnd.frames[i].spriteName = "blitz-boss-uppercut-0" + (i + 1);
 		}
 		clips.Add(Clip("freezing_body", 6, 20f, false));
 		clips.Add(Clip("freezing_body_behind", 6, 20f, false));
@@ -248,6 +255,8 @@ public static partial class PrefabLibrary
 		Box(SceneBuilder.Make("obstacle hit box", player.transform), new Vector3(0.05f, 0f, 0f), 0.12f, 0.08f);
 		Box(SceneBuilder.Make("ground obstacle hit box", player.transform), new Vector3(0.05f, -0.05f, 0f), 0.12f, 0.04f);
 		Box(SceneBuilder.Make("projectile hit box", player.transform), new Vector3(0f, 0.1f, 0f), 0.15f, 0.25f);
+		//	What Singed's poison trail meets: his feet.
+		Box(SceneBuilder.Make("poison trail hit box", player.transform), new Vector3(0.05f, -0.03f, 0f), 0.12f, 0.04f);
 
 		PunchEffectBackground(player.transform);
 		PowerupWave(player.transform);
@@ -812,7 +821,15 @@ public static partial class PrefabLibrary
 		title.flavorTimeToArriveOnScreen = 0.3f;
 		title.timeToStayInMiddle = 1.5f;
 		title.timeToLeaveMiddle = 0.3f;
-		Add<GangplankTitleCardBehavior>(card, false);
+		//	NGUI's On Finished of the tweens that bring the pieces in and take them out: the flash when they meet, the fight
+		//	when they have left (each method does its part only while its card is on, or only once it is off).
+		TweenPosition pieceTween = card.transform.Find("piece 1").GetComponent<TweenPosition>();
+		pieceTween.onFinished.Add(new EventDelegate(title, "MakeFlash"));
+		pieceTween.onFinished.Add(new EventDelegate(title, "StartFight"));
+		GangplankTitleCardBehavior gangplankTitle = Add<GangplankTitleCardBehavior>(card, false);
+		TweenRotation cardTween = gangplankCard.GetComponent<TweenRotation>();
+		cardTween.onFinished.Add(new EventDelegate(gangplankTitle, "MakeFlash"));
+		cardTween.onFinished.Add(new EventDelegate(gangplankTitle, "StartFight"));
 		return card;
 	}
 

@@ -59,11 +59,19 @@ public static partial class PrefabLibrary
 		{
 			return Asset("UniversalManagers", delegate
 			{
-				return SceneBuilder.Make("UniversalManagers", null,
+				GameObject managers = SceneBuilder.Make("UniversalManagers", null,
 					typeof(SoftPauseScript), typeof(EventManager), typeof(PrefabManager), typeof(BPRSoundManager),
 					typeof(SaveDataManager), typeof(ScreenManager), typeof(AnalyticsManager), typeof(PopupManager), typeof(NotificationsManager),
 					typeof(ChampionManager), typeof(UpgradeManager), typeof(CurrencyManager), typeof(AddGoldOnKeyPressScript),
 					typeof(TutorialSequenceBehavior));
+				//	Each step of the tutorial stays at least 1.5 s; its end 2 s, then "Ready?" 1 s and "Go!" half a second.
+				TutorialSequenceBehavior tutorial = managers.GetComponent<TutorialSequenceBehavior>();
+				tutorial.minimumTutorialTime = 1.5f;
+				tutorial.timeAfterTutorialToStart = 0.5f;
+				tutorial.timeToDisplayEnd = 2f;
+				tutorial.timeToDisplayReady = 1f;
+				tutorial.timeToDisplayGo = 0.5f;
+				return managers;
 			});
 		}
 	}

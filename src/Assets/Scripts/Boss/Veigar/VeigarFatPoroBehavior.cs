@@ -88,7 +88,7 @@ public class VeigarFatPoroBehavior : MonoBehaviour {
 
     private void ChangeLane(GameObject e)
     {
-        if (!VeigarBossManager.instance.isBeingHit && VeigarBossManager.instance.nextAction == Enums.VeigarActions.FatPoro)
+        if (!VeigarBossManager.instance.isBeingHit && VeigarBossManager.instance.nextAction == Enums.VeigarActions.None)
         {
             laneMovement.OnArrival -= ChangeLane;
             laneMovement.overrideJump = true;

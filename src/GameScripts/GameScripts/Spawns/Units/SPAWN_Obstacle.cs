@@ -24,6 +24,25 @@ public class ObstacleSpawn : SpawnBehavior
 		isSpawning = true;
 		string text = "yordleSnapTrap";
 		string text2 = "snap_trap_open";
+		switch (obstacleType)
+		{
+		case Enums.ObstacleType.Mud:
+			text = "mud";
+			text2 = string.Empty;
+			break;
+		case Enums.ObstacleType.Boulder:
+			text = "boulder";
+			text2 = "boulder_roll";
+			break;
+		case Enums.ObstacleType.TreeStump:
+			text = "treeStump";
+			text2 = "stump_idle";
+			break;
+		case Enums.ObstacleType.IcePillar:
+			text = "icePillar";
+			text2 = "ice_idle";
+			break;
+		}
 		pool = PrefabManager.instance.ObjectPool(text);
 		if (pool != null)
 		{

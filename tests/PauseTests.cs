@@ -1,0 +1,154 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+//	Pausing a run, from the program's start: P (or the pause button) stops everything and shows the pause popup;
+//	pausing again counts down 3, 2, 1, "Go!" before play goes on; the application going to the background pauses and
+//	saves; the slow-down slider's speed is applied when play resumes.
+public class PauseTests
+{
+	static void Click(string name)
+	{
+		GameObject button = GameObject.Find(name);
+		Assert.NotNull(button);
+		button.SendMessage("OnPress", true);
+		button.SendMessage("OnPress", false);
+		button.SendMessage("OnClick");
+		Engine.Frame();
+	}
+
+	static void Press(KeyCode key)
+	{
+		Input.PressKey(key);
+		Engine.Frame();
+	}
+
+	//	The title's play button, the intro comic, then the game screen with the tutorial marked seen; returns once the
+	//	lanes let their poros go.
+	static void StartRun()
+	{
+		Game.ToTitleScreen();
+		Click("play button");
+		Assert.True(Game.RunUntil(delegate { return Application.loadedLevel == Constants.instance.INTRO_COMIC_SCREEN_INDEX && !ScreenManager.instance.isChangingScreens; }, 5f));
+		for (int i = 0; i < 6; i++)
+		{
+			Click("panel");
+		}
+		Assert.True(Game.RunUntil(delegate { return Application.loadedLevel == Constants.instance.GAME_SCREEN_INDEX; }, 5f));
+		TutorialSequenceBehavior.instance.hasSeenTutorial = true;
+		StartingGameInfoManager.shouldDisplayTutorialAgain = false;
+		Assert.True(Game.RunUntil(delegate { return IntroSequencePoroBehavior.instance.enabled; }, 10f));
+		Engine.RunFrames(60);
+	}
+
+	//	Where Blitzcrank, the camera, Baron Nashor and every poro in the lanes are.
+	static List<Vector3> Positions()
+	{
+		List<Vector3> positions = new List<Vector3>();
+		positions.Add(ChampionManager.instance.playerTransform.position);
+		positions.Add(Camera.main.transform.position);
+		positions.Add(GameManager.instance.baronNashor.transform.position);
+		foreach (SpawnManager spawn in LaneManager.instance.spawns)
+		{
+			foreach (GameObject obj in spawn.laneContents)
+			{
+				positions.Add(obj.transform.position);
+			}
+		}
+		return positions;
+	}
+
+	static string Countdown()
+	{
+		return GameObject.Find("UI Root/Camera/resume countdown popup/countdown").GetComponent<UILabel>().text;
+	}
+
+	static bool Resumed()
+	{
+		return PopupManager.instance.currentPopup == Enums.PopupType.None;
+	}
+
+	[Fact]
+	public void PPausesTheRunAndPausingAgainCountsDownBeforePlayGoesOn()
+	{
+		StartRun();
+		Press(KeyCode.P);
+		Engine.Frame();
+		Assert.Equal(Enums.PopupType.Pause, PopupManager.instance.currentPopup);
+		Assert.NotNull(GameObject.Find("UI Root/Camera/pause popup/resume button"));
+		Assert.Null(GameObject.Find("UI Root/Camera/pause popup/leaderboards button"));
+
+		List<Vector3> paused = Positions();
+		float time = Time.time;
+		Engine.RunFrames(180);
+		Assert.Equal(paused, Positions());
+		Assert.Equal(time, Time.time);
+
+		//	The pause button, pressed again, starts the countdown; the run stays still through it.
+		Click("pause button");
+		Engine.Frame();
+		Assert.Null(GameObject.Find("UI Root/Camera/pause popup"));
+		Assert.Equal("3", Countdown());
+		Assert.True(Game.RunUntil(delegate { return Countdown() == "2"; }, 1.5f));
+		Assert.True(Game.RunUntil(delegate { return Countdown() == "1"; }, 1.5f));
+		Assert.True(Game.RunUntil(delegate { return Countdown() == "Go!"; }, 1.5f));
+		Assert.Equal(paused, Positions());
+		Assert.True(Game.RunUntil(Resumed, 1f));
+		Assert.Null(GameObject.Find("UI Root/Camera/resume countdown popup"));
+
+		Engine.RunFrames(30);
+		Assert.Equal(1f, Time.timeScale);
+		Assert.False(SoftPauseScript.softPaused);
+		Assert.True(Time.time > time);
+		Assert.NotEqual(paused[1], Positions()[1]);
+	}
+
+	//	Losing the focus pauses and saves what was not yet saved; a pause from the background during the countdown
+	//	goes back to the pause popup instead of resuming.
+	[Fact]
+	public void GoingToTheBackgroundPausesAndSavesAndStopsAResumingCountdown()
+	{
+		StartRun();
+		SaveDataManager.instance.SetInt("unsavedBeforePause", 7);
+		Engine.SendToAll("OnApplicationFocus", false);
+		Engine.Frame();
+		Assert.Equal(Enums.PopupType.Pause, PopupManager.instance.currentPopup);
+		Assert.Equal(0f, Time.timeScale);
+		PlayerPrefs.Reload();
+		Assert.Equal(7, PlayerPrefs.GetInt("unsavedBeforePause", 0));
+
+		Press(KeyCode.P);
+		Engine.RunFrames(30);
+		Assert.Equal("3", Countdown());
+		Engine.SendToAll("OnApplicationPause", true);
+		Engine.Frame();
+		Assert.Equal(Enums.PopupType.Pause, PopupManager.instance.currentPopup);
+		Engine.RunFrames(300);
+		Assert.Equal(Enums.PopupType.Pause, PopupManager.instance.currentPopup);
+		Assert.Equal(0f, Time.timeScale);
+		Assert.True(SoftPauseScript.softPaused);
+	}
+
+	//	The slider sets the game's speed while paused; play resumes at that speed, and at the same speed after every
+	//	later pause.
+	[Fact]
+	public void TheSlowDownSliderSetsTheSpeedPlayResumesAtAndKeeps()
+	{
+		StartRun();
+		for (int i = 0; i < 3; i++)
+		{
+			Press(KeyCode.P);
+			Engine.Frame();
+			if (i == 0)
+			{
+				//	As NGUI's On Value Change would, once the slider is dragged to half.
+				GameObject slider = GameObject.Find("UI Root/Camera/pause popup/slow down slider");
+				slider.GetComponent<UISlider>().value = 0.5f;
+				slider.SendMessage("UpdateValue");
+			}
+			Press(KeyCode.P);
+			Assert.True(Game.RunUntil(Resumed, 5f));
+			Assert.Equal(0.5f, Time.timeScale);
+		}
+	}
+}
