@@ -188,4 +188,22 @@ public class MenuTests
 			DebugData.IsInfiniteModeUnlocked = false;
 		}
 	}
+
+	[Fact]
+	public void OnceTheTutorialIsSeenTheChampionsButtonTakesThePlaceOfPlayAndLeadsToTheSetupScreen()
+	{
+		Game.ToTitleScreen();
+		Assert.NotNull(GameObject.Find("play button"));
+		Assert.Null(GameObject.Find("champions button"));
+		TutorialSequenceBehavior.instance.hasSeenTutorial = true;
+		SaveDataManager.instance.Save();
+
+		PlayerPrefs.Reload();
+		Engine.Start(Levels.Build);
+		Assert.True(Game.RunUntil(delegate { return OnLevel(Constants.instance.TITLE_SCREEN_INDEX); }, 20f));
+		Assert.Null(GameObject.Find("play button"));
+		Click("champions button");
+		Assert.True(Game.RunUntil(delegate { return OnLevel(Constants.instance.SETUP_SCREEN_INDEX); }, 5f));
+		Assert.False(StartingGameInfoManager.isInfiniteMode);
+	}
 }

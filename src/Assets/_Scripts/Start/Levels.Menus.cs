@@ -76,7 +76,7 @@ public static partial class Levels
 		SceneBuilder.Button("options button", title, typeof(TitleScreenOptionsButtonBehavior));
 		SceneBuilder.Button("legal button", title, typeof(TitleScreenLegalButtonBehavior));
 		SceneBuilder.Button("achievements button", title, typeof(AchievementsButtonBehavior));
-		SceneBuilder.Button("champions button", title, typeof(ChampionsButtonBehavior));
+		LocalizedLabel("text", SceneBuilder.Button("champions button", title, typeof(ChampionsButtonBehavior)).transform, "titlescreen play");
 		SceneBuilder.Button("debug button", title, typeof(TitleScreenDebugButtonBehavior));
 	}
 
