@@ -64,10 +64,12 @@ public class ChampionTests
 		Assert.Same(Player.gameObject, PlayerAnimationController.instance.gameObject);
 	}
 
-	static void Unlock()
+	//	The debug panel's switches and the game's mode are static: the next test starts as a new program would.
+	static void Relock()
 	{
 		DebugData.IsInfiniteModeUnlocked = false;
 		DebugData.AreChampsUnlocked = false;
+		StartingGameInfoManager.isInfiniteMode = false;
 	}
 
 	static Transform Player
@@ -120,7 +122,7 @@ public class ChampionTests
 		}
 		finally
 		{
-			Unlock();
+			Relock();
 		}
 	}
 
@@ -151,7 +153,7 @@ public class ChampionTests
 		}
 		finally
 		{
-			Unlock();
+			Relock();
 		}
 	}
 
@@ -181,7 +183,7 @@ public class ChampionTests
 		}
 		finally
 		{
-			Unlock();
+			Relock();
 		}
 	}
 
@@ -206,7 +208,7 @@ public class ChampionTests
 		}
 		finally
 		{
-			Unlock();
+			Relock();
 		}
 	}
 
@@ -229,7 +231,7 @@ public class ChampionTests
 		}
 		finally
 		{
-			Unlock();
+			Relock();
 		}
 	}
 }

@@ -1,16 +1,46 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 
 //	Starts the game as the host does, from level 0, with save data of its own.
 static class Game
 {
+	static Dictionary<FieldInfo, object> firstStatics;
+
 	public static void Start()
 	{
 		Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "bpr-tests-" + Guid.NewGuid().ToString("N"));
+		Restart();
+	}
+
+	//	The program starts again on the same save: a new program has the game's static values as they first were.
+	public static void Restart()
+	{
+		if (firstStatics == null)
+		{
+			firstStatics = new Dictionary<FieldInfo, object>();
+			foreach (Type type in typeof(Levels).Assembly.GetTypes())
+			{
+				if (type.ContainsGenericParameters)
+				{
+					continue;
+				}
+				foreach (FieldInfo f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				{
+					if (!f.IsLiteral && !f.IsInitOnly && (f.FieldType.IsPrimitive || f.FieldType.IsEnum || f.FieldType == typeof(string)))
+					{
+						firstStatics[f] = f.GetValue(null);
+					}
+				}
+			}
+		}
+		foreach (KeyValuePair<FieldInfo, object> pair in firstStatics)
+		{
+			pair.Key.SetValue(null, pair.Value);
+		}
 		PlayerPrefs.Reload();
-		//	A new program starts unpaused, whatever the last game left.
-		SoftPauseScript.softPaused = false;
 		Engine.Start(Levels.Build);
 	}
 

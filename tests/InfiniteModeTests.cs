@@ -140,9 +140,7 @@ public class InfiniteModeTests
 			StatisticsManager.SaveStatistics();
 			SaveDataManager.instance.Save();
 
-			PlayerPrefs.Reload();
-			SoftPauseScript.softPaused = false;
-			Engine.Start(Levels.Build);
+			Game.Restart();
 			Assert.True(Game.RunUntil(delegate { return OnLevel(Constants.instance.TITLE_SCREEN_INDEX); }, 20f));
 			Assert.False(GameObject.Find("infinite mode button").GetComponent<TitleScreenInfiniteModeButtonBehavior>().locked);
 			Click("infinite mode button");

@@ -198,8 +198,7 @@ public class MenuTests
 		TutorialSequenceBehavior.instance.hasSeenTutorial = true;
 		SaveDataManager.instance.Save();
 
-		PlayerPrefs.Reload();
-		Engine.Start(Levels.Build);
+		Game.Restart();
 		Assert.True(Game.RunUntil(delegate { return OnLevel(Constants.instance.TITLE_SCREEN_INDEX); }, 20f));
 		Assert.Null(GameObject.Find("play button"));
 		Click("champions button");

@@ -40,15 +40,6 @@ public class RunTests
 		Assert.True(Game.RunUntil(delegate { return IntroSequencePoroBehavior.instance.enabled; }, 10f));
 	}
 
-	//	The program starts again on the same save (a new program: unpaused, and no game to start from).
-	static void Restart()
-	{
-		PlayerPrefs.Reload();
-		SoftPauseScript.softPaused = false;
-		StartingGameInfoManager.isInfiniteMode = false;
-		StartingGameInfoManager.startingSummonBoss = false;
-		Engine.Start(Levels.Build);
-	}
 
 	static Transform Player
 	{
@@ -209,7 +200,7 @@ public class RunTests
 		Assert.Equal(gold.ToString(), results.transform.Find("top bar/total gold/label").GetComponent<UILabel>().text);
 		Assert.True(GameObject.Find("Game Screen UI/game over popup/poro panel").transform.childCount > 3);
 
-		Restart();
+		Game.Restart();
 		Assert.True(Game.RunUntil(delegate { return OnLevel(Constants.instance.TITLE_SCREEN_INDEX); }, 20f));
 		Engine.Frame();
 		Assert.Equal(gold, CurrencyManager.instance.totalGold);
@@ -253,7 +244,7 @@ public class RunTests
 			PlayInfiniteRun(2);
 			Assert.Equal(2, PlayerPrefs.GetInt(Constants.instance.HIGH_SCORE_KEY, 0));
 
-			Restart();
+			Game.Restart();
 			PlayInfiniteRun(1);
 			Assert.Equal(2, PoroManager.instance.highScore);
 			Assert.Equal(2, PlayerPrefs.GetInt(Constants.instance.HIGH_SCORE_KEY, 0));

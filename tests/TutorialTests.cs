@@ -122,9 +122,7 @@ public class TutorialTests
 			Tutorial.hasSeenTutorial = true;
 			SaveDataManager.instance.Save();
 
-			PlayerPrefs.Reload();
-			SoftPauseScript.softPaused = false;
-			Engine.Start(Levels.Build);
+			Game.Restart();
 			Engine.Frame();
 			Click("unlock infinite mode toggle");
 			Assert.True(Game.RunUntil(delegate { return OnLevel(Constants.instance.TITLE_SCREEN_INDEX); }, 20f));

@@ -557,7 +557,14 @@ public class PlayerAnimationController : MonoBehaviour
 						LissandraAnimationController.instance.PlayPunchedAnimation();
 						break;
 					case Enums.BossType.Lulu:
-						LuluAnimationController.instance.PlayPunchedAnimation();
+						if(objectsBeingPunched != null)
+						{
+							PixAnimationController.instance.PlayPunchedAnimation();
+						}
+						else
+						{
+							LuluAnimationController.instance.PlayPunchedAnimation();
+						}
 						break;
 					case Enums.BossType.Annie:
 						if(!AnnieBossManager.instance.phases[AnnieBossManager.instance.currentPhase - 1].Contains(Enums.AnnieActions.TibbersBack))

@@ -51,6 +51,7 @@ public class ScreenManager : MonoBehaviour
 		previousLevelIndex = currentLevelIndex;
 		currentLevelIndex = nextLevelIndex;
 		Time.timeScale = 1f;
+		SoftPauseScript.softPaused = false;
 		Application.LoadLevel(nextLevelIndex);
 	}
 

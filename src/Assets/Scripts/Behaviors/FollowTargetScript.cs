@@ -1,7 +1,7 @@
 using UnityEngine;
 
-//	Keeps its object at its target's position plus the offset it had from the target when it was enabled,
-//	on the axes it follows.
+//	Moves its object along with its target, on the axes it follows: by as much as the target moved since the last frame
+//	(an object that does not move itself keeps the offset it had from the target when it was enabled).
 public class FollowTargetScript : MonoBehaviour
 {
 	public Transform target;
@@ -14,7 +14,7 @@ public class FollowTargetScript : MonoBehaviour
 
 	private Transform myTransform;
 
-	private Vector3 offset;
+	private Vector3 lastTargetPosition;
 
 	private void Awake()
 	{
@@ -25,7 +25,7 @@ public class FollowTargetScript : MonoBehaviour
 	{
 		if (target != null)
 		{
-			offset = myTransform.position - target.position;
+			lastTargetPosition = target.position;
 		}
 		SoftPauseScript.instance.AddToHandler(Enums.UpdateType.LateSoftUpdate, SoftUpdate);
 		SoftPauseScript.instance.AddToHandler(Enums.UpdateType.LateSoftPause, SoftUpdate);
@@ -43,7 +43,8 @@ public class FollowTargetScript : MonoBehaviour
 		{
 			return;
 		}
-		Vector3 position = target.position + offset;
+		Vector3 position = myTransform.position + (target.position - lastTargetPosition);
+		lastTargetPosition = target.position;
 		myTransform.position = new Vector3(followX ? position.x : myTransform.position.x, followY ? position.y : myTransform.position.y, followZ ? position.z : myTransform.position.z);
 	}
 }

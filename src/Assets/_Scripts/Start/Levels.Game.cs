@@ -198,6 +198,14 @@ public static partial class Levels
 		{
 			lanes.lanes[i] = SceneBuilder.Make("lane " + i, root.transform);
 			lanes.lanes[i].transform.localPosition = new Vector3(0f, LaneHeights[i], 0f);
+			if (i >= 1 && i <= Constants.instance.NUM_LANES)
+			{
+				//	The ground of a played lane, across the screen: Gangplank's cannonballs land on it.
+				GameObject ground = SceneBuilder.Make("lane " + i + " trigger ground", lanes.lanes[i].transform, typeof(BoxCollider));
+				ground.transform.localPosition = new Vector3(-LANE_START_X, 0f, 0f);
+				ground.GetComponent<BoxCollider>().isTrigger = true;
+				ground.GetComponent<BoxCollider>().size = new Vector3(6f, 0.04f, 1f);
+			}
 
 			GameObject spawn = SceneBuilder.Make("Spawn" + i, root.transform,
 				typeof(SpawnManager), typeof(PoroSpawn), typeof(ObstacleSpawn), typeof(MinionInPoroSuitSpawn),
@@ -229,7 +237,7 @@ public static partial class Levels
 
 		lanes.summonersRiftInfo = Level(25, plain);
 		lanes.piltoverInfo = Level(25, plain, Enums.SpawnableObjects.WhiteGraffitiPoro, Enums.SpawnableObjects.TanGraffitiPoro, Enums.SpawnableObjects.BrownGraffitiPoro, Enums.SpawnableObjects.ArmorPoro);
-		lanes.gladeInfo = Level(25, plain, Enums.SpawnableObjects.MagePoro, Enums.SpawnableObjects.TreeStumpObstacle, Enums.SpawnableObjects.TrapPoro);
+		lanes.gladeInfo = Level(25, plain, Enums.SpawnableObjects.MagePoro, Enums.SpawnableObjects.TreeStumpObstacle, Enums.SpawnableObjects.GhostPoro);
 		//	The jungle's under-construction sign closes lane 1 from the second row cleared until the boss is beaten.
 		lanes.gladeInfo.specialSpawns = new Enums.SpecialSpawnableObjects[] { Enums.SpecialSpawnableObjects.UnderConstructionSign };
 		lanes.gladeInfo.specialSpawnLanes = new int[] { 1 };
@@ -238,22 +246,24 @@ public static partial class Levels
 		lanes.freljordInfo = Level(25, plain, Enums.SpawnableObjects.ArmorPoro, Enums.SpawnableObjects.IcePillarObstacle, Enums.SpawnableObjects.FatPoro);
 		lanes.bandleCityInfo = Level(25, plain, Enums.SpawnableObjects.TrapPoro, Enums.SpawnableObjects.YordleSnapTrapObstacle, Enums.SpawnableObjects.MagePoro);
 		lanes.bilgewaterInfo = Level(25, plain, Enums.SpawnableObjects.PiratePoro, Enums.SpawnableObjects.FirePoro, Enums.SpawnableObjects.BoulderObstacle);
-		lanes.zaunInfo = Level(25, plain, Enums.SpawnableObjects.PoisonPoro, Enums.SpawnableObjects.MudObstacle, Enums.SpawnableObjects.TrapPoro);
+		lanes.zaunInfo = Level(25, plain, Enums.SpawnableObjects.PoisonPoro, Enums.SpawnableObjects.MudObstacle, Enums.SpawnableObjects.FatPoro);
 		lanes.voidInfo = Level(25, plain, Enums.SpawnableObjects.GhostPoro, Enums.SpawnableObjects.WarMagePoro, Enums.SpawnableObjects.FatPoro);
 		lanes.twistedTreelineInfo = Level(25, plain, Enums.SpawnableObjects.GhostPoro, Enums.SpawnableObjects.TreeStumpObstacle, Enums.SpawnableObjects.FatPoro);
 		lanes.noxusInfo = Level(25, plain, Enums.SpawnableObjects.FirePoro, Enums.SpawnableObjects.ArmorPoro, Enums.SpawnableObjects.WarMagePoro);
 		lanes.shurimaInfo = Level(25, plain, Enums.SpawnableObjects.FatPoro, Enums.SpawnableObjects.BoulderObstacle, Enums.SpawnableObjects.PoisonPoro);
 
-		lanes.singedInfo = Boss(plain);
-		lanes.jinxInfo = Boss(plain);
-		lanes.luluInfo = Boss(plain);
-		lanes.lissandraInfo = Boss(plain);
-		lanes.veigarInfo = Boss(plain);
-		lanes.gangplankInfo = Boss(plain);
-		lanes.twitchInfo = Boss(plain);
-		lanes.velkozInfo = Boss(plain);
-		lanes.annieInfo = Boss(plain);
-		lanes.katarinaInfo = Boss(plain);
+		//	A boss fight sends the slower poros (longest on the screen): the player has the boss to mind.
+		Enums.SpawnableObjects[] slow = { B, T, B, B, T, B, B, T, B, B };
+		lanes.singedInfo = Boss(slow);
+		lanes.jinxInfo = Boss(slow);
+		lanes.luluInfo = Boss(slow);
+		lanes.lissandraInfo = Boss(slow);
+		lanes.veigarInfo = Boss(slow);
+		lanes.gangplankInfo = Boss(slow);
+		lanes.twitchInfo = Boss(slow);
+		lanes.velkozInfo = Boss(slow);
+		lanes.annieInfo = Boss(slow);
+		lanes.katarinaInfo = Boss(slow);
 		//	The minions belong to Baron Nashor's fight: punched back into him, they hurt him.
 		lanes.baronNashorInfo = Boss(new Enums.SpawnableObjects[] { W, Enums.SpawnableObjects.WhiteMinionPoro, T, Enums.SpawnableObjects.TanMinionPoro, B,
 			Enums.SpawnableObjects.MinionInAPoroSuit, Enums.SpawnableObjects.BrownMinionPoro, W, T, B });
@@ -289,7 +299,7 @@ public static partial class Levels
 		return info;
 	}
 
-	//	Every area speeds up from 1 to 2 units a second over its first 50 rows.
+	//	Every area speeds up from 1 to 1.5 units a second over its first 50 rows; a boss fight runs at the end speed.
 	static void BuildSpeedManager(GameObject managers)
 	{
 		SpeedManager speed = managers.AddComponent<SpeedManager>();
@@ -312,7 +322,7 @@ public static partial class Levels
 			speed.twistedTreelineBaseSpeed = speed.noxusBaseSpeed = speed.shurimaBaseSpeed = speed.infiniteModeBaseSpeed = 1f;
 		speed.summonersRiftEndSpeed = speed.piltoverEndSpeed = speed.gladeEndSpeed = speed.freljordEndSpeed =
 			speed.bandleCityEndSpeed = speed.bilgewaterEndSpeed = speed.zaunEndSpeed = speed.voidEndSpeed =
-			speed.twistedTreelineEndSpeed = speed.noxusEndSpeed = speed.shurimaEndSpeed = speed.infiniteModeEndSpeed = 2f;
+			speed.twistedTreelineEndSpeed = speed.noxusEndSpeed = speed.shurimaEndSpeed = speed.infiniteModeEndSpeed = 1.5f;
 		speed.summonersRiftRowsToReachMaxSpeed = speed.piltoverRowsToReachMaxSpeed = speed.gladeRowsToReachMaxSpeed =
 			speed.freljordRowsToReachMaxSpeed = speed.bandleCityRowsToReachMaxSpeed = speed.bilgewaterRowsToReachMaxSpeed =
 			speed.zaunRowsToReachMaxSpeed = speed.voidRowsToReachMaxSpeed = speed.twistedTreelineRowsToReachMaxSpeed =

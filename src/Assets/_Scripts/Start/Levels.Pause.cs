@@ -11,7 +11,7 @@ public static partial class Levels
 		popups.pausePopup = Popup("pause popup", camera);
 		Transform pause = popups.pausePopup.transform;
 		SceneBuilder.Button("resume button", pause, typeof(PauseButtonBehavior));
-		SceneBuilder.Button("leaderboards button", pause, typeof(UISprite), typeof(LeaderboardsButtonBehavior));
+		SceneBuilder.Button("leaderboards button", pause);
 		SceneBuilder.Button("home button", pause);
 		SceneBuilder.Button("achievements button", pause, typeof(AchievementsButtonBehavior));
 		SceneBuilder.Button("restart button", pause);

@@ -171,7 +171,7 @@ public static partial class PrefabLibrary
 	}
 
 	//	What a poro meets on the player: his body (a caught poro goes in there), his chest (a poro running into it is
-	//	bumped back), and the boxes that obstacles and projectiles hit; and his power-up's wave and light column.
+	//	bumped back), and the boxes that obstacles, projectiles and attacks hit; and his power-up's wave and light column.
 	static void HitBoxes(GameObject player, tk2dSpriteAnimation library)
 	{
 		GameObject poroHitBox = SceneBuilder.Make("poro hit box", player.transform);
@@ -182,6 +182,11 @@ public static partial class PrefabLibrary
 		Box(SceneBuilder.Make("obstacle hit box", player.transform), new Vector3(0.05f, 0f, 0f), 0.12f, 0.08f);
 		Box(SceneBuilder.Make("ground obstacle hit box", player.transform), new Vector3(0.05f, -0.05f, 0f), 0.12f, 0.04f);
 		Box(SceneBuilder.Make("projectile hit box", player.transform), new Vector3(0f, 0.1f, 0f), 0.15f, 0.25f);
+		//	And the boxes bosses' attacks look for by name: his feet for holes, mud and Singed's poison trail, his body for
+		//	Vel'Koz's ray.
+		Box(SceneBuilder.Make("hole hit box", player.transform), new Vector3(0.05f, -0.07f, 0f), 0.1f, 0.03f);
+		Box(SceneBuilder.Make("poison trail hit box", player.transform), new Vector3(0.05f, -0.07f, 0f), 0.1f, 0.03f);
+		Box(SceneBuilder.Make("laser beam hit box", player.transform), new Vector3(0f, 0.1f, 0f), 0.15f, 0.25f);
 
 		PunchEffectBackground(player.transform);
 		PowerupWave(player.transform);

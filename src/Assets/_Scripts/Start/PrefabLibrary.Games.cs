@@ -15,8 +15,6 @@ public static partial class PrefabLibrary
 			return Asset(name, Blitzcrank);
 		case "poro":
 			return Asset(name, Poro);
-		case "baronNasher":
-			return Asset(name, BaronNasher);
 		case "gameScreenBackground":
 			return Asset(name, GameScreenBackground);
 		case "bossTitleCardNGUI":
@@ -171,7 +169,8 @@ public static partial class PrefabLibrary
 		}
 		clips.Add(Clip("freezing_body", 6, 20f, false));
 		clips.Add(Clip("freezing_body_behind", 6, 20f, false));
-		for (int i = 0; i < 4; i++)
+		//	Frozen, each tap but the last (FrozenBehavior.numTapsToFree 5) shakes him: shakes 1 to 4.
+		for (int i = 0; i <= 4; i++)
 		{
 			clips.Add(Clip("frozen_body_" + i, 1, 20f, true));
 			clips.Add(Clip("frozen_shake_body_" + i, 4, 20f, false));
@@ -255,8 +254,12 @@ public static partial class PrefabLibrary
 		Box(SceneBuilder.Make("obstacle hit box", player.transform), new Vector3(0.05f, 0f, 0f), 0.12f, 0.08f);
 		Box(SceneBuilder.Make("ground obstacle hit box", player.transform), new Vector3(0.05f, -0.05f, 0f), 0.12f, 0.04f);
 		Box(SceneBuilder.Make("projectile hit box", player.transform), new Vector3(0f, 0.1f, 0f), 0.15f, 0.25f);
-		//	What Singed's poison trail meets: his feet.
-		Box(SceneBuilder.Make("poison trail hit box", player.transform), new Vector3(0.05f, -0.03f, 0f), 0.12f, 0.04f);
+		//	What Singed's poison trail meets: his feet; what Lulu's stun shots meet while he is a cupcake; where Gangplank's
+		//	cannonballs fall on him, and what runs into a cannonball's hole.
+		Box(SceneBuilder.Make("poison trail hit box", player.transform), new Vector3(0.05f, 0f, 0f), 0.12f, 0.06f);
+		Box(SceneBuilder.Make("cupcake projectile hit box", player.transform), new Vector3(0f, 0.08f, 0f), 0.1f, 0.12f);
+		Box(SceneBuilder.Make("cannonball hit box", player.transform), new Vector3(0.05f, 0.05f, 0f), 0.1f, 0.1f);
+		Box(SceneBuilder.Make("hole hit box", player.transform), new Vector3(0.05f, -0.02f, 0f), 0.06f, 0.03f);
 
 		PunchEffectBackground(player.transform);
 		PowerupWave(player.transform);
@@ -273,7 +276,10 @@ public static partial class PrefabLibrary
 		BoundedMovement bounds = player.AddComponent<BoundedMovement>();
 		bounds.DEFAULT_TOP_BOUND = Levels.LaneHeights[1];
 		bounds.DEFAULT_BOTTOM_BOUND = Levels.LaneHeights[Constants.instance.NUM_LANES];
-		player.AddComponent<PlayerMovementBehavior>();
+		//	On frozen ground (Lissandra's) he speeds up and slows down over time instead of at once.
+		PlayerMovementBehavior movement = player.AddComponent<PlayerMovementBehavior>();
+		movement.frozenAcceleration = 3f;
+		movement.frozenDeceleration = 3f;
 		MoveToLaneBehavior moveToLane = Add<MoveToLaneBehavior>(player, false);
 		moveToLane.currentLane = 3;
 		moveToLane.isPlayer = true;
@@ -594,71 +600,6 @@ public static partial class PrefabLibrary
 		return angel;
 	}
 
-	//	Baron Nashor: he roars at the start, runs behind the player all the run, and at game over catches up and eats him.
-	static GameObject BaronNasher()
-	{
-		List<tk2dSpriteAnimationClip> clips = new List<tk2dSpriteAnimationClip>();
-		string[] parts = { "body", "head", "small_head", "legs", "butt" };
-		foreach (string part in parts)
-		{
-			//	Sixteen frames: the controller places the head for each frame of the body.
-			clips.Add(Clip("run_" + part, 16, 20f, true));
-		}
-		clips.Add(Clip("acid_charge", 6, 20f, false));
-		clips.Add(Clip("hit_head", 6, 20f, false));
-		clips.Add(Clip("hit_small_head", 6, 20f, false));
-		clips.Add(Clip("hit_legs", 6, 20f, false));
-		clips.Add(Clip("eat_body", 8, 20f, false));
-		clips.Add(Clip("eat_head_start", 6, 20f, false));
-		foreach (Enums.PlayableChampions champion in System.Enum.GetValues(typeof(Enums.PlayableChampions)))
-		{
-			clips.Add(Clip("eat_head_" + champion.ToString().ToLower(), 8, 20f, true));
-		}
-		clips.Add(Clip("internal_punch_body", 6, 20f, false));
-		clips.Add(Clip("internal_punch_head", 6, 20f, false));
-		clips.Add(Clip("explode_body", 8, 20f, false));
-		clips.Add(Clip("explode_head", 8, 20f, false));
-		clips.Add(Clip("explode_body_end", 4, 20f, true));
-		clips.Add(Clip("explode_legs_end", 4, 20f, true));
-		clips.Add(Clip("explode_butt_end", 4, 20f, true));
-		clips.Add(Clip("stopped_legs", 1, 20f, true));
-		tk2dSpriteAnimation library = Library("baronNasher", clips);
-
-		GameObject nashor = SceneBuilder.Make("baronNasher", null);
-		Position(nashor, -4f, -0.075f, 3f);
-		Transform sprites = SceneBuilder.Make("sprites", nashor.transform).transform;
-		string[] names = { "body", "head", "small head", "legs", "butt" };
-		foreach (string part in names)
-		{
-			tk2dSpriteAnimator animator = Animated(part, sprites, library);
-			BlinkBehavior blink = Add<BlinkBehavior>(animator.gameObject, false);
-			blink.timeBetweenBlinks = 0.1f;
-		}
-		tk2dSpriteAnimator acidCharge = Animated("acid charge", sprites.Find("head"), library);
-		acidCharge.GetComponent<MeshRenderer>().enabled = false;
-		Particles("explosion bits", nashor.transform);
-		Particles("poro stream", nashor.transform);
-
-		BaronNasherAnimationController controller = nashor.AddComponent<BaronNasherAnimationController>();
-		controller.timeToFlashRedOnSmallHit = 0.2f;
-		controller.timeToFlashRedOnBigHit = 0.4f;
-		controller.timeToBlinkOnBigHit = 1f;
-		controller.timeBetweenBlinks = 0.1f;
-		nashor.AddComponent<LocalTimeScale>();
-		//	He keeps up with the player, and at game over runs on to him.
-		nashor.AddComponent<RunAlongTrackBehavior>().keepRunningOnGameOver = true;
-		MoveToPositionRelativeToTargetBehavior moveToPosition = Add<MoveToPositionRelativeToTargetBehavior>(nashor, false);
-		moveToPosition.moveX = true;
-		moveToPosition.timeToArriveAtDestination = 1f;
-		MoveToLaneBehavior moveToLane = Add<MoveToLaneBehavior>(nashor, false);
-		moveToLane.currentLane = 3;
-		moveToLane.timeToArriveAtDestinationLane = 0.5f;
-		moveToLane.overrideJump = true;
-		Add<FollowTargetScript>(nashor, false);
-		Add<BaronNashorGameOverEatPlayerBehavior>(nashor, false).movingToPlayerYSpeed = 1f;
-		return nashor;
-	}
-
 	//	The ground the run goes over: BackgroundManager (each area's look) and the four chunks of ground it lays out and
 	//	loops as the camera passes, each with the sprites, animations and weather it sets for its area.
 	static GameObject GameScreenBackground()
@@ -736,8 +677,9 @@ public static partial class PrefabLibrary
 				Sprite("bottom color", half);
 				Add<RunAlongTrackBehavior>(Sprite("extra top", half), false);
 				Sprite("underConstructionSign", half).GetComponent<MeshRenderer>().enabled = false;
-				Sprite("zaunPipe1", half);
-				Sprite("zaunPipe2", half);
+				//	Zaun's pipes, up in the background over the lanes (Twitch hides in them).
+				Position(Sprite("zaunPipe1", half), -0.3f, 0.5f, 0f);
+				Position(Sprite("zaunPipe2", half), 0.3f, 0.5f, 0f);
 				Weather("rain", half, "drops", "patter");
 				Weather("snow", half, "flakes");
 				Weather("fog", half, "particles");
@@ -787,7 +729,7 @@ public static partial class PrefabLibrary
 			clips.Add(Clip(boss + "_title_card_flourish", 8, 20f, false));
 			clips.Add(Clip(boss + "_title_card_exit", 8, 20f, false));
 		}
-		clips.Add(Clip("gangplank_flag", 8, 20f, true));
+		clips.Add(Clip("gangplank_flag_wave", 8, 20f, true));
 		tk2dSpriteAnimation library = Library("bossTitleCard", clips);
 
 		GameObject card = SceneBuilder.Make("bossTitleCardNGUI", null);
@@ -827,6 +769,13 @@ public static partial class PrefabLibrary
 		pieceTween.onFinished.Add(new EventDelegate(title, "MakeFlash"));
 		pieceTween.onFinished.Add(new EventDelegate(title, "StartFight"));
 		GangplankTitleCardBehavior gangplankTitle = Add<GangplankTitleCardBehavior>(card, false);
+		gangplankTitle.flavorOffScreenX1 = -1200f;
+		gangplankTitle.flavorOffScreenX2 = 1200f;
+		gangplankTitle.timeToDelayEntrance = 0.5f;
+		gangplankTitle.timeToArriveOnScreen = 0.3f;
+		gangplankTitle.flavorTimeToArriveOnScreen = 0.3f;
+		gangplankTitle.timeToStayInMiddle = 1.5f;
+		gangplankTitle.timeToLeaveMiddle = 0.3f;
 		TweenRotation cardTween = gangplankCard.GetComponent<TweenRotation>();
 		cardTween.onFinished.Add(new EventDelegate(gangplankTitle, "MakeFlash"));
 		cardTween.onFinished.Add(new EventDelegate(gangplankTitle, "StartFight"));

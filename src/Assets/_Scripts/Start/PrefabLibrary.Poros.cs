@@ -51,7 +51,7 @@ public static partial class PrefabLibrary
 	}
 
 	//	A clip whose frames are named prefix01, prefix02, ...: the scripts read the frame from the sprite's name.
-	static tk2dSpriteAnimationClip NamedClip(string name, string prefix, int frames, float fps, bool loop)
+	static tk2dSpriteAnimationClip PoroPartClip(string name, string prefix, int frames, float fps, bool loop)
 	{
 		tk2dSpriteAnimationClip clip = Clip(name, frames, fps, loop);
 		for (int i = 0; i < frames; i++)
@@ -66,8 +66,8 @@ public static partial class PrefabLibrary
 	{
 		List<tk2dSpriteAnimationClip> clips = new List<tk2dSpriteAnimationClip>();
 		//	While it breaks its sprite's name says so, and the poro stops placing it.
-		clips.Add(NamedClip("armor_break", "poro-armor-break-", 6, 20f, false));
-		clips.Add(NamedClip("war_mage_armor_break", "poro-warmage-armor-break-", 6, 20f, false));
+		clips.Add(PoroPartClip("armor_break", "poro-armor-break-", 6, 20f, false));
+		clips.Add(PoroPartClip("war_mage_armor_break", "poro-warmage-armor-break-", 6, 20f, false));
 		GameObject armor = SceneBuilder.Make("poroArmor", null, typeof(tk2dSprite), typeof(tk2dSpriteAnimator));
 		armor.GetComponent<tk2dSpriteAnimator>().Library = Library("poroArmor", clips);
 		return armor;
@@ -77,7 +77,7 @@ public static partial class PrefabLibrary
 	static GameObject PoroIce()
 	{
 		List<tk2dSpriteAnimationClip> clips = new List<tk2dSpriteAnimationClip>();
-		clips.Add(NamedClip("ice_appear", "poro-frozen-appear-", 6, 20f, false));
+		clips.Add(PoroPartClip("ice_appear", "poro-frozen-appear-", 6, 20f, false));
 		GameObject ice = SceneBuilder.Make("poroIce", null, typeof(tk2dSprite), typeof(tk2dSpriteAnimator));
 		ice.GetComponent<tk2dSpriteAnimator>().Library = Library("poroIce", clips);
 		Sprite("face", ice.transform);
@@ -234,13 +234,15 @@ public static partial class PrefabLibrary
 		clips.Add(Clip("boulder_roll", 8, 20f, true));
 		GameObject obstacle = SceneBuilder.Make(name, null, typeof(tk2dSprite), typeof(tk2dSpriteAnimator));
 		obstacle.GetComponent<tk2dSpriteAnimator>().Library = Library("obstacles", clips);
-		Box(obstacle, Vector3.zero, 0.12f, 0.06f);
+		//	Its box stands on the ground, where the player's feet ("ground obstacle hit box") meet it.
+		Box(obstacle, new Vector3(0f, -0.04f, 0f), 0.12f, 0.06f);
 		Position(Sprite("shadow", obstacle.transform), 0f, -0.06f, 0.01f);
 		obstacle.AddComponent<LocalTimeScale>();
 		MoveToLaneBehavior moveToLane = obstacle.AddComponent<MoveToLaneBehavior>();
 		moveToLane.timeToArriveAtDestinationLane = 0.01f;
 		moveToLane.isObstacle = true;
-		obstacle.AddComponent<RunAwayFromPlayerBehavior>();
+		//	Who sends it down a lane sets how it runs and turns this on (the boulder rolls on its own instead).
+		Add<RunAwayFromPlayerBehavior>(obstacle, false);
 		Add<FollowTargetScript>(obstacle, false);
 		//	A trap poro's trap falls from where the poro was caught into its lane.
 		FallToLaneBehavior fall = Add<FallToLaneBehavior>(obstacle, false);
@@ -259,7 +261,10 @@ public static partial class PrefabLibrary
 			break;
 		case "boulder":
 			obstacle.AddComponent<BoulderCollisionBehavior>();
-			Add<MissileMovementBehavior>(obstacle, false).speed = 1f;
+			//	It comes rolling from beyond the right of the screen; RemovePastBoundaryBehavior takes it at the left.
+			MissileMovementBehavior roll = Add<MissileMovementBehavior>(obstacle, false);
+			roll.speed = 1f;
+			roll.preservePastRight = true;
 			break;
 		case "treeStump":
 			Add<TreeStumpCollisionBehavior>(obstacle, false).timeToDelayExplosion = 0.2f;

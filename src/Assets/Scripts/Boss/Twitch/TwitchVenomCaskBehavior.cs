@@ -75,7 +75,7 @@ public class TwitchVenomCaskBehavior : MonoBehaviour {
 
     void ThrowCask(GameObject e)
     {
-        if (!TwitchBossManager.instance.isBeingHit && TwitchBossManager.instance.nextAction == Enums.TwitchActions.VenomCask)
+        if (!TwitchBossManager.instance.isBeingHit && TwitchBossManager.instance.nextAction == Enums.TwitchActions.None)
         {
             laneMovement.OnArrival -= ThrowCask;
             laneMovement.overrideJump = true;

@@ -233,6 +233,11 @@ public class JinxBossManager : BossAttackManager {
 			chomper.enabled = false;
 		}
 
+		if(move.enabled)
+		{
+			move.enabled = false;
+		}
+
 		nextAction = Enums.JinxActions.None;
 		
 		PrefabManager.instance.ObjectPool("missile").UnspawnAll();

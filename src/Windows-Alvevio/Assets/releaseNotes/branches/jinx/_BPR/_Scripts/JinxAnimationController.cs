@@ -326,7 +326,7 @@ public class JinxAnimationController : BossAnimationController
 			chargeBeam.localPosition = new Vector3(chargeBeam.localPosition.x, beamY, chargeBeam.localPosition.z);
 		}
 		
-		if (legsAnimator.CurrentClip.name.Contains("run"))
+		if (legsAnimator.CurrentClip != null && legsAnimator.CurrentClip.name.Contains("run"))
 		{
 			if (legsAnimator.CurrentFrame != lastLegFrame)
 			{

@@ -1,0 +1,620 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+//	The special poros, the minions, the obstacles and the pickups, each in a run from the program's start: the area
+//	chosen (as the setup screen's map sets it) sends its kinds down the lanes as its LevelInfo says, and Blitzcrank,
+//	played as a player would (the arrows, the space bar), meets each kind; what it does to the gold, the lives and to
+//	Blitzcrank (stunned, slowed) is what its scripts say.
+public class PoroKindsTests
+{
+	Xunit.Abstractions.ITestOutputHelper dbg;
+	public PoroKindsTests(Xunit.Abstractions.ITestOutputHelper o) { dbg = o; }
+	void Trace(GameObject g, int frames) { for (int i = 0; i < frames; i += 5) { PoroCollisionBehavior p = Poro(g); dbg.WriteLine("t=" + i + " lives=" + HealthManager.instance.lives + " pl=" + PlayerLane() + " lane=" + LaneOf(g) + " ahead=" + Ahead(g).ToString("0.00") + " canGrab=" + ControlsManager.PlayerCanGrab() + " grabbing=" + ControlsManager.PlayerIsGrabbing() + " stun=" + OnPlayer<StunnedBehavior>().enabled + (p != null ? " fire=" + p.fire.isOn + " bump=" + p.bump.enabled + " sq=" + p.hasStartedSqueeze + " parent=" + g.transform.parent : "") + " ev=" + string.Join(",", heard.ToArray())); Engine.RunFrames(5); } }
+
+
+	static void Click(string name)
+	{
+		GameObject button = GameObject.Find(name);
+		Assert.NotNull(button);
+		button.SendMessage("OnPress", true);
+		button.SendMessage("OnPress", false);
+		button.SendMessage("OnClick");
+		Engine.Frame();
+	}
+
+	static bool OnLevel(int level)
+	{
+		return Application.loadedLevel == level && !ScreenManager.instance.isChangingScreens;
+	}
+
+	List<string> heard = new List<string>();
+
+	bool Hear(IEvent e)
+	{
+		heard.Add(e.GetName());
+		return true;
+	}
+
+	//	The first run of a new save, in the area the map would have chosen: the title's play button, the intro comic,
+	//	the game screen; the tutorial is marked seen (another issue's), and the run waits until Blitzcrank has control.
+	void StartRunIn(Enums.BackgroundAreas area)
+	{
+		Game.ToTitleScreen();
+		Click("play button");
+		Assert.True(Game.RunUntil(delegate { return OnLevel(Constants.instance.INTRO_COMIC_SCREEN_INDEX); }, 5f));
+		StartingGameInfoManager.startingBackground = area;
+		StartingGameInfoManager.startingNextBoss = (Enums.BossType)((int)area + 1);
+		for (int i = 0; i < 6; i++)
+		{
+			Click("panel");
+		}
+		Assert.True(Game.RunUntil(delegate { return Application.loadedLevel == Constants.instance.GAME_SCREEN_INDEX; }, 5f));
+		TutorialSequenceBehavior.instance.hasSeenTutorial = true;
+		StartingGameInfoManager.shouldDisplayTutorialAgain = false;
+		Assert.True(Game.RunUntil(delegate { return IntroSequencePoroBehavior.instance.enabled; }, 10f));
+		string[] events = { "ArmorBumpedOffEvent", "IceBumpedOffEvent", "IceRemovedEvent", "GhostPoroCaughtInGhostFormEvent",
+			"PirateGoldCollectedEvent", "PlayerHitFireEvent", "PlayerHitPoisonEvent", "PlayerPunchedBarrierEvent", "PoroCaughtEvent",
+			"PoroBumpedEvent", "PowerupBumpedEvent", "MinionPunchedEvent", "PoroTeleportedEvent" };
+		foreach (string e in events)
+		{
+			EventManager.instance.AddListener(this, e, Hear);
+		}
+	}
+
+	static Transform Player
+	{
+		get { return ChampionManager.instance.playerTransform; }
+	}
+
+	static int PlayerLane()
+	{
+		return LaneManager.instance.ClosestLaneIndexToObject(Player);
+	}
+
+	static float LaneY(int lane)
+	{
+		return LaneManager.instance.lanes[lane].transform.position.y;
+	}
+
+	//	Blitzcrank stands in the lane, near enough its middle for his grab to meet what runs in it.
+	static bool InLane(int lane)
+	{
+		return Mathf.Abs(Player.position.y - LaneY(lane)) < 0.03f;
+	}
+
+	//	The arrow to hold to go to the lane's middle (none when there).
+	static KeyCode ArrowTo(int lane)
+	{
+		float dy = LaneY(lane) - Player.position.y;
+		if (Mathf.Abs(dy) < 0.015f)
+		{
+			return KeyCode.None;
+		}
+		return dy > 0f ? KeyCode.UpArrow : KeyCode.DownArrow;
+	}
+
+	static float Ahead(GameObject obj)
+	{
+		return obj.transform.position.x - Player.position.x;
+	}
+
+	static int LaneOf(GameObject obj)
+	{
+		MoveToLaneBehavior move = obj.GetComponent<MoveToLaneBehavior>();
+		return move != null ? move.currentLane : LaneManager.instance.ClosestLaneIndexToObject(obj.transform);
+	}
+
+	static bool IsKind(GameObject obj, Enums.SpecialPoroType type)
+	{
+		IAmPoroBehavior poro = obj.GetComponent<IAmPoroBehavior>();
+		return poro != null && poro.poroType == type && obj.transform.parent == null;
+	}
+
+	//	The objects in the lanes, the nearest first.
+	static List<GameObject> InLanes()
+	{
+		List<GameObject> all = new List<GameObject>();
+		for (int i = 1; i <= Constants.instance.NUM_LANES; i++)
+		{
+			all.AddRange(LaneManager.instance.spawns[i].laneContents);
+		}
+		all.Sort(delegate(GameObject a, GameObject b) { return Ahead(a).CompareTo(Ahead(b)); });
+		return all;
+	}
+
+	//	A player who grabs the poros and pickups coming at him, one lane at a time, and leaves alone what a grab
+	//	cannot take (a poro behind a barrier, a ghost, a poro on fire) and the object the test is waiting for.
+	KeyCode held = KeyCode.None;
+	GameObject spare;
+	GameObject goal;
+
+	//	What comes at him in a lane and would cost a life if it got past: he stands in its way (it is bumped back).
+	bool Coming(GameObject obj)
+	{
+		return obj != spare && obj.layer == 8 && obj.transform.parent == null && Ahead(obj) > 0.1f;
+	}
+
+	//	What a grab takes (not a poro behind a barrier, a ghost, a poro on fire).
+	static bool Grabbable(GameObject obj)
+	{
+		PoroCollisionBehavior poro = obj.GetComponent<PoroCollisionBehavior>();
+		if (poro != null)
+		{
+			return !poro.barrier.isActive && !(poro.fire.enabled && poro.fire.isOn) && !poro.run.matchCamera
+				&& (poro.iAmPoro.poroType != Enums.SpecialPoroType.Ghost || poro.bump.enabled);
+		}
+		return true;
+	}
+
+	void Hold(KeyCode key)
+	{
+		if (key != held)
+		{
+			if (held != KeyCode.None)
+			{
+				Input.ReleaseKey(held);
+			}
+			if (key != KeyCode.None)
+			{
+				Input.HoldKey(key);
+			}
+			held = key;
+		}
+	}
+
+	int frameNo = 1;
+	void PlayFrame()
+	{
+		if (Environment.GetEnvironmentVariable("H6DEBUG") != null && frameNo++ % 30 == 1)
+		{
+			string st = frameNo / 60f + " lives=" + HealthManager.instance.lives + " y=" + Player.position.y.ToString("0.00") + " held=" + held + " canGrab=" + ControlsManager.PlayerCanGrab() + " stun=" + OnPlayer<StunnedBehavior>().enabled + (goal != null ? " goal=" + LaneOf(goal) + ":" + Ahead(goal).ToString("0.00") + " act=" + goal.activeSelf + " par=" + goal.transform.parent + " y=" + goal.transform.position.y.ToString("0.00") + " run=" + goal.GetComponent<RunAwayFromPlayerBehavior>().enabled + " bump=" + goal.GetComponent<PowerupBumpBehavior>().enabled : "");
+			foreach (GameObject g in InLanes()) { IAmPoroBehavior pp = g.GetComponent<IAmPoroBehavior>(); st += " " + (pp != null ? pp.poroType.ToString() : g.name) + "@" + LaneOf(g) + ":" + Ahead(g).ToString("0.00") + (Coming(g) && Grabbable(g) ? "" : "x"); }
+			dbg.WriteLine(st);
+		}
+		List<GameObject> targets = InLanes();
+		List<GameObject> coming = new List<GameObject>();
+		foreach (GameObject obj in targets)
+		{
+			if (Coming(obj))
+			{
+				coming.Add(obj);
+			}
+		}
+		if (goal != null && goal.activeSelf && goal.transform.parent == null && Ahead(goal) > 0.1f)
+		{
+			coming.Add(goal);
+			coming.Sort(delegate(GameObject a, GameObject b) { return Ahead(a).CompareTo(Ahead(b)); });
+		}
+		//	Be in the lane of what comes first (what runs into him is bumped back, not lost); grab it when nothing else
+		//	comes before the grab is back.
+		GameObject target = coming.Count > 0 ? coming[0] : null;
+		Hold(target != null ? ArrowTo(LaneOf(target)) : KeyCode.None);
+		if (target != null && Grabbable(target) && ControlsManager.PlayerCanGrab() && InLane(LaneOf(target)) && Ahead(target) < 0.9f
+			&& (coming.Count < 2 || Ahead(coming[1]) > 0.7f || LaneOf(coming[1]) == LaneOf(target)))
+		{
+			Input.PressKey(KeyCode.Space);
+		}
+		Engine.Frame();
+	}
+
+	//	Plays until the condition holds; false if it did not within the given seconds.
+	bool PlayUntil(Func<bool> condition, float seconds)
+	{
+		for (int i = 0; i < seconds / Engine.FrameStep; i++)
+		{
+			if (condition())
+			{
+				Hold(KeyCode.None);
+				return true;
+			}
+			PlayFrame();
+		}
+		Hold(KeyCode.None);
+		return condition();
+	}
+
+	//	Plays until a lane holds an object the test wants, and returns it (the player then leaves it alone).
+	GameObject PlayUntilALaneHolds(Func<GameObject, bool> wanted, float seconds)
+	{
+		GameObject found = null;
+		Assert.True(PlayUntil(delegate
+		{
+			foreach (GameObject obj in InLanes())
+			{
+				if (wanted(obj))
+				{
+					found = obj;
+					return true;
+				}
+			}
+			return false;
+		}, seconds));
+		spare = found;
+		return found;
+	}
+
+	//	Goes to the object's lane (playing the other lanes until it comes near), and waits there until it is within reach.
+	void MeetInItsLane(GameObject obj, float reach)
+	{
+		MeetInItsLane(obj, reach, 0.6f);
+	}
+
+	void MeetInItsLane(GameObject obj, float reach, float lead)
+	{
+		Assert.True(PlayUntil(delegate { return Ahead(obj) < reach + lead; }, 15f));
+		int lane = LaneOf(obj);
+		Assert.True(Game.RunUntil(delegate
+		{
+			Hold(ArrowTo(lane));
+			return held == KeyCode.None && InLane(lane);
+		}, 2f));
+		Assert.True(Game.RunUntil(delegate { return Ahead(obj) < reach; }, 5f));
+	}
+
+	static void Grab()
+	{
+		Input.PressKey(KeyCode.Space);
+		Engine.Frame();
+	}
+
+	static T OnPlayer<T>() where T : Component
+	{
+		return ChampionManager.instance.player.GetComponent<T>();
+	}
+
+	//	Bilgewater sends pirate poros: running into one knocks coins out of its bag into the lanes ahead, and a coin
+	//	run into or grabbed is a gold piece.
+	[Fact]
+	public void APiratePoroBumpedDropsCoinsThatAreWorthGold()
+	{
+		StartRunIn(Enums.BackgroundAreas.Bilgewater);
+		GameObject pirate = PlayUntilALaneHolds(delegate(GameObject o) { return IsKind(o, Enums.SpecialPoroType.Pirate); }, 30f);
+		PiratePoroBehavior bag = pirate.GetComponent<PiratePoroBehavior>();
+		Assert.True(bag.enabled);
+
+		MeetInItsLane(pirate, 0.5f);
+		Assert.True(Game.RunUntil(delegate { return bag.currentHits == 1; }, 3f));
+		Assert.Contains("PoroBumpedEvent", heard);
+		Assert.Equal(bag.numCoinsPerHit, bag.totalCoinsSpawned);
+
+		//	Its first coin lands in its lane, ahead; Blitzcrank picks it up.
+		GameObject coin = GameObject.Find("pirateCoin(Clone)");
+		Assert.NotNull(coin);
+		Assert.Same(pirate, IAmPoroBehavior.FindPoroWithID(coin.GetComponent<PirateGoldIDBehavior>().pirateID));
+		int gold = CurrencyManager.instance.currentGold;
+		goal = coin;
+		Assert.True(PlayUntil(delegate { return !coin.activeSelf; }, 10f));
+		Assert.Contains("PirateGoldCollectedEvent", heard);
+		Assert.True(CurrencyManager.instance.currentGold >= gold + Constants.instance.PIRATE_COIN_GOLD);
+	}
+
+	//	Waits until Blitzcrank can grab again and the object is within the grab's reach in his lane, then grabs.
+	static void GrabWhenInReach(GameObject obj)
+	{
+		Assert.True(Game.RunUntil(delegate { return ControlsManager.PlayerCanGrab() && Ahead(obj) < 0.8f && InLane(LaneOf(obj)); }, 6f));
+		Grab();
+	}
+
+	//	Plays the other lanes until the object, bumped away, comes back within reach; then grabs it.
+	void GrabWhenItComesBack(GameObject obj)
+	{
+		GameObject was = spare;
+		spare = obj;
+		Assert.True(PlayUntil(delegate { return !Poro(obj).bump.enabled && Ahead(obj) < 1.3f; }, 15f));
+		MeetInItsLane(obj, 0.8f);
+		GrabWhenInReach(obj);
+		spare = was;
+	}
+
+	static PoroCollisionBehavior Poro(GameObject obj)
+	{
+		return obj.GetComponent<PoroCollisionBehavior>();
+	}
+
+	//	The Freljord's armored poros come frozen in ice: a grab breaks the ice and leaves the poro, the next grab
+	//	catches it for its gold.
+	[Fact]
+	public void AnArmoredPorosIceBreaksUnderTheFirstGrabAndTheNextCatchesIt()
+	{
+		StartRunIn(Enums.BackgroundAreas.Freljord);
+		GameObject poro = PlayUntilALaneHolds(delegate(GameObject o) { return IsKind(o, Enums.SpecialPoroType.Armor); }, 30f);
+		IcePoroBehavior ice = poro.GetComponent<IcePoroBehavior>();
+		Assert.True(ice.enabled);
+		Assert.NotNull(ice.ice);
+
+		MeetInItsLane(poro, 0.8f);
+		GrabWhenInReach(poro);
+		Assert.True(Game.RunUntil(delegate { return heard.Contains("IceRemovedEvent"); }, 2f));
+		Assert.True(ice.iceIsDestroyed);
+		Assert.False(Poro(poro).hasStartedSqueeze);
+
+		int gold = CurrencyManager.instance.currentGold;
+		GrabWhenInReach(poro);
+		Assert.True(Game.RunUntil(delegate { return Poro(poro).hasStartedSqueeze; }, 2f));
+		Assert.True(Game.RunUntil(delegate { return CurrencyManager.instance.currentGold >= gold + Constants.instance.ARMORED_GOLD; }, 4f));
+	}
+
+	//	The Void's war mages wear armor: running into one knocks it off, and a grab then catches it.
+	[Fact]
+	public void AWarMagesArmorIsKnockedOffByRunningIntoIt()
+	{
+		StartRunIn(Enums.BackgroundAreas.Void);
+		GameObject mage = PlayUntilALaneHolds(delegate(GameObject o) { return IsKind(o, Enums.SpecialPoroType.WarMage); }, 30f);
+		ArmoredPoroBehavior armor = mage.GetComponent<ArmoredPoroBehavior>();
+		Assert.True(armor.enabled);
+		Assert.NotNull(armor.topArmor);
+
+		MeetInItsLane(mage, 0.6f);
+		Assert.True(Game.RunUntil(delegate { return heard.Contains("ArmorBumpedOffEvent"); }, 3f));
+		Assert.Null(armor.topArmor);
+		Assert.True(Poro(mage).bump.enabled);
+
+		int gold = CurrencyManager.instance.currentGold;
+		GrabWhenItComesBack(mage);
+		Assert.True(Game.RunUntil(delegate { return CurrencyManager.instance.currentGold >= gold + Constants.instance.WAR_MAGE_GOLD; }, 4f));
+	}
+
+	//	The Glade's mage poros put barriers on other poros: a grab meets the barrier, is punched back and catches
+	//	nothing; caught, the mage takes its barriers away.
+	[Fact]
+	public void AMagePoroShieldsPorosWithBarriersUntilItIsCaught()
+	{
+		StartRunIn(Enums.BackgroundAreas.Glade);
+		GameObject mage = PlayUntilALaneHolds(delegate(GameObject o) { return IsKind(o, Enums.SpecialPoroType.Mage); }, 30f);
+		MagePoroBehavior beams = mage.GetComponent<MagePoroBehavior>();
+		GameObject shielded = PlayUntilALaneHolds(delegate(GameObject o) { return Poro(o) != null && Poro(o).barrier.isActive; }, 10f);
+		Assert.Contains(shielded.transform, beams.barrieredPoros);
+
+		MeetInItsLane(shielded, 0.8f);
+		GrabWhenInReach(shielded);
+		Assert.True(Game.RunUntil(delegate { return heard.Contains("PlayerPunchedBarrierEvent"); }, 2f));
+		Assert.False(Poro(shielded).hasStartedSqueeze);
+		Assert.True(Poro(shielded).bump.enabled);
+
+		List<Transform> barriered = new List<Transform>(beams.barrieredPoros);
+		spare = mage;
+		MeetInItsLane(mage, 0.8f);
+		GrabWhenInReach(mage);
+		Assert.True(Game.RunUntil(delegate { return Poro(mage).hasBeenSqueezed; }, 3f));
+		Assert.False(beams.enabled);
+		foreach (Transform t in barriered)
+		{
+			Assert.False(t.Find("barrier").GetComponent<BarrieredPoroBehavior>().isActive);
+		}
+	}
+
+	//	Bilgewater's fire poros burn on and off: a grab that meets one while it burns stuns Blitzcrank and catches nothing.
+	[Fact]
+	public void GrabbingAFirePoroWhileItBurnsStunsBlitzcrank()
+	{
+		StartRunIn(Enums.BackgroundAreas.Bilgewater);
+		GameObject poro = PlayUntilALaneHolds(delegate(GameObject o) { return IsKind(o, Enums.SpecialPoroType.Fire); }, 30f);
+		FirePoroOnOffBehavior flame = Poro(poro).fire;
+		Assert.True(flame.enabled);
+
+		MeetInItsLane(poro, 0.9f);
+		Assert.True(Game.RunUntil(delegate { return flame.isOn && ControlsManager.PlayerCanGrab() && Ahead(poro) < 0.8f && InLane(LaneOf(poro)); }, 5f));
+		Grab();
+		Assert.True(Game.RunUntil(delegate { return OnPlayer<StunnedBehavior>().enabled; }, 2f));
+		Assert.Contains("PlayerHitFireEvent", heard);
+		Assert.False(Poro(poro).hasStartedSqueeze);
+	}
+
+	//	Zaun's poison poros puff a cloud on and off: caught in its cloud, one slows Blitzcrank down for a while.
+	[Fact]
+	public void CatchingAPoisonPoroInItsCloudSlowsBlitzcrank()
+	{
+		StartRunIn(Enums.BackgroundAreas.Zaun);
+		GameObject poro = PlayUntilALaneHolds(delegate(GameObject o) { return IsKind(o, Enums.SpecialPoroType.Poison); }, 30f);
+		PoisonPoroBehavior poison = poro.GetComponent<PoisonPoroBehavior>();
+		Assert.True(poison.enabled);
+
+		MeetInItsLane(poro, 0.9f);
+		Assert.True(Game.RunUntil(delegate { return poison.isOn && ControlsManager.PlayerCanGrab() && Ahead(poro) < 0.8f && InLane(LaneOf(poro)); }, 5f));
+		Grab();
+		Assert.True(Game.RunUntil(delegate { return heard.Contains("PlayerHitPoisonEvent"); }, 3f));
+		SlowPlayerBehavior slow = OnPlayer<SlowPlayerBehavior>();
+		Assert.True(slow.enabled);
+		Assert.Equal(slow.slowFactor, ChampionManager.instance.player.GetComponent<PlayerMovementBehavior>().speedFactor);
+		Assert.True(Game.RunUntil(delegate { return !slow.enabled; }, slow.timeToSlowFor + 1f));
+		Assert.Equal(1f, ChampionManager.instance.player.GetComponent<PlayerMovementBehavior>().speedFactor);
+	}
+
+	//	The Void's ghost poros: a grab goes through a ghost, which fades and catches nothing.
+	[Fact]
+	public void AGrabGoesThroughAGhostPoro()
+	{
+		StartRunIn(Enums.BackgroundAreas.Void);
+		GameObject ghost = PlayUntilALaneHolds(delegate(GameObject o) { return IsKind(o, Enums.SpecialPoroType.Ghost); }, 30f);
+		MeetInItsLane(ghost, 0.8f);
+		GrabWhenInReach(ghost);
+		Assert.True(Game.RunUntil(delegate { return ghost.GetComponent<FadeInOrOutSpriteBehavior>().enabled; }, 2f));
+		Assert.True(Game.RunUntil(delegate { return !ControlsManager.PlayerIsGrabbing(); }, 3f));
+		Assert.False(Poro(ghost).hasStartedSqueeze);
+		Assert.Null(ghost.transform.parent);
+	}
+
+	//	Bandle City's trap poros carry a Yordle snap trap: caught, one leaves its trap in the lane, and the trap
+	//	snaps shut on Blitzcrank when he runs over it, stunning him.
+	[Fact]
+	public void ACaughtTrapPoroLeavesASnapTrapThatStunsBlitzcrank()
+	{
+		StartRunIn(Enums.BackgroundAreas.BandleCity);
+		GameObject poro = PlayUntilALaneHolds(delegate(GameObject o) { return IsKind(o, Enums.SpecialPoroType.Trap) && o.GetComponent<TrapPoroBehavior>().enabled; }, 30f);
+		int lane = LaneOf(poro);
+		MeetInItsLane(poro, 0.8f);
+		GrabWhenInReach(poro);
+		GameObject trap = null;
+		Assert.True(Game.RunUntil(delegate
+		{
+			foreach (GameObject o in LaneManager.instance.spawns[lane].laneContents)
+			{
+				if (o.name == "yordleSnapTrap(Clone)")
+				{
+					trap = o;
+				}
+			}
+			return trap != null;
+		}, 4f));
+		Assert.Equal("snap_trap_open", trap.GetComponent<tk2dSpriteAnimator>().CurrentClip.name);
+		//	It falls into the lane, ahead, and waits there.
+		Assert.True(Game.RunUntil(delegate { return !trap.GetComponent<FallToLaneBehavior>().enabled; }, 2f));
+		Assert.Equal(LaneY(lane), trap.transform.position.y, 3);
+		MeetInItsLane(trap, 0.5f);
+		Assert.True(Game.RunUntil(delegate { return OnPlayer<StunnedBehavior>().enabled; }, 4f));
+		Assert.Equal("snap_trap_closed", trap.GetComponent<tk2dSpriteAnimator>().CurrentClip.name);
+	}
+
+	//	The Void's fat poros run and stop by turns, and are worth more gold.
+	[Fact]
+	public void AFatPoroRunsAndStopsByTurnsAndIsWorthMoreGold()
+	{
+		StartRunIn(Enums.BackgroundAreas.Void);
+		GameObject fat = PlayUntilALaneHolds(delegate(GameObject o) { return IsKind(o, Enums.SpecialPoroType.Fat); }, 30f);
+		FatPoroSpeedBehavior speed = fat.GetComponent<FatPoroSpeedBehavior>();
+		RunAwayFromPlayerBehavior run = Poro(fat).run;
+		Assert.True(speed.enabled);
+		Assert.True(PlayUntil(delegate { return run.time == Constants.instance.STATIC_TIME_ON_SCREEN; }, 5f));
+		Assert.True(PlayUntil(delegate { return run.time == Constants.instance.FAT_TIME_ON_SCREEN; }, 5f));
+
+		int gold = CurrencyManager.instance.currentGold;
+		MeetInItsLane(fat, 0.8f);
+		GrabWhenInReach(fat);
+		Assert.True(Game.RunUntil(delegate { return CurrencyManager.instance.currentGold >= gold + Constants.instance.FAT_GOLD; }, 4f));
+	}
+
+	//	An obstacle its area sends down a lane stands on the track (the boulder rolls at him): Blitzcrank's feet meet
+	//	it and he is stunned; a tree stump or an ice pillar breaks then and bursts into bits.
+	[Theory]
+	[InlineData(Enums.BackgroundAreas.BandleCity, "yordleSnapTrap", "snap_trap_closed")]
+	[InlineData(Enums.BackgroundAreas.Glade, "treeStump", "stump_break")]
+	[InlineData(Enums.BackgroundAreas.Freljord, "icePillar", "ice_break")]
+	[InlineData(Enums.BackgroundAreas.Zaun, "mud", null)]
+	[InlineData(Enums.BackgroundAreas.Bilgewater, "boulder", "boulder_roll")]
+	public void AnObstacleInTheLaneStunsBlitzcrank(Enums.BackgroundAreas area, string obstacle, string clip)
+	{
+		StartRunIn(area);
+		GameObject found = PlayUntilALaneHolds(delegate(GameObject o) { return o.name == obstacle + "(Clone)"; }, 30f);
+		int lane = LaneOf(found);
+		Assert.True(Game.RunUntil(delegate { return Mathf.Abs(found.transform.position.y - LaneY(lane)) < 0.001f; }, 1f));
+		MeetInItsLane(found, 0.3f, obstacle == "boulder" ? 1.5f : 0.2f);
+		Assert.True(Game.RunUntil(delegate { return OnPlayer<StunnedBehavior>().enabled; }, 4f));
+		if (clip != null)
+		{
+			Assert.Equal(clip, found.GetComponent<tk2dSpriteAnimator>().CurrentClip.name);
+		}
+		if (obstacle == "treeStump" || obstacle == "icePillar")
+		{
+			Assert.True(Game.RunUntil(delegate { return GameObject.Find(obstacle + "Lane" + lane + "Explosion(Clone)") != null; }, 1f));
+		}
+	}
+
+	//	The Glade's road is under construction: from its second cleared row a sign closes the top lane, which sends
+	//	no more poros, and Blitzcrank cannot go up into it.
+	[Fact]
+	public void TheUnderConstructionSignClosesTheTopLane()
+	{
+		StartRunIn(Enums.BackgroundAreas.Glade);
+		GameObject sign = PlayUntilALaneHolds(delegate(GameObject o) { return o.name == "underConstructionSign(Clone)"; }, 40f);
+		Assert.Equal(1, LaneOf(sign));
+		Assert.True(LaneManager.instance.numRowsCleared >= 2);
+		Assert.Equal(LaneY(2), OnPlayer<BoundedMovement>().TOP_BOUND);
+
+		Hold(KeyCode.UpArrow);
+		Engine.RunFrames(90);
+		Hold(KeyCode.None);
+		Assert.Equal(2, PlayerLane());
+		Assert.True(Player.position.y <= LaneY(2) + 0.001f);
+
+		//	It keeps its place on the screen while the lanes run on, and its lane sends nothing.
+		float ahead = sign.transform.position.x - Camera.main.transform.position.x;
+		Assert.True(PlayUntil(delegate { return false; }, 4f) == false);
+		Assert.Equal(ahead, sign.transform.position.x - Camera.main.transform.position.x, 3);
+		Assert.Single(LaneManager.instance.spawns[1].laneContents);
+	}
+
+	//	Lulu shields poros (as her LuluShieldPorosBehavior does): a grab takes one shield off a shielded poro and
+	//	catches nothing; with its shields gone, it is caught.
+	[Fact]
+	public void AShieldedPoroLosesAShieldToEachGrabThenIsCaught()
+	{
+		StartRunIn(Enums.BackgroundAreas.SummonersRift);
+		GameObject poro = PlayUntilALaneHolds(delegate(GameObject o) { return Poro(o) != null && !Poro(o).run.matchCamera && Ahead(o) > 1.5f; }, 20f);
+		ShieldedPoroBehavior shield = poro.GetComponent<ShieldedPoroBehavior>();
+		Assert.True(shield.canBeShielded);
+		shield.numShields = 1;
+		shield.enabled = true;
+		Assert.NotNull(shield.topShield);
+		Assert.Same(poro.transform, shield.topShield.transform.parent);
+
+		MeetInItsLane(poro, 0.8f);
+		GrabWhenInReach(poro);
+		Assert.True(Game.RunUntil(delegate { return !shield.enabled; }, 2f));
+		Assert.Null(shield.topShield);
+		Assert.False(Poro(poro).hasStartedSqueeze);
+
+		GrabWhenInReach(poro);
+		Assert.True(Game.RunUntil(delegate { return Poro(poro).hasStartedSqueeze; }, 2f));
+	}
+
+	//	A row of poros caught whole three times brings poro snax: grabbed, it feeds every poro in the lanes, which
+	//	then glitter and run ahead for a while.
+	[Fact]
+	public void PoroSnaxMakeThePorosGlitterAndRunAhead()
+	{
+		StartRunIn(Enums.BackgroundAreas.SummonersRift);
+		Assert.True(PlayUntil(delegate { return GameObject.Find("poroSnaxPickup(Clone)") != null; }, 60f));
+		GameObject snax = GameObject.Find("poroSnaxPickup(Clone)");
+		Assert.True(Game.RunUntil(delegate { return !snax.GetComponent<FallToLaneBehavior>().enabled; }, 2f));
+		goal = snax;
+		Assert.True(PlayUntil(delegate { return !snax.activeSelf; }, 10f));
+		goal = null;
+
+		//	Every poro in the lanes is fed: it glitters and runs ahead (slowed, bigger) for a while.
+		List<GameObject> fed = new List<GameObject>();
+		Assert.True(Game.RunUntil(delegate
+		{
+			fed.Clear();
+			foreach (GameObject o in InLanes())
+			{
+				if (o.GetComponent<PoroSnaxBehavior>() != null && o.GetComponent<PoroSnaxBehavior>().enabled)
+				{
+					fed.Add(o);
+				}
+			}
+			return fed.Count > 0;
+		}, 3f));
+		//	Each fed poro glitters (its snax effect, slowed, bigger) and runs ahead of Blitzcrank, for a while.
+		GameObject glittering = fed[fed.Count - 1];
+		PoroSnaxBehavior glitter = glittering.GetComponent<PoroSnaxBehavior>();
+		Assert.Equal(0.25f, glittering.GetComponent<LocalTimeScale>().factor);
+		Assert.Equal(1.25f, glittering.transform.localScale.x);
+		Assert.NotNull(glittering.transform.Find("poroSnaxEffect(Clone)"));
+		float ahead = Ahead(glittering);
+		Engine.RunFrames(30);
+		Assert.True(Ahead(glittering) > ahead);
+		Assert.True(PlayUntil(delegate { return !glitter.enabled; }, glitter.timeToLast + 1f));
+		Assert.Equal(1f, glittering.transform.localScale.x);
+	}
+
+	//	The pickup of an extra life, that a number of poros saved brings (PowerupManager.CreatePowerup, called as a
+	//	caught poro calls it): grabbed, it gives a life back.
+	[Fact]
+	public void AnExtraLifePickupGrabbedGivesALifeBack()
+	{
+		StartRunIn(Enums.BackgroundAreas.SummonersRift);
+		int lives = HealthManager.instance.lives;
+		Assert.True(lives < Constants.instance.MAX_LIVES);
+		GameObject poro = PlayUntilALaneHolds(delegate(GameObject o) { return Poro(o) != null && Ahead(o) > 1.5f && !Poro(o).run.matchCamera; }, 10f);
+		PowerupManager.instance.CreatePowerup(true, poro.transform, LaneOf(poro));
+		GameObject life = GameObject.Find("extraLifePickup(Clone)");
+		Assert.NotNull(life);
+		spare = null;
+		Assert.True(Game.RunUntil(delegate { return !life.GetComponent<FallToLaneBehavior>().enabled; }, 2f));
+		goal = life;
+		Assert.True(PlayUntil(delegate { return !life.activeSelf; }, 10f));
+		Assert.Equal(lives + 1, HealthManager.instance.lives);
+	}
+}
