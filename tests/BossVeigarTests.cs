@@ -126,8 +126,8 @@ static class BossFight
 	}
 
 	//	One frame of a player's play: he runs into the lane of a poro about to get past him (bumping it back), grabs
-	//	the boss once it is in reach and in his lane (unless he keeps away from it), else grabs the nearest poro when no
-	//	other one is close.
+	//	the boss once it is in reach in a lane (unless he keeps away from it), else grabs the nearest poro when no other
+	//	one is close.
 	public static void Play(bool grabBoss)
 	{
 		GameObject boss = BossManager.instance.currentBossObject;
@@ -152,7 +152,8 @@ static class BossFight
 		{
 			target = urgent;
 		}
-		else if (grabBoss && boss != null && Fighting && NearEdge(boss) - Player.position.x < 1.12f && NearEdge(boss) - Player.position.x > 0.3f)
+		else if (grabBoss && boss != null && Fighting && NearEdge(boss) - Player.position.x < 1.12f && NearEdge(boss) - Player.position.x > 0.3f
+			&& Mathf.Abs(boss.transform.position.y - LaneY(LaneManager.instance.ClosestLaneIndexToObject(boss.transform))) < 0.05f)
 		{
 			target = LaneManager.instance.ClosestLaneIndexToObject(boss.transform);
 			grab = Mathf.Abs(boss.transform.position.y - LaneY(target)) < 0.02f;

@@ -9,11 +9,6 @@ using Xunit;
 //	Blitzcrank (stunned, slowed) is what its scripts say.
 public class PoroKindsTests
 {
-	Xunit.Abstractions.ITestOutputHelper dbg;
-	public PoroKindsTests(Xunit.Abstractions.ITestOutputHelper o) { dbg = o; }
-	void Trace(GameObject g, int frames) { for (int i = 0; i < frames; i += 5) { PoroCollisionBehavior p = Poro(g); dbg.WriteLine("t=" + i + " lives=" + HealthManager.instance.lives + " pl=" + PlayerLane() + " lane=" + LaneOf(g) + " ahead=" + Ahead(g).ToString("0.00") + " canGrab=" + ControlsManager.PlayerCanGrab() + " grabbing=" + ControlsManager.PlayerIsGrabbing() + " stun=" + OnPlayer<StunnedBehavior>().enabled + (p != null ? " fire=" + p.fire.isOn + " bump=" + p.bump.enabled + " sq=" + p.hasStartedSqueeze + " parent=" + g.transform.parent : "") + " ev=" + string.Join(",", heard.ToArray())); Engine.RunFrames(5); } }
-
-
 	static void Click(string name)
 	{
 		GameObject button = GameObject.Find(name);
@@ -41,11 +36,18 @@ public class PoroKindsTests
 	//	the game screen; the tutorial is marked seen (another issue's), and the run waits until Blitzcrank has control.
 	void StartRunIn(Enums.BackgroundAreas area)
 	{
+		StartRunIn(area, false);
+	}
+
+	//	With the boss summoned at once (the setup screen's map with the debug panel's "skip to boss"): the area's boss.
+	void StartRunIn(Enums.BackgroundAreas area, bool summonBoss)
+	{
 		Game.ToTitleScreen();
 		Click("play button");
 		Assert.True(Game.RunUntil(delegate { return OnLevel(Constants.instance.INTRO_COMIC_SCREEN_INDEX); }, 5f));
 		StartingGameInfoManager.startingBackground = area;
 		StartingGameInfoManager.startingNextBoss = (Enums.BossType)((int)area + 1);
+		StartingGameInfoManager.startingSummonBoss = summonBoss;
 		for (int i = 0; i < 6; i++)
 		{
 			Click("panel");
@@ -53,7 +55,7 @@ public class PoroKindsTests
 		Assert.True(Game.RunUntil(delegate { return Application.loadedLevel == Constants.instance.GAME_SCREEN_INDEX; }, 5f));
 		TutorialSequenceBehavior.instance.hasSeenTutorial = true;
 		StartingGameInfoManager.shouldDisplayTutorialAgain = false;
-		Assert.True(Game.RunUntil(delegate { return IntroSequencePoroBehavior.instance.enabled; }, 10f));
+		Assert.True(Game.RunUntil(delegate { return summonBoss ? BossManager.instance.bossHealth > 0 : IntroSequencePoroBehavior.instance.enabled; }, 15f));
 		string[] events = { "ArmorBumpedOffEvent", "IceBumpedOffEvent", "IceRemovedEvent", "GhostPoroCaughtInGhostFormEvent",
 			"PirateGoldCollectedEvent", "PlayerHitFireEvent", "PlayerHitPoisonEvent", "PlayerPunchedBarrierEvent", "PoroCaughtEvent",
 			"PoroBumpedEvent", "PowerupBumpedEvent", "MinionPunchedEvent", "PoroTeleportedEvent" };
@@ -124,8 +126,9 @@ public class PoroKindsTests
 		return all;
 	}
 
-	//	A player who grabs the poros and pickups coming at him, one lane at a time, and leaves alone what a grab
-	//	cannot take (a poro behind a barrier, a ghost, a poro on fire) and the object the test is waiting for.
+	//	A player who stands in the way of what comes at him and grabs it, one lane at a time: he leaves alone the
+	//	object the test waits for (spare), goes for the one it wants him to take (goal), and does not grab what a grab
+	//	cannot take (a poro behind a barrier, a ghost, a poro on fire).
 	KeyCode held = KeyCode.None;
 	GameObject spare;
 	GameObject goal;
@@ -164,15 +167,8 @@ public class PoroKindsTests
 		}
 	}
 
-	int frameNo = 1;
 	void PlayFrame()
 	{
-		if (Environment.GetEnvironmentVariable("H6DEBUG") != null && frameNo++ % 30 == 1)
-		{
-			string st = frameNo / 60f + " lives=" + HealthManager.instance.lives + " y=" + Player.position.y.ToString("0.00") + " held=" + held + " canGrab=" + ControlsManager.PlayerCanGrab() + " stun=" + OnPlayer<StunnedBehavior>().enabled + (goal != null ? " goal=" + LaneOf(goal) + ":" + Ahead(goal).ToString("0.00") + " act=" + goal.activeSelf + " par=" + goal.transform.parent + " y=" + goal.transform.position.y.ToString("0.00") + " run=" + goal.GetComponent<RunAwayFromPlayerBehavior>().enabled + " bump=" + goal.GetComponent<PowerupBumpBehavior>().enabled : "");
-			foreach (GameObject g in InLanes()) { IAmPoroBehavior pp = g.GetComponent<IAmPoroBehavior>(); st += " " + (pp != null ? pp.poroType.ToString() : g.name) + "@" + LaneOf(g) + ":" + Ahead(g).ToString("0.00") + (Coming(g) && Grabbable(g) ? "" : "x"); }
-			dbg.WriteLine(st);
-		}
 		List<GameObject> targets = InLanes();
 		List<GameObject> coming = new List<GameObject>();
 		foreach (GameObject obj in targets)
@@ -616,5 +612,110 @@ public class PoroKindsTests
 		goal = life;
 		Assert.True(PlayUntil(delegate { return !life.activeSelf; }, 10f));
 		Assert.Equal(lives + 1, HealthManager.instance.lives);
+	}
+
+	//	Baron Nashor's fight sends minions riding poros: a caught minion poro is stuffed, and its minion tossed up and
+	//	punched back at Baron, behind Blitzcrank.
+	[Fact]
+	public void AMinionCaughtWithItsPoroIsPunchedAtBaronNashor()
+	{
+		StartRunIn(Enums.BackgroundAreas.Shurima, true);
+		GameObject poro = PlayUntilALaneHolds(delegate(GameObject o) { return o.transform.Find("minion(Clone)") != null && o.transform.parent == null; }, 30f);
+		Assert.Equal(Enums.BossType.BaronNashor, BossManager.instance.currentBoss);
+		GameObject minion = poro.transform.Find("minion(Clone)").gameObject;
+		MeetInItsLane(poro, 0.8f);
+		GrabWhenInReach(poro);
+		Assert.True(Game.RunUntil(delegate { return minion.transform.parent == null && minion.GetComponent<TossedMinionMovementBehavior>().enabled; }, 4f));
+		Assert.True(Game.RunUntil(delegate { return heard.Contains("MinionPunchedEvent"); }, 4f));
+		PunchedMinionMovementBehavior punched = minion.GetComponent<PunchedMinionMovementBehavior>();
+		Assert.True(punched.enabled);
+		float x = minion.transform.position.x;
+		Engine.RunFrames(20);
+		Assert.True(minion.transform.position.x < x);
+	}
+
+	//	A minion in a poro suit, in Baron Nashor's fight (its lane's spawn sends it, as SpawnManager has it do):
+	//	grabbed, it is pulled in, tossed and punched at Baron.
+	[Fact]
+	public void AMinionInAPoroSuitGrabbedIsPunchedAtBaronNashor()
+	{
+		StartRunIn(Enums.BackgroundAreas.Shurima, true);
+		MinionInPoroSuitSpawn spawn = LaneManager.instance.spawns[3].GetComponent<MinionInPoroSuitSpawn>();
+		spawn.currentLane = 3;
+		spawn.timeToDelay = 0f;
+		spawn.speed = Enums.PoroSpeed.MinionInPoroSuit;
+		spawn.pattern = Enums.PoroPattern.One;
+		spawn.isIntro = false;
+		spawn.enabled = true;
+		GameObject suit = PlayUntilALaneHolds(delegate(GameObject o) { return o.name == "minionInPoroSuit(Clone)" && o.transform.parent == null; }, 2f);
+		MinionInPoroSuitCollisionBehavior collision = suit.GetComponent<MinionInPoroSuitCollisionBehavior>();
+		MeetInItsLane(suit, 0.8f);
+		GrabWhenInReach(suit);
+		Assert.True(Game.RunUntil(delegate { return collision.hasBeenSqueezed; }, 2f));
+		Assert.True(Game.RunUntil(delegate { return heard.Contains("MinionPunchedEvent"); }, 6f));
+		Assert.True(suit.GetComponent<PunchedMinionMovementBehavior>().enabled);
+	}
+
+	//	The third pickup a run brings is the power-up: grabbed, its wave sweeps the screen and teleports the poros in
+	//	the lanes, each caught for its gold.
+	[Fact]
+	public void ThePowerupsWaveTeleportsThePorosForTheirGold()
+	{
+		StartRunIn(Enums.BackgroundAreas.SummonersRift);
+		Assert.True(PlayUntil(delegate { return GameObject.Find("powerup(Clone)") != null; }, 60f));
+		GameObject powerup = GameObject.Find("powerup(Clone)");
+		Assert.True(Game.RunUntil(delegate { return !powerup.GetComponent<FallToLaneBehavior>().enabled; }, 2f));
+		int caught = PoroManager.instance.numPorosCaught;
+		int gold = CurrencyManager.instance.currentGold;
+		goal = powerup;
+		Assert.True(PlayUntil(delegate { return heard.Contains("PoroTeleportedEvent"); }, 15f));
+		Assert.True(PoroManager.instance.numPorosCaught > caught);
+		Assert.True(CurrencyManager.instance.currentGold > gold);
+	}
+
+	//	The rules the kinds rest on.
+
+	//	Running into an armored poro knocks its ice off (it is bumped, not caught).
+	[Fact]
+	public void RunningIntoAnArmoredPoroKnocksItsIceOff()
+	{
+		StartRunIn(Enums.BackgroundAreas.Freljord);
+		GameObject poro = PlayUntilALaneHolds(delegate(GameObject o) { return IsKind(o, Enums.SpecialPoroType.Armor); }, 30f);
+		IcePoroBehavior ice = poro.GetComponent<IcePoroBehavior>();
+		MeetInItsLane(poro, 0.4f);
+		Assert.True(Game.RunUntil(delegate { return heard.Contains("IceBumpedOffEvent"); }, 3f));
+		Assert.True(ice.iceIsDestroyed);
+		Assert.True(Poro(poro).bump.enabled);
+		Assert.False(Poro(poro).hasStartedSqueeze);
+	}
+
+	//	A grab meets a pirate poro that still has coins in its bag: it is bumped (another hit, more coins), not caught.
+	[Fact]
+	public void AGrabOnlyBumpsAPiratePoroThatHasCoinsLeft()
+	{
+		StartRunIn(Enums.BackgroundAreas.Bilgewater);
+		GameObject pirate = PlayUntilALaneHolds(delegate(GameObject o) { return IsKind(o, Enums.SpecialPoroType.Pirate); }, 30f);
+		PiratePoroBehavior bag = pirate.GetComponent<PiratePoroBehavior>();
+		MeetInItsLane(pirate, 0.8f);
+		GrabWhenInReach(pirate);
+		Assert.True(Game.RunUntil(delegate { return bag.currentHits == 1; }, 2f));
+		Assert.Equal(bag.numCoinsPerHit, bag.totalCoinsSpawned);
+		Assert.False(Poro(pirate).hasStartedSqueeze);
+		Assert.True(Poro(pirate).bump.enabled);
+	}
+
+	//	A fire poro whose flame is out is caught like any poro.
+	[Fact]
+	public void AFirePoroWhoseFlameIsOutIsCaught()
+	{
+		StartRunIn(Enums.BackgroundAreas.Bilgewater);
+		GameObject poro = PlayUntilALaneHolds(delegate(GameObject o) { return IsKind(o, Enums.SpecialPoroType.Fire); }, 30f);
+		FirePoroOnOffBehavior flame = Poro(poro).fire;
+		MeetInItsLane(poro, 0.9f);
+		Assert.True(Game.RunUntil(delegate { return !flame.isOn && ControlsManager.PlayerCanGrab() && Ahead(poro) < 0.8f && InLane(LaneOf(poro)); }, 5f));
+		Grab();
+		Assert.True(Game.RunUntil(delegate { return Poro(poro).hasStartedSqueeze; }, 2f));
+		Assert.False(OnPlayer<StunnedBehavior>().enabled);
+		Assert.DoesNotContain("PlayerHitFireEvent", heard);
 	}
 }

@@ -568,11 +568,11 @@ public static partial class PrefabLibrary
 		Add<LuluSummonPorosBehavior>(lulu, false);
 		LuluWhimsyShootingBehavior whimsy = Add<LuluWhimsyShootingBehavior>(lulu, false);
 		whimsy.numTimesToShoot = 1;
-		whimsy.timeToTrack = 1f;
+		whimsy.timeToTrack = 1.5f;
 		whimsy.followSpeed = 0.5f;
 		whimsy.timeToWaitAfterShots = 0.5f;
 		Add<FollowPlayerBehavior>(lulu, false).followY = true;
-		Add<LuluChargeWhimsyShotBehavior>(lulu, false).timeToCharge = 0.5f;
+		Add<LuluChargeWhimsyShotBehavior>(lulu, false).timeToCharge = 0.75f;
 		Add<LuluFireWhimsyShotBehavior>(lulu, false).timeToHavePixFire = 0.5f;
 		LuluShieldPorosBehavior shield = Add<LuluShieldPorosBehavior>(lulu, false);
 		shield.numPoros = 2;
@@ -664,7 +664,7 @@ public static partial class PrefabLibrary
 		GameObject shot = SceneBuilder.Make(name, null, typeof(tk2dSprite));
 		Box(shot, new Vector3(0f, -0.02f, 0f), 0.1f, 0.06f);
 		MissileMovementBehavior movement = shot.AddComponent<MissileMovementBehavior>();
-		movement.speed = 1.5f;
+		movement.speed = 1f;
 		movement.flipOnNegative = true;
 		shot.AddComponent(collision);
 		shot.AddComponent<RemovePastBoundaryBehavior>();

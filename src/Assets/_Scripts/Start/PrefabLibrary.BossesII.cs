@@ -73,6 +73,7 @@ public static partial class PrefabLibrary
 		return null;
 	}
 
+	//	The prefabs of a boss's bundle, named when its prefab is built (before anything can clear the bundle's pools).
 	static void Bundle(string bundle, params string[] names)
 	{
 		bundles[bundle] = names;
@@ -130,7 +131,7 @@ public static partial class PrefabLibrary
 
 	//	Veigar: he floats in on his balloons and drops into the middle lane, then, phase by phase (one a hit), summons
 	//	the poros, fattens a lane of them, walls lanes off with event horizons and fires primordial bursts at Blitzcrank.
-	//	Each poro grabbed brings him closer; three a phase bring him within the grab's reach. Three hits beat him.
+	//	Each poro grabbed brings him closer; two a phase bring him within the grab's reach. Three hits beat him.
 	static GameObject Veigar()
 	{
 		Bundle("Veigar", "veigar", "veigarBalloons", "primordialBurst", "primordialBurstHit", "veigarFatPoroEffect", "eventHorizon");

@@ -623,10 +623,10 @@ public static partial class PrefabLibrary
 		Add<BaronNasherSummonPorosBehavior>(nashor, false);
 		Add<FollowPlayerBehavior>(nashor, false).followY = true;
 		BaronNasherAcidBehavior acid = Add<BaronNasherAcidBehavior>(nashor, false);
-		acid.numTimesToShoot = 2;
+		acid.numTimesToShoot = 1;
 		acid.timeToTrack = 1f;
 		acid.followSpeed = 0.4f;
-		acid.timeToWaitAfterShots = 1f;
+		acid.timeToWaitAfterShots = 2f;
 		Add<BaronNasherPrepAcidBehavior>(nashor, false).timeToPrep = 0.75f;
 		Add<BaronNasherFireAcidBehavior>(nashor, false);
 		BaronNasherSummonBossBehavior summonBoss = Add<BaronNasherSummonBossBehavior>(nashor, false);
@@ -650,7 +650,7 @@ public static partial class PrefabLibrary
 		//	Phases: each big hit (numSmallHitsForBigHit minions) moves on to the next; three beat him.
 		BaronNasherBossManager manager = Add<BaronNasherBossManager>(nashor, false);
 		manager.maxHealth = 3;
-		manager.numSmallHitsForBigHit = 2;
+		manager.numSmallHitsForBigHit = 1;
 		manager.phases = new BaronNasherActionPhase[]
 		{
 			NashorPhase(Enums.BaronNasherActions.SummonPoros, Enums.BaronNasherActions.Acid),

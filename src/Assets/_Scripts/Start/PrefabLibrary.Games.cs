@@ -363,6 +363,27 @@ public static partial class PrefabLibrary
 			}
 		}
 		clips.Add(Clip("ghost_intro_bump_run", 8, 15f, true));
+		//	What a special poro wears (armor, cape, mustache, trap, pirate bag, minion) reads the poro's frame from its
+		//	sprite's name: the last two digits while it jumps when bumped or is squeezed, pulled and stuffed ("grab" in
+		//	the name), the last digit (1 to 4) while it runs back bumped.
+		foreach (tk2dSpriteAnimationClip clip in clips)
+		{
+			for (int i = 0; i < clip.frames.Length; i++)
+			{
+				if (clip.name.Contains("bump_jump"))
+				{
+					clip.frames[i].spriteName = string.Format("poro-bump-jump-{0:00}", i + 1);
+				}
+				else if (clip.name.Contains("bump_run"))
+				{
+					clip.frames[i].spriteName = string.Format("poro-bump-run-{0}", i % 4 + 1);
+				}
+				else if (clip.name.Contains("squeeze") || clip.name.Contains("pull") || clip.name.Contains("stuff"))
+				{
+					clip.frames[i].spriteName = string.Format("poro-grab-{0:00}", i + 1);
+				}
+			}
+		}
 		clips.Add(Clip("teleport_base", 6, 20f, false));
 		//	The power-up's wave reads how far a poro's beam has come from its sprite's name (poro-teleportNN, the frame after its 13th letter).
 		tk2dSpriteAnimationClip beam = Clip("teleport_beam_appear", 8, 20f, false);
