@@ -18,9 +18,9 @@ public static partial class PrefabLibrary
 		case "primordialBurst":
 			return Asset(name, PrimordialBurst);
 		case "primordialBurstHit":
-			return Asset(name, delegate { return FollowingEffect(name, "primordial_burst_hit"); });
+			return Asset(name, delegate { return OneShotEffect(name, "primordial_burst_hit"); });
 		case "veigarFatPoroEffect":
-			return Asset(name, delegate { return FollowingEffect(name, "fat_poro_effect"); });
+			return Asset(name, delegate { return OneShotEffect(name, "fat_poro_effect"); });
 		case "eventHorizon":
 			return Asset(name, EventHorizon);
 		case "gangplank":
@@ -28,7 +28,7 @@ public static partial class PrefabLibrary
 		case "parrley":
 			return Asset(name, Parrley);
 		case "parrleyHit":
-			return Asset(name, delegate { return FollowingEffect(name, "parrley_hit"); });
+			return Asset(name, delegate { return OneShotEffect(name, "parrley_hit"); });
 		case "cannonballMarker":
 			return Asset(name, CannonballMarker);
 		case "cannonball":
@@ -116,17 +116,6 @@ public static partial class PrefabLibrary
 	{
 		return new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(0.35f, 0.3f), new Keyframe(0.7f, 0f), new Keyframe(0.85f, 0.08f),
 			new Keyframe(1f, 0f), new Keyframe(1.12f, 0.03f), new Keyframe(1.25f, 0f), new Keyframe(2f, 0f));
-	}
-
-	//	An effect that plays its clip once where it was put (following its target when one is given), then goes back to its pool.
-	static GameObject FollowingEffect(string name, string clip)
-	{
-		tk2dSpriteAnimation library = Library(name, new List<tk2dSpriteAnimationClip> { Clip(clip, 6, 20f, false) });
-		GameObject effect = SceneBuilder.Make(name, null, typeof(tk2dSprite), typeof(tk2dSpriteAnimator));
-		effect.GetComponent<tk2dSpriteAnimator>().Library = library;
-		Add<FollowTargetScript>(effect, false);
-		Add<UnspawnAfterAnimationCompleteBehavior>(effect, false).clip = clip;
-		return effect;
 	}
 
 	//	Veigar: he floats in on his balloons and drops into the middle lane, then, phase by phase (one a hit), summons
@@ -467,7 +456,7 @@ public static partial class PrefabLibrary
 
 	static GameObject CannonballExplosion()
 	{
-		GameObject explosion = FollowingEffect("cannonballExplosion", "cannonball_explosion");
+		GameObject explosion = OneShotEffect("cannonballExplosion", "cannonball_explosion");
 		Particles("particles", explosion.transform).enableEmission = false;
 		return explosion;
 	}
