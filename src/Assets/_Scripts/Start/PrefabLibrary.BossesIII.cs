@@ -624,10 +624,10 @@ public static partial class PrefabLibrary
 		Add<FollowPlayerBehavior>(nashor, false).followY = true;
 		BaronNasherAcidBehavior acid = Add<BaronNasherAcidBehavior>(nashor, false);
 		acid.numTimesToShoot = 1;
-		acid.timeToTrack = 1f;
+		acid.timeToTrack = 0.75f;
 		acid.followSpeed = 0.4f;
 		acid.timeToWaitAfterShots = 2f;
-		Add<BaronNasherPrepAcidBehavior>(nashor, false).timeToPrep = 0.75f;
+		Add<BaronNasherPrepAcidBehavior>(nashor, false).timeToPrep = 0.5f;
 		Add<BaronNasherFireAcidBehavior>(nashor, false);
 		BaronNasherSummonBossBehavior summonBoss = Add<BaronNasherSummonBossBehavior>(nashor, false);
 		summonBoss.timeToAppear = 1.5f;
@@ -651,6 +651,7 @@ public static partial class PrefabLibrary
 		BaronNasherBossManager manager = Add<BaronNasherBossManager>(nashor, false);
 		manager.maxHealth = 3;
 		manager.numSmallHitsForBigHit = 1;
+		manager.timeBeforeNewPhase = 1.5f;
 		manager.phases = new BaronNasherActionPhase[]
 		{
 			NashorPhase(Enums.BaronNasherActions.SummonPoros, Enums.BaronNasherActions.Acid),
