@@ -478,7 +478,12 @@ public static partial class PrefabLibrary
 		flung.airCurve = new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(0.5f, 0.3f), new Keyframe(1f, 0f));
 		Add<PoroSnaxBehavior>(poro, false).timeToLast = 5f;
 		Add<FollowTargetScript>(poro, false);
-		Add<MoveAlongCurveBehavior>(poro, false);
+		//	Urf's flip throws the poro he scooped back over his head.
+		MoveAlongCurveBehavior flip = Add<MoveAlongCurveBehavior>(poro, false);
+		flip.curve = new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(0.5f, 0.3f), new Keyframe(1f, -0.3f));
+		flip.timeToMoveFor = 0.5f;
+		flip.xMovementFactor = -0.5f;
+		flip.yMovementFactor = 1f;
 		MoveToPositionRelativeToTargetBehavior moveToPosition = Add<MoveToPositionRelativeToTargetBehavior>(poro, false);
 		moveToPosition.moveX = true;
 		moveToPosition.timeToArriveAtDestination = 0.5f;
