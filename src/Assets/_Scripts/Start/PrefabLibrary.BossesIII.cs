@@ -20,7 +20,7 @@ public static partial class PrefabLibrary
 		case "disintegrateShot":
 			return Asset(name, DisintegrateShot);
 		case "disintegrateShotHit":
-			return Asset(name, delegate { return PooledEffect(name, "disintegrate_hit"); });
+			return Asset(name, delegate { return OneShotEffect(name, "disintegrate_hit"); });
 		case "katarina":
 			bundles["Katarina"] = new string[] { "katarina", "katarinaDagger", "deathLotusDagger", "katarinaJumpEffect", "shunpoSmoke" };
 			return Asset(name, delegate { return KatarinaBoss(name, false); });
@@ -29,7 +29,7 @@ public static partial class PrefabLibrary
 		case "deathLotusDagger":
 			return Asset(name, delegate { return KatarinaDagger(name, "death_lotus_projectile"); });
 		case "katarinaJumpEffect":
-			return Asset(name, delegate { return PooledEffect(name, "jump_effect"); });
+			return Asset(name, delegate { return OneShotEffect(name, "jump_effect"); });
 		case "shunpoSmoke":
 			return Asset(name, ShunpoSmoke);
 		case "baronNasher":
@@ -39,9 +39,9 @@ public static partial class PrefabLibrary
 		case "acidWarning":
 			return Asset(name, AcidWarning);
 		case "acidHit":
-			return Asset(name, delegate { return PooledEffect(name, "acid_hit"); });
+			return Asset(name, delegate { return OneShotEffect(name, "acid_hit"); });
 		case "baronNasherSmallHeadExplosion":
-			return Asset(name, delegate { return PooledEffect(name, "small_head_explosion"); });
+			return Asset(name, delegate { return OneShotEffect(name, "small_head_explosion"); });
 		case "annieNasher":
 			return Asset(name, delegate { return AnnieBoss(name, true); });
 		case "katarinaNasher":
@@ -88,16 +88,6 @@ public static partial class PrefabLibrary
 	{
 		return new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(0.35f, 0.3f), new Keyframe(0.7f, 0f), new Keyframe(0.85f, 0.08f),
 			new Keyframe(1f, 0f), new Keyframe(1.12f, 0.03f), new Keyframe(1.25f, 0f), new Keyframe(2f, 0f));
-	}
-
-	//	An effect that plays its clip once where it was put (following its target when one is given), then goes back to its pool.
-	static GameObject PooledEffect(string name, string clip)
-	{
-		GameObject effect = SceneBuilder.Make(name, null, typeof(tk2dSprite), typeof(tk2dSpriteAnimator));
-		effect.GetComponent<tk2dSpriteAnimator>().Library = Library(name, new List<tk2dSpriteAnimationClip> { Clip(clip, 6, 20f, false) });
-		Add<FollowTargetScript>(effect, false);
-		Add<UnspawnAfterAnimationCompleteBehavior>(effect, false).clip = clip;
-		return effect;
 	}
 
 	//	Annie: she shoots disintegrate at the player's lane, sets a lane of poros on fire (incinerate), charges across
