@@ -1,0 +1,110 @@
+using UnityEngine;
+using Xunit;
+
+//	Baron Nashor, the last boss, from the program's start: he comes up beside the player with his title card, spits
+//	acid, sends Annie and Katarina at him, is hurt by the minions the player punches back at him, eats the player when
+//	beaten, and bursts when the player punches his way out; the game is won.
+public class BossBaronNashorTests
+{
+	static Transform Nashor
+	{
+		get { return GameManager.instance.baronNashor.transform; }
+	}
+
+	//	His acid (or the acid he is gathering) would meet the player at that height.
+	static bool Dangerous(float y)
+	{
+		if (Nashor.GetComponent<BaronNasherPrepAcidBehavior>().enabled
+			&& BossFightIII.Hits(BaronNasherAnimationController.instance.acidCharge.position.y, -0.015f, 0.315f, y))
+		{
+			return true;
+		}
+		foreach (AcidCollisionBehavior acid in Object.FindObjectsOfType<AcidCollisionBehavior>())
+		{
+			float dx = acid.transform.position.x - BossFightIII.Player.position.x;
+			if (dx > -0.05f && dx < 2f && acid.GetComponent<MissileMovementBehavior>().enabled
+				&& BossFightIII.Hits(acid.transform.position.y, -0.015f, 0.315f, y))
+			{
+				return true;
+			}
+		}
+		return false;
+	}
+
+	[Fact]
+	public void BaronNashorIsBeatenByPunchedMinionsAndTheGameIsWon()
+	{
+		try
+		{
+			BossFightIII.ToBoss("Shurima");
+			Assert.True(Game.RunUntil(delegate { return Nashor.GetComponent<BaronNasherEntranceBehavior>().enabled; }, 5f));
+			Assert.Equal(Enums.BossType.BaronNashor, BossManager.instance.currentBoss);
+			int gold = CurrencyManager.instance.currentGold;
+			BossTitleCardBehavior titleCard = GameObject.Find("bossTitleCard").GetComponent<BossTitleCardBehavior>();
+			BreakOutOfNasherBehavior breakOut = BossFightIII.Player.GetComponent<BreakOutOfNasherBehavior>();
+			bool titleCardShown = false;
+			bool acidSpat = false;
+			bool annieSent = false;
+			bool katarinaSent = false;
+			bool eaten = false;
+			int frame = 0;
+			Assert.True(BossFightIII.Play(delegate { return null; }, Dangerous, delegate { return acidSpat; }, delegate
+			{
+				titleCardShown |= titleCard.enabled;
+				acidSpat |= Object.FindObjectsOfType<AcidCollisionBehavior>().Length > 0;
+				annieSent |= GameObject.Find("annieNasher(Clone)") != null;
+				katarinaSent |= GameObject.Find("katarinaNasher(Clone)") != null;
+				eaten |= breakOut.enabled;
+				//	Inside him, the player taps the space bar to punch his way out.
+				if (breakOut.enabled && ++frame % 10 == 0)
+				{
+					Input.PressKey(KeyCode.Space);
+				}
+				return PopupManager.instance.currentPopup == Enums.PopupType.Victory;
+			}, 200f));
+
+			Assert.True(titleCardShown);
+			Assert.True(acidSpat);
+			Assert.True(annieSent);
+			Assert.True(katarinaSent);
+			Assert.True(eaten);
+			Assert.Equal(0, BaronNasherBossManager.instance.currentHealth);
+			Assert.True(CurrencyManager.instance.currentGold >= gold + Constants.instance.NASHOR_GOLD);
+			Assert.Equal(1, StatisticsManager.GetStatistic("numBaronNashorVictoriesAsBlitz"));
+
+			//	The victory card counts the game beaten (which unlocks infinite mode); its continue button plays the outro
+			//	comic, which ends on the results.
+			Assert.True(Game.RunUntil(delegate { return StatisticsManager.GetStatistic(StatisticsManager.numTimesGameBeatenAsBlitzKey) == 1; }, 10f));
+			Assert.True(StatisticsManager.numTimesGameBeaten >= 1);
+			BossFightIII.Click("continue button");
+			Assert.Equal(Enums.PopupType.OutroComic, PopupManager.instance.currentPopup);
+			Assert.True(Game.RunUntil(delegate { return PopupManager.instance.currentPopup == Enums.PopupType.GameOver; }, 10f));
+		}
+		finally
+		{
+			BossFightIII.Reset();
+		}
+	}
+
+	//	A minion the player punches flies back over his head and comes down on Baron Nashor's back: a hit.
+	[Fact]
+	public void AMinionPunchedBackComesDownOnHimAndHurtsHim()
+	{
+		try
+		{
+			BossFightIII.ToBoss("Shurima");
+			Assert.True(Game.RunUntil(delegate { return BaronNasherBossManager.instance != null && BaronNasherBossManager.instance.enabled; }, 20f));
+			int health = BaronNasherBossManager.instance.currentHealth;
+			Vector3 player = BossFightIII.Player.position;
+			GameObject minion = PrefabManager.instance.ObjectPool("minion").Spawn(new Vector3(player.x + 0.09f, player.y + 0.14f, player.z));
+			minion.transform.Find("minion hit box").GetComponent<BoxCollider>().enabled = true;
+			minion.GetComponent<RunAlongTrackBehavior>().enabled = true;
+			minion.GetComponent<PunchedMinionMovementBehavior>().enabled = true;
+			Assert.True(Game.RunUntil(delegate { return BaronNasherBossManager.instance.currentHealth < health; }, 3f));
+		}
+		finally
+		{
+			BossFightIII.Reset();
+		}
+	}
+}
