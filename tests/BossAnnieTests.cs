@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -264,8 +265,8 @@ static class BossFightIII
 	}
 }
 
-//	Annie (with Tibbers), from the program's start: she enters with her title card, shoots disintegrate, and is beaten
-//	by grabs and punches (Tibbers grabbed and punched back to her when he stands in front of her).
+//	Annie (with Tibbers), from the program's start: she enters with her title card, uses each attack of her phases, and
+//	is beaten by grabs and punches (Tibbers grabbed and punched back to her when he stands in front of her).
 public class BossAnnieTests
 {
 	static Transform Annie
@@ -325,7 +326,7 @@ public class BossAnnieTests
 	}
 
 	[Fact]
-	public void AnnieEntersShootsAndIsBeatenByGrabsAndPunches()
+	public void AnnieEntersAttacksAndIsBeatenByGrabsAndPunches()
 	{
 		try
 		{
@@ -335,15 +336,69 @@ public class BossAnnieTests
 			int gold = CurrencyManager.instance.currentGold;
 			BossTitleCardBehavior titleCard = GameObject.Find("bossTitleCard").GetComponent<BossTitleCardBehavior>();
 			bool titleCardShown = false;
-			bool boltFired = false;
+			bool incinerating = false;
+			HashSet<string> seen = new HashSet<string>();
 			int health = 0;
 			int hits = 0;
-			Assert.True(BossFightIII.Play(InReach, Dangerous, delegate { return boltFired; }, delegate
+			//	The player lets each phase show its new attacks before he grabs: her poros, bolt and incinerate, Tibbers in
+			//	front of her, her molten shield and charge, then her hop behind the player with Tibbers there too.
+			string[][] attacks = new string[][]
+			{
+				new string[] { "summon poros", "disintegrate", "incinerate" },
+				new string[] { "tibbers in front" },
+				new string[] { "molten shield", "charge" },
+				new string[] { "hop", "tibbers behind" }
+			};
+			Func<bool> mayGrab = delegate
+			{
+				for (int phase = 0; AnnieBossManager.instance != null && phase < AnnieBossManager.instance.currentPhase; phase++)
+				{
+					if (!seen.IsSupersetOf(attacks[phase]))
+					{
+						return false;
+					}
+				}
+				return true;
+			};
+			Assert.True(BossFightIII.Play(InReach, Dangerous, mayGrab, delegate
 			{
 				titleCardShown |= titleCard.enabled;
-				boltFired |= UnityEngine.Object.FindObjectsOfType<DisintegrateCollisionBehavior>().Length > 0;
 				if (AnnieBossManager.instance != null && AnnieBossManager.instance.enabled)
 				{
+					float player = BossFightIII.Player.position.x;
+					if (Annie.GetComponent<AnnieSummonPorosBehavior>().enabled)
+					{
+						seen.Add("summon poros");
+					}
+					if (UnityEngine.Object.FindObjectsOfType<DisintegrateCollisionBehavior>().Length > 0)
+					{
+						seen.Add("disintegrate");
+					}
+					incinerating |= Annie.GetComponent<AnnieIncinerateBehavior>().enabled;
+					foreach (RunAwayFromPlayerBehavior poro in UnityEngine.Object.FindObjectsOfType<RunAwayFromPlayerBehavior>())
+					{
+						if (incinerating && poro.speedType == Enums.PoroSpeed.Fire)
+						{
+							seen.Add("incinerate");
+						}
+					}
+					GameObject tibbers = GameObject.Find("tibbers(Clone)");
+					if (tibbers != null && TibbersAnimationController.instance.isGrown)
+					{
+						seen.Add(tibbers.transform.position.x > player ? "tibbers in front" : "tibbers behind");
+					}
+					if (Annie.GetComponent<AnnieMoltenShieldBehavior>().isOn)
+					{
+						seen.Add("molten shield");
+					}
+					if (Annie.GetComponent<AnnieChargingBehavior>().enabled)
+					{
+						seen.Add("charge");
+					}
+					if (AnnieBossManager.instance.CurrentPhaseContains(Enums.AnnieActions.Hop) && Annie.position.x < player - 0.5f)
+					{
+						seen.Add("hop");
+					}
 					if (AnnieBossManager.instance.currentHealth < health)
 					{
 						hits++;
@@ -354,7 +409,9 @@ public class BossAnnieTests
 			}, 150f));
 
 			Assert.True(titleCardShown);
-			Assert.True(boltFired);
+			Assert.Equal(new string[] { "charge", "disintegrate", "hop", "incinerate", "molten shield", "summon poros", "tibbers behind",
+				"tibbers in front" },
+				seen.OrderBy(attack => attack));
 			Assert.Equal(3, hits);
 			Assert.Equal(0, health);
 			Assert.True(CurrencyManager.instance.currentGold >= gold + Constants.instance.ANNIE_GOLD);

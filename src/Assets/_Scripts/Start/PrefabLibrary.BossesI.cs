@@ -127,23 +127,11 @@ public static partial class PrefabLibrary
 		return coins;
 	}
 
-	//	The root of a boss of this file: its grabbable box in its lane (the grab and the player's "poro hit box" meet it),
-	//	running along the track, moving between lanes with a jump, with its shadow (among its "sprites") and its z after
-	//	its y.
+	//	The root of a boss of this file (BossRoot), with its shadow among its "sprites".
 	static GameObject BossOfLanes(string name, float boxWidth)
 	{
-		GameObject boss = SceneBuilder.Make(name, null);
-		boss.layer = 8;
-		Box(boss, Vector3.zero, boxWidth, 0.1f);
-		boss.AddComponent<LocalTimeScale>();
-		Add<RunAlongTrackBehavior>(boss, false);
-		MoveToLaneBehavior moveToLane = Add<MoveToLaneBehavior>(boss, false);
-		moveToLane.isBoss = true;
-		moveToLane.currentLane = 3;
-		moveToLane.timeToArriveAtDestinationLane = 0.3f;
-		boss.AddComponent<ShadowBehavior>().baseY = -0.08f;
-		boss.AddComponent<AdjustZPositionBasedOnYPosition>();
-		Position(Sprite("shadow", SceneBuilder.Make("sprites", boss.transform).transform), 0f, -0.08f, 0.01f);
+		GameObject boss = BossRoot(name, boxWidth);
+		boss.transform.Find("shadow").parent = SceneBuilder.Make("sprites", boss.transform).transform;
 		return boss;
 	}
 

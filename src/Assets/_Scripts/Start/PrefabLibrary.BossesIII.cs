@@ -50,25 +50,6 @@ public static partial class PrefabLibrary
 		return null;
 	}
 
-	//	A boss of the lanes: a grabbable box in its lane (the grab and the player's "poro hit box" meet it), running
-	//	along the track, moving between lanes with a jump, with its shadow on the ground and its z after its y.
-	static GameObject LaneBoss(string name, float boxWidth)
-	{
-		GameObject boss = SceneBuilder.Make(name, null);
-		boss.layer = 8;
-		Box(boss, Vector3.zero, boxWidth, 0.1f);
-		boss.AddComponent<LocalTimeScale>();
-		Add<RunAlongTrackBehavior>(boss, false);
-		MoveToLaneBehavior moveToLane = Add<MoveToLaneBehavior>(boss, false);
-		moveToLane.isBoss = true;
-		moveToLane.currentLane = 3;
-		moveToLane.timeToArriveAtDestinationLane = 0.3f;
-		boss.AddComponent<ShadowBehavior>().baseY = -0.08f;
-		boss.AddComponent<AdjustZPositionBasedOnYPosition>();
-		Position(Sprite("shadow", boss.transform), 0f, -0.08f, 0.01f);
-		return boss;
-	}
-
 	//	An animated part of a boss, which blinks when the boss is hit or beaten.
 	static tk2dSpriteAnimator BlinkingPart(string name, Transform parent, tk2dSpriteAnimation library)
 	{
@@ -123,7 +104,7 @@ public static partial class PrefabLibrary
 		clips.Add(Clip("defeated_body", 12, 20f, false));
 		tk2dSpriteAnimation library = Library("annie", clips);
 
-		GameObject annie = LaneBoss(name, 0.4f);
+		GameObject annie = BossRoot(name, 0.4f);
 		Transform sprites = SceneBuilder.Make("sprites", annie.transform).transform;
 		BlinkingPart("body", sprites, library);
 		BlinkingPart("head", sprites, library);
@@ -382,7 +363,7 @@ public static partial class PrefabLibrary
 		clips.Add(Clip("defeated_body", 4, 20f, true));
 		tk2dSpriteAnimation library = Library("katarina", clips);
 
-		GameObject katarina = LaneBoss(name, 0.4f);
+		GameObject katarina = BossRoot(name, 0.4f);
 		Transform sprites = SceneBuilder.Make("sprites", katarina.transform).transform;
 		BlinkingPart("body", sprites, library);
 		//	Her blades, low and in front of her: they strike the player she lands behind (her shunpo).
