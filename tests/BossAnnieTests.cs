@@ -112,6 +112,19 @@ static class BossFightIII
 
 	static Bot bot;
 
+	//	Whether the boss has shown the attacks of its phases so far (attacks[i], the new ones of phase i + 1).
+	public static bool Shown(BossAttackManager manager, string[][] attacks, HashSet<string> seen)
+	{
+		for (int phase = 0; manager != null && phase < manager.currentPhase; phase++)
+		{
+			if (!seen.IsSupersetOf(attacks[phase]))
+			{
+				return false;
+			}
+		}
+		return true;
+	}
+
 	//	A player: bumps the poro that would otherwise get past (moving to its lane in time), keeps out of the way of
 	//	the attacks, grabs the boss when it is in reach, else grabs a poro when no other would get past meanwhile,
 	//	else waits in the lane of the poro that comes first.
@@ -349,18 +362,8 @@ public class BossAnnieTests
 				new string[] { "molten shield", "charge" },
 				new string[] { "hop", "tibbers behind" }
 			};
-			Func<bool> mayGrab = delegate
-			{
-				for (int phase = 0; AnnieBossManager.instance != null && phase < AnnieBossManager.instance.currentPhase; phase++)
-				{
-					if (!seen.IsSupersetOf(attacks[phase]))
-					{
-						return false;
-					}
-				}
-				return true;
-			};
-			Assert.True(BossFightIII.Play(InReach, Dangerous, mayGrab, delegate
+			Func<bool> shown = delegate { return BossFightIII.Shown(AnnieBossManager.instance, attacks, seen); };
+			Assert.True(BossFightIII.Play(InReach, Dangerous, shown, delegate
 			{
 				titleCardShown |= titleCard.enabled;
 				if (AnnieBossManager.instance != null && AnnieBossManager.instance.enabled)

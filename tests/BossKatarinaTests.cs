@@ -1,8 +1,11 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
-//	Katarina, from the program's start: she enters with her title card, throws her daggers, and is beaten by grabs and
-//	punches; her blades strike only the player she lands behind.
+//	Katarina, from the program's start: she enters with her title card, uses each attack of her phases, and is beaten by
+//	grabs and punches; her blades strike only the player she lands behind.
 public class BossKatarinaTests
 {
 	static Transform Katarina
@@ -49,7 +52,7 @@ public class BossKatarinaTests
 	}
 
 	[Fact]
-	public void KatarinaEntersThrowsDaggersAndIsBeatenByGrabsAndPunches()
+	public void KatarinaEntersAttacksAndIsBeatenByGrabsAndPunches()
 	{
 		try
 		{
@@ -59,18 +62,42 @@ public class BossKatarinaTests
 			int gold = CurrencyManager.instance.currentGold;
 			BossTitleCardBehavior titleCard = GameObject.Find("bossTitleCard").GetComponent<BossTitleCardBehavior>();
 			bool titleCardShown = false;
-			bool daggerThrown = false;
+			HashSet<string> seen = new HashSet<string>();
 			int health = 0;
 			int hits = 0;
-			Assert.True(BossFightIII.Play(InReach, Dangerous, delegate { return daggerThrown; }, delegate
+			//	The player lets each phase show its new attacks before he grabs: her poros and daggers, her shunpo, then her
+			//	death lotus.
+			string[][] attacks = new string[][]
+			{
+				new string[] { "summon poros", "daggers" },
+				new string[] { "shunpo" },
+				new string[] { "death lotus" }
+			};
+			Func<bool> shown = delegate { return BossFightIII.Shown(KatarinaBossManager.instance, attacks, seen); };
+			Assert.True(BossFightIII.Play(InReach, Dangerous, shown, delegate
 			{
 				titleCardShown |= titleCard.enabled;
-				foreach (KatarinaDaggerCollisionBehavior dagger in Object.FindObjectsOfType<KatarinaDaggerCollisionBehavior>())
-				{
-					daggerThrown |= dagger.GetComponent<MissileMovementBehavior>().enabled;
-				}
 				if (KatarinaBossManager.instance != null && KatarinaBossManager.instance.enabled)
 				{
+					if (Katarina.GetComponent<KatarinaSummonPorosBehavior>().enabled)
+					{
+						seen.Add("summon poros");
+					}
+					foreach (KatarinaDaggerCollisionBehavior dagger in Object.FindObjectsOfType<KatarinaDaggerCollisionBehavior>())
+					{
+						if (dagger.GetComponent<MissileMovementBehavior>().enabled)
+						{
+							seen.Add("daggers");
+						}
+					}
+					if (Katarina.GetComponent<KatarinaShunpoBehavior>().enabled)
+					{
+						seen.Add("shunpo");
+					}
+					if (Katarina.GetComponent<KatarinaDeathLotusBehavior>().enabled)
+					{
+						seen.Add("death lotus");
+					}
 					if (KatarinaBossManager.instance.currentHealth < health)
 					{
 						hits++;
@@ -81,7 +108,7 @@ public class BossKatarinaTests
 			}, 150f));
 
 			Assert.True(titleCardShown);
-			Assert.True(daggerThrown);
+			Assert.Equal(new string[] { "daggers", "death lotus", "shunpo", "summon poros" }, seen.OrderBy(attack => attack));
 			Assert.Equal(3, hits);
 			//	Her gold comes with the coins once she has blinked out.
 			Assert.True(Game.RunUntil(delegate { return CurrencyManager.instance.currentGold >= gold + Constants.instance.KATARINA_GOLD; }, 3f));
