@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -73,7 +72,7 @@ public class BossKatarinaTests
 				new string[] { "shunpo" },
 				new string[] { "death lotus" }
 			};
-			Func<bool> shown = delegate { return BossFightIII.Shown(KatarinaBossManager.instance, attacks, seen); };
+			System.Func<bool> shown = delegate { return BossFightIII.Shown(KatarinaBossManager.instance, attacks, seen); };
 			Assert.True(BossFightIII.Play(InReach, Dangerous, shown, delegate
 			{
 				titleCardShown |= titleCard.enabled;
