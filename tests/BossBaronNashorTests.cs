@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
@@ -72,10 +73,21 @@ public class BossBaronNashorTests
 			Assert.True(CurrencyManager.instance.currentGold >= gold + Constants.instance.NASHOR_GOLD);
 			Assert.Equal(1, StatisticsManager.GetStatistic("numBaronNashorVictoriesAsBlitz"));
 
-			//	The victory card counts the game beaten (which unlocks infinite mode); its continue button plays the outro
-			//	comic, which ends on the results.
-			Assert.True(Game.RunUntil(delegate { return StatisticsManager.GetStatistic(StatisticsManager.numTimesGameBeatenAsBlitzKey) == 1; }, 10f));
-			Assert.True(StatisticsManager.numTimesGameBeaten >= 1);
+			//	The victory card counts the game beaten, which unlocks Thresh, Arcade Blitzcrank and infinite mode, each told
+			//	in a notification; its continue button plays the outro comic, which ends on the results.
+			UILabel notification = GameObject.Find("notification complete card").transform.Find("title").GetComponent<UILabel>();
+			List<string> notifications = new List<string>();
+			Assert.True(Game.RunUntil(delegate
+			{
+				if (notification.text != null && !notifications.Contains(notification.text))
+				{
+					notifications.Add(notification.text);
+				}
+				return notifications.Contains(Localization.Get("unlocked infinite mode description"));
+			}, 30f));
+			Assert.Equal(1, StatisticsManager.GetStatistic(StatisticsManager.numTimesGameBeatenAsBlitzKey));
+			Assert.Contains(ChampionManager.instance.ChampionName(Enums.PlayableChampions.Thresh), notifications);
+			Assert.Contains(ChampionManager.instance.ChampionName(Enums.PlayableChampions.ArcadeBlitz), notifications);
 			BossFightIII.Click("continue button");
 			Assert.Equal(Enums.PopupType.OutroComic, PopupManager.instance.currentPopup);
 			Assert.True(Game.RunUntil(delegate { return PopupManager.instance.currentPopup == Enums.PopupType.GameOver; }, 10f));
