@@ -6,16 +6,6 @@ using Xunit;
 //	build them: from the title screen, or from the game screen where an achievement reads the run's managers.
 public class AchievementTests
 {
-	static void Click(string name)
-	{
-		GameObject button = GameObject.Find(name);
-		Assert.NotNull(button);
-		button.SendMessage("OnPress", true);
-		button.SendMessage("OnPress", false);
-		button.SendMessage("OnClick");
-		Engine.Frame();
-	}
-
 	static BPRAchievement Achievement(string title)
 	{
 		foreach (BPRAchievement achievement in AchievementsManager.achievements)
@@ -76,7 +66,7 @@ public class AchievementTests
 	public void TheAchievementsButtonOpensTheWindowWithEachAchievementItsProgressAndTheTotals()
 	{
 		Game.ToTitleScreen();
-		Click("achievements button");
+		Game.Click("achievements button");
 
 		Assert.Equal(Enums.SecondaryPopupType.AchievmentsScreen, PopupManager.instance.currentSecondaryPopup);
 		Assert.Equal("0/40", GameObject.Find("UI Root/Camera/achievements popup/totals").GetComponent<UILabel>().text);
@@ -85,7 +75,7 @@ public class AchievementTests
 		Assert.Null(GridItem("Dance Partner"));
 		Assert.Equal(37, GameObject.Find("UI Root/Camera/achievements popup/scroll view/grid").transform.childCount);
 
-		Click("UI Root/Camera/achievements popup/close button");
+		Game.Click("UI Root/Camera/achievements popup/close button");
 		Assert.Null(GameObject.Find("UI Root/Camera/achievements popup"));
 	}
 
@@ -94,15 +84,15 @@ public class AchievementTests
 	{
 		Game.ToTitleScreen();
 		DebugData.CompleteAllAchievements();
-		Click("achievements button");
+		Game.Click("achievements button");
 		Assert.Equal(40, GameObject.Find("UI Root/Camera/achievements popup/scroll view/grid").transform.childCount);
-		Click("UI Root/Camera/achievements popup/close button");
+		Game.Click("UI Root/Camera/achievements popup/close button");
 
-		Click("options button");
-		Click("reset data button");
-		Click("yes button");
-		Click("OK button");
-		Click("achievements button");
+		Game.Click("options button");
+		Game.Click("reset data button");
+		Game.Click("yes button");
+		Game.Click("OK button");
+		Game.Click("achievements button");
 		Assert.Equal("0/40", GameObject.Find("UI Root/Camera/achievements popup/totals").GetComponent<UILabel>().text);
 		Assert.Equal(37, GameObject.Find("UI Root/Camera/achievements popup/scroll view/grid").transform.childCount);
 		Assert.Null(GridItem("Haunted"));
@@ -129,7 +119,7 @@ public class AchievementTests
 		Assert.Equal("Two for One", title.text);
 		Assert.True(Game.RunUntil(delegate { return card.localPosition.y == hidden; }, 5f));
 
-		Click("achievements button");
+		Game.Click("achievements button");
 		Assert.Equal("2/40", GameObject.Find("UI Root/Camera/achievements popup/totals").GetComponent<UILabel>().text);
 		Transform item = GameObject.Find("UI Root/Camera/achievements popup/scroll view/grid/achievement 1").transform;
 		Assert.Equal("Nice Catch!", item.FindChild("title").GetComponent<UILabel>().text);
@@ -180,24 +170,24 @@ public class AchievementTests
 		Game.ToTitleScreen();
 		LeaderboardsButtonBehavior leaderboards = GameObject.Find("Title Panel").GetComponentInChildren<LeaderboardsButtonBehavior>();
 		Assert.NotNull(leaderboards);
-		Click(leaderboards.name);
+		Game.Click(leaderboards.name);
 		Assert.Equal(Enums.SecondaryPopupType.ConfirmMessage, PopupManager.instance.currentSecondaryPopup);
 		Assert.Equal("Beat Story Mode to unlock Infinite Mode and its leaderboards.", GameObject.Find("UI Root/Camera/confirm message popup/text").GetComponent<UILabel>().text);
-		Click("UI Root/Camera/confirm message popup/OK button");
+		Game.Click("UI Root/Camera/confirm message popup/OK button");
 
 		//	Story Mode beaten (as VictoryCardBehavior counts it), back to the title screen.
 		StatisticsManager.IncrementStatistic(StatisticsManager.numTimesGameBeatenAsBlitzKey);
 		ScreenManager.instance.ChangeScreen(Constants.instance.TITLE_SCREEN_INDEX);
 		Assert.True(Game.RunUntil(delegate { return !ScreenManager.instance.isChangingScreens; }, 10f));
-		Click("leaderboards button");
+		Game.Click("leaderboards button");
 		Assert.Equal(Enums.SecondaryPopupType.LeaderboardsScreen, PopupManager.instance.currentSecondaryPopup);
 		Assert.NotNull(GameObject.Find("UI Root/Camera/leaderboards popup/global panel"));
 		Assert.Null(GameObject.Find("UI Root/Camera/leaderboards popup/friends panel"));
 
-		Click("UI Root/Camera/leaderboards popup/type buttons/friends button");
+		Game.Click("UI Root/Camera/leaderboards popup/type buttons/friends button");
 		Assert.NotNull(GameObject.Find("UI Root/Camera/leaderboards popup/friends panel"));
 		Assert.Null(GameObject.Find("UI Root/Camera/leaderboards popup/global panel"));
-		Click("UI Root/Camera/leaderboards popup/type buttons/global button");
+		Game.Click("UI Root/Camera/leaderboards popup/type buttons/global button");
 		Assert.NotNull(GameObject.Find("UI Root/Camera/leaderboards popup/global panel"));
 		Assert.False(SocialGamingManager.instance.isSignedIn);
 	}

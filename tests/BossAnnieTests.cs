@@ -9,54 +9,31 @@ using Xunit;
 //	levels" and "skip to boss", then Blitzcrank driven with the arrow keys and the space bar.
 static class BossFightIII
 {
-	public static void Click(string name)
-	{
-		GameObject button = GameObject.Find(name);
-		Assert.NotNull(button);
-		button.SendMessage("OnPress", true);
-		button.SendMessage("OnPress", false);
-		button.SendMessage("OnClick");
-		Engine.Frame();
-	}
-
-	static bool OnLevel(int level)
-	{
-		return Application.loadedLevel == level && !ScreenManager.instance.isChangingScreens;
-	}
-
 	//	The first run (the tutorial marked seen, another issue's) is lost with the up arrow held; on the setup screen the
 	//	long reach and the boots are bought, then the area before the boss is chosen on the map.
 	public static void ToBoss(string area)
 	{
 		Game.ToTitleScreen();
-		Click("skip to boss toggle");
-		Click("unlock levels toggle");
-		Click("play button");
-		Assert.True(Game.RunUntil(delegate { return OnLevel(Constants.instance.INTRO_COMIC_SCREEN_INDEX); }, 5f));
-		for (int i = 0; i < 6; i++)
-		{
-			Click("panel");
-		}
-		Assert.True(Game.RunUntil(delegate { return Application.loadedLevel == Constants.instance.GAME_SCREEN_INDEX; }, 5f));
-		TutorialSequenceBehavior.instance.hasSeenTutorial = true;
-		StartingGameInfoManager.shouldDisplayTutorialAgain = false;
+		Game.Click("skip to boss toggle");
+		Game.Click("unlock levels toggle");
+		Game.ToFirstRun();
 		Input.HoldKey(KeyCode.UpArrow);
 		Assert.True(Game.RunUntil(delegate { return PopupManager.instance.currentPopup == Enums.PopupType.GameOver; }, 60f));
 		Input.ReleaseKey(KeyCode.UpArrow);
-		Click("shop button");
-		Assert.True(Game.RunUntil(delegate { return OnLevel(Constants.instance.SETUP_SCREEN_INDEX); }, 5f));
+		Game.Click("shop button");
+		Assert.True(Game.RunUntil(delegate { return Game.OnLevel(Constants.instance.SETUP_SCREEN_INDEX); }, 5f));
 		Input.PressKey(KeyCode.G);
 		Engine.Frame();
 		foreach (string item in new string[] { "needlessly long reach", "boots of mobility" })
 		{
-			Click(item);
-			Click("buy button");
-			Click("yes button");
-			Click("OK button");
+			Game.Click(item);
+			Game.Click("buy button");
+			Game.Click("yes button");
+			Game.Click("OK button");
 		}
-		Click("advance button");
-		Click(area);
-		Click("advance button");
+		Game.Click("advance button");
+		Game.Click(area);
+		Game.Click("advance button");
 		Assert.True(Game.RunUntil(delegate { return Application.loadedLevel == Constants.instance.GAME_SCREEN_INDEX; }, 5f));
 	}
 

@@ -88,7 +88,7 @@ public class BossBaronNashorTests
 			Assert.Equal(1, StatisticsManager.GetStatistic(StatisticsManager.numTimesGameBeatenAsBlitzKey));
 			Assert.Contains(ChampionManager.instance.ChampionName(Enums.PlayableChampions.Thresh), notifications);
 			Assert.Contains(ChampionManager.instance.ChampionName(Enums.PlayableChampions.ArcadeBlitz), notifications);
-			BossFightIII.Click("continue button");
+			Game.Click("continue button");
 			Assert.Equal(Enums.PopupType.OutroComic, PopupManager.instance.currentPopup);
 			Assert.True(Game.RunUntil(delegate { return PopupManager.instance.currentPopup == Enums.PopupType.GameOver; }, 10f));
 		}

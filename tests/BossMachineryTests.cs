@@ -7,39 +7,9 @@ using Xunit;
 //	Singed, Jinx, Lulu and Lissandra share it).
 static class BossRun
 {
-	public static void Click(string name)
-	{
-		GameObject button = GameObject.Find(name);
-		Assert.NotNull(button);
-		button.SendMessage("OnPress", true);
-		button.SendMessage("OnPress", false);
-		button.SendMessage("OnClick");
-		Engine.Frame();
-	}
-
-	static bool OnLevel(int level)
-	{
-		return Application.loadedLevel == level && !ScreenManager.instance.isChangingScreens;
-	}
-
 	public static Transform Player
 	{
 		get { return ChampionManager.instance.playerTransform; }
-	}
-
-	//	The title's play button and the intro comic lead to a first run (the tutorial taken as seen, as the run's tests
-	//	do).
-	public static void ToFirstRun()
-	{
-		Click("play button");
-		Assert.True(Game.RunUntil(delegate { return OnLevel(Constants.instance.INTRO_COMIC_SCREEN_INDEX); }, 5f));
-		for (int i = 0; i < 6; i++)
-		{
-			Click("panel");
-		}
-		Assert.True(Game.RunUntil(delegate { return Application.loadedLevel == Constants.instance.GAME_SCREEN_INDEX; }, 5f));
-		TutorialSequenceBehavior.instance.hasSeenTutorial = true;
-		StartingGameInfoManager.shouldDisplayTutorialAgain = false;
 	}
 
 	//	A new save: the debug panel's "skip to boss" and "unlock levels", a first run left to the poros until it is
@@ -47,16 +17,16 @@ static class BossRun
 	public static void ToBoss(string area)
 	{
 		Game.ToTitleScreen();
-		Click("skip to boss toggle");
-		Click("unlock levels toggle");
-		ToFirstRun();
+		Game.Click("skip to boss toggle");
+		Game.Click("unlock levels toggle");
+		Game.ToFirstRun();
 		Assert.True(Game.RunUntil(delegate { return PopupManager.instance.currentPopup == Enums.PopupType.GameOver; }, 60f));
-		Click("shop button");
-		Assert.True(Game.RunUntil(delegate { return OnLevel(Constants.instance.SETUP_SCREEN_INDEX); }, 5f));
-		Click("advance button");
-		Click(area);
-		Click("advance button");
-		Assert.True(Game.RunUntil(delegate { return OnLevel(Constants.instance.GAME_SCREEN_INDEX); }, 5f));
+		Game.Click("shop button");
+		Assert.True(Game.RunUntil(delegate { return Game.OnLevel(Constants.instance.SETUP_SCREEN_INDEX); }, 5f));
+		Game.Click("advance button");
+		Game.Click(area);
+		Game.Click("advance button");
+		Assert.True(Game.RunUntil(delegate { return Game.OnLevel(Constants.instance.GAME_SCREEN_INDEX); }, 5f));
 	}
 
 	//	The debug switches are the program's, not the save's: a test that turned them on turns them off again.
@@ -358,7 +328,7 @@ public class BossMachineryTests
 	public void TheVictoryCardLeadsThroughTheOutroComicToTheResults()
 	{
 		Game.ToTitleScreen();
-		BossRun.ToFirstRun();
+		Game.ToFirstRun();
 		Assert.True(Game.RunUntil(delegate { return IntroSequencePoroBehavior.instance.enabled; }, 10f));
 		BossEventListener listener = new BossEventListener("VictoryEvent");
 		int wins = StatisticsManager.GetStatistic(StatisticsManager.numTimesGameBeatenAsBlitzKey);
@@ -374,7 +344,7 @@ public class BossMachineryTests
 		Assert.Equal(Enums.BossType.Jinx, StartingGameInfoManager.startingNextBoss);
 		Assert.False(StartingGameInfoManager.startingSummonBoss);
 
-		BossRun.Click("continue button");
+		Game.Click("continue button");
 		Assert.Equal(Enums.PopupType.OutroComic, PopupManager.instance.currentPopup);
 		Assert.NotNull(GameObject.Find("outro comic popup"));
 		Assert.Null(GameObject.Find("victory popup"));
@@ -389,7 +359,7 @@ public class BossMachineryTests
 	public void TheBreakthroughBonusIsPaidOnceAndTheStreakBonusFromTheSecondBossOn()
 	{
 		Game.ToTitleScreen();
-		BossRun.ToFirstRun();
+		Game.ToFirstRun();
 		BossManager bosses = BossManager.instance;
 		Assert.Equal(3000, bosses.CalculateBreakthroughBonusForBoss(Enums.BossType.Singed, Enums.BasePlayableChampions.Blitz));
 		Assert.Equal(0, bosses.CalculateBreakthroughBonusForBoss(Enums.BossType.Singed, Enums.BasePlayableChampions.Blitz));

@@ -7,21 +7,6 @@ using Xunit;
 //	Veigar, Gangplank, Twitch and Vel'Koz share it).
 static class BossFight
 {
-	public static void Click(string name)
-	{
-		GameObject button = GameObject.Find(name);
-		Assert.NotNull(button);
-		button.SendMessage("OnPress", true);
-		button.SendMessage("OnPress", false);
-		button.SendMessage("OnClick");
-		Engine.Frame();
-	}
-
-	static bool OnLevel(int level)
-	{
-		return Application.loadedLevel == level && !ScreenManager.instance.isChangingScreens;
-	}
-
 	static Transform Player
 	{
 		get { return ChampionManager.instance.playerTransform; }
@@ -33,24 +18,16 @@ static class BossFight
 	public static void ToBoss(string area)
 	{
 		Game.ToTitleScreen();
-		Click("skip to boss toggle");
-		Click("unlock levels toggle");
-		Click("play button");
-		Assert.True(Game.RunUntil(delegate { return OnLevel(Constants.instance.INTRO_COMIC_SCREEN_INDEX); }, 5f));
-		for (int i = 0; i < 6; i++)
-		{
-			Click("panel");
-		}
-		Assert.True(Game.RunUntil(delegate { return Application.loadedLevel == Constants.instance.GAME_SCREEN_INDEX; }, 5f));
-		TutorialSequenceBehavior.instance.hasSeenTutorial = true;
-		StartingGameInfoManager.shouldDisplayTutorialAgain = false;
+		Game.Click("skip to boss toggle");
+		Game.Click("unlock levels toggle");
+		Game.ToFirstRun();
 		Assert.True(Game.RunUntil(delegate { return PopupManager.instance.currentPopup == Enums.PopupType.GameOver; }, 60f));
-		Click("shop button");
-		Assert.True(Game.RunUntil(delegate { return OnLevel(Constants.instance.SETUP_SCREEN_INDEX); }, 5f));
-		Click("advance button");
-		Click(area);
-		Click("advance button");
-		Assert.True(Game.RunUntil(delegate { return OnLevel(Constants.instance.GAME_SCREEN_INDEX); }, 5f));
+		Game.Click("shop button");
+		Assert.True(Game.RunUntil(delegate { return Game.OnLevel(Constants.instance.SETUP_SCREEN_INDEX); }, 5f));
+		Game.Click("advance button");
+		Game.Click(area);
+		Game.Click("advance button");
+		Assert.True(Game.RunUntil(delegate { return Game.OnLevel(Constants.instance.GAME_SCREEN_INDEX); }, 5f));
 	}
 
 	//	The debug switches and the starting game's info are the program's, not the save's: a test leaves them as a new

@@ -10,35 +10,20 @@ using Xunit;
 //	A champion still locked is refused.
 public class ChampionTests
 {
-	static void Click(string name)
-	{
-		GameObject button = GameObject.Find(name);
-		Assert.NotNull(button);
-		button.SendMessage("OnPress", true);
-		button.SendMessage("OnPress", false);
-		button.SendMessage("OnClick");
-		Engine.Frame();
-	}
-
-	static bool OnLevel(int level)
-	{
-		return Application.loadedLevel == level && !ScreenManager.instance.isChangingScreens;
-	}
-
 	//	The debug panel unlocks infinite mode (and the champions, if asked) before the title screen sets its buttons
 	//	up; the setup screen's champion windows come a few frames after the screen.
 	static void ToSetupScreen(bool unlockChampions)
 	{
 		Game.Start();
 		Engine.Frame();
-		Click("unlock infinite mode toggle");
+		Game.Click("unlock infinite mode toggle");
 		if (unlockChampions)
 		{
-			Click("unlock champs toggle");
+			Game.Click("unlock champs toggle");
 		}
-		Assert.True(Game.RunUntil(delegate { return OnLevel(Constants.instance.TITLE_SCREEN_INDEX); }, 20f));
-		Click("infinite mode button");
-		Assert.True(Game.RunUntil(delegate { return OnLevel(Constants.instance.SETUP_SCREEN_INDEX) && GameObject.Find("piltoverblitz") != null; }, 5f));
+		Assert.True(Game.RunUntil(delegate { return Game.OnLevel(Constants.instance.TITLE_SCREEN_INDEX); }, 20f));
+		Game.Click("infinite mode button");
+		Assert.True(Game.RunUntil(delegate { return Game.OnLevel(Constants.instance.SETUP_SCREEN_INDEX) && GameObject.Find("piltoverblitz") != null; }, 5f));
 		Game.RunUntil(delegate { return false; }, 0.2f);
 	}
 
@@ -46,7 +31,7 @@ public class ChampionTests
 	//	intro is over and the lanes let their poros go.
 	static void StartRun()
 	{
-		Click("advance button");
+		Game.Click("advance button");
 		Assert.True(Game.RunUntil(delegate { return Application.loadedLevel == Constants.instance.GAME_SCREEN_INDEX; }, 5f));
 		TutorialSequenceBehavior.instance.hasSeenTutorial = true;
 		StartingGameInfoManager.shouldDisplayTutorialAgain = false;
@@ -56,7 +41,7 @@ public class ChampionTests
 	static void StartRunAs(string name, Enums.PlayableChampions champion, System.Type controller)
 	{
 		ToSetupScreen(true);
-		Click(name);
+		Game.Click(name);
 		Assert.Equal(champion, ChampionManager.instance.currentChampion);
 		StartRun();
 		Assert.Equal(name, Player.name);
@@ -220,7 +205,7 @@ public class ChampionTests
 		try
 		{
 			ToSetupScreen(false);
-			Click("thresh");
+			Game.Click("thresh");
 			Assert.Equal(Enums.PlayableChampions.Blitzcrank, ChampionManager.instance.currentChampion);
 			Assert.Equal(Enums.PopupType.SetupSelectChampion, PopupManager.instance.currentPopup);
 			Assert.NotNull(GameObject.Find("unlock unit"));

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using UnityEngine;
+using Xunit;
 
 //	Starts the game as the host does, from level 0, with save data of its own.
 static class Game
@@ -56,6 +57,36 @@ static class Game
 			Engine.Frame();
 		}
 		return condition();
+	}
+
+	//	A press and release of the named button, as NGUI's UICamera sends them.
+	public static void Click(string name)
+	{
+		GameObject button = GameObject.Find(name);
+		Assert.NotNull(button);
+		button.SendMessage("OnPress", true);
+		button.SendMessage("OnPress", false);
+		button.SendMessage("OnClick");
+		Engine.Frame();
+	}
+
+	public static bool OnLevel(int level)
+	{
+		return Application.loadedLevel == level && !ScreenManager.instance.isChangingScreens;
+	}
+
+	//	The title's play button and the intro comic lead to a first run (the tutorial taken as seen).
+	public static void ToFirstRun()
+	{
+		Click("play button");
+		Assert.True(RunUntil(delegate { return OnLevel(Constants.instance.INTRO_COMIC_SCREEN_INDEX); }, 5f));
+		for (int i = 0; i < 6; i++)
+		{
+			Click("panel");
+		}
+		Assert.True(RunUntil(delegate { return Application.loadedLevel == Constants.instance.GAME_SCREEN_INDEX; }, 5f));
+		TutorialSequenceBehavior.instance.hasSeenTutorial = true;
+		StartingGameInfoManager.shouldDisplayTutorialAgain = false;
 	}
 
 	public static void ToTitleScreen()

@@ -7,21 +7,6 @@ using Xunit;
 //	distance kept by InfiniteModeDistanceManager; its high score goes to SocialGamingManager, where nobody is signed in.
 public class InfiniteModeTests
 {
-	static void Click(string name)
-	{
-		GameObject button = GameObject.Find(name);
-		Assert.NotNull(button);
-		button.SendMessage("OnPress", true);
-		button.SendMessage("OnPress", false);
-		button.SendMessage("OnClick");
-		Engine.Frame();
-	}
-
-	static bool OnLevel(int level)
-	{
-		return Application.loadedLevel == level && !ScreenManager.instance.isChangingScreens;
-	}
-
 	static int PlayerLane()
 	{
 		return LaneManager.instance.ClosestLaneIndexToObject(ChampionManager.instance.playerTransform);
@@ -31,9 +16,9 @@ public class InfiniteModeTests
 	//	seen: another job's).
 	static void StartInfiniteRun()
 	{
-		Click("infinite mode button");
-		Assert.True(Game.RunUntil(delegate { return OnLevel(Constants.instance.SETUP_SCREEN_INDEX); }, 5f));
-		Click("advance button");
+		Game.Click("infinite mode button");
+		Assert.True(Game.RunUntil(delegate { return Game.OnLevel(Constants.instance.SETUP_SCREEN_INDEX); }, 5f));
+		Game.Click("advance button");
 		Assert.True(Game.RunUntil(delegate { return Application.loadedLevel == Constants.instance.GAME_SCREEN_INDEX; }, 5f));
 		TutorialSequenceBehavior.instance.hasSeenTutorial = true;
 		Assert.True(Game.RunUntil(delegate { return IntroSequencePoroBehavior.instance.enabled; }, 10f));
@@ -75,7 +60,7 @@ public class InfiniteModeTests
 	public void LockedInfiniteModeIsRefusedAndUnlockedItChangesBackgroundsWhereABossWouldCome()
 	{
 		Game.ToTitleScreen();
-		Click("infinite mode button");
+		Game.Click("infinite mode button");
 		Engine.RunFrames(60);
 		Assert.Equal(Constants.instance.TITLE_SCREEN_INDEX, Application.loadedLevel);
 		Assert.False(StartingGameInfoManager.isInfiniteMode);
@@ -89,8 +74,8 @@ public class InfiniteModeTests
 		{
 			Game.Start();
 			Engine.Frame();
-			Click("unlock infinite mode toggle");
-			Assert.True(Game.RunUntil(delegate { return OnLevel(Constants.instance.TITLE_SCREEN_INDEX); }, 20f));
+			Game.Click("unlock infinite mode toggle");
+			Assert.True(Game.RunUntil(delegate { return Game.OnLevel(Constants.instance.TITLE_SCREEN_INDEX); }, 20f));
 			StartInfiniteRun();
 			Assert.True(GameManager.instance.isInfiniteMode);
 			Assert.True(InfiniteModeDistanceManager.instance.enabled);
@@ -141,10 +126,10 @@ public class InfiniteModeTests
 			SaveDataManager.instance.Save();
 
 			Game.Restart();
-			Assert.True(Game.RunUntil(delegate { return OnLevel(Constants.instance.TITLE_SCREEN_INDEX); }, 20f));
+			Assert.True(Game.RunUntil(delegate { return Game.OnLevel(Constants.instance.TITLE_SCREEN_INDEX); }, 20f));
 			Assert.False(GameObject.Find("infinite mode button").GetComponent<TitleScreenInfiniteModeButtonBehavior>().locked);
-			Click("infinite mode button");
-			Assert.True(Game.RunUntil(delegate { return OnLevel(Constants.instance.SETUP_SCREEN_INDEX); }, 5f));
+			Game.Click("infinite mode button");
+			Assert.True(Game.RunUntil(delegate { return Game.OnLevel(Constants.instance.SETUP_SCREEN_INDEX); }, 5f));
 			Assert.True(StartingGameInfoManager.isInfiniteMode);
 		}
 		finally

@@ -5,16 +5,6 @@ using Xunit;
 //	the debug panel, and the setup screen, where gold buys champions and items and the advance button starts the game.
 public class MenuTests
 {
-	static void Click(string name)
-	{
-		GameObject button = GameObject.Find(name);
-		Assert.NotNull(button);
-		button.SendMessage("OnPress", true);
-		button.SendMessage("OnPress", false);
-		button.SendMessage("OnClick");
-		Engine.Frame();
-	}
-
 	//	The active object at the path, whose first name is that of an active object anywhere; null if none.
 	static GameObject Get(string path)
 	{
@@ -33,21 +23,16 @@ public class MenuTests
 		return Get(path).GetComponent<UILabel>().text;
 	}
 
-	static bool OnLevel(int level)
-	{
-		return Application.loadedLevel == level && !ScreenManager.instance.isChangingScreens;
-	}
-
 	//	Infinite mode is locked on a new save; the debug panel, there from the preloader on, unlocks it before the
 	//	title screen sets its button up. Its champion windows come a few frames after the screen.
 	static void ToSetupScreen()
 	{
 		Game.Start();
 		Engine.Frame();
-		Click("unlock infinite mode toggle");
-		Assert.True(Game.RunUntil(delegate { return OnLevel(Constants.instance.TITLE_SCREEN_INDEX); }, 20f));
-		Click("infinite mode button");
-		Assert.True(Game.RunUntil(delegate { return OnLevel(Constants.instance.SETUP_SCREEN_INDEX) && GameObject.Find("piltoverblitz") != null; }, 5f));
+		Game.Click("unlock infinite mode toggle");
+		Assert.True(Game.RunUntil(delegate { return Game.OnLevel(Constants.instance.TITLE_SCREEN_INDEX); }, 20f));
+		Game.Click("infinite mode button");
+		Assert.True(Game.RunUntil(delegate { return Game.OnLevel(Constants.instance.SETUP_SCREEN_INDEX) && GameObject.Find("piltoverblitz") != null; }, 5f));
 		Game.RunUntil(delegate { return false; }, 0.2f);
 	}
 
@@ -57,17 +42,17 @@ public class MenuTests
 		Game.ToTitleScreen();
 		try
 		{
-			Click("options button");
+			Game.Click("options button");
 			Assert.Equal("Language", Text("options popup/language button/text"));
-			Click("language button");
-			Click("chinese button");
+			Game.Click("language button");
+			Game.Click("chinese button");
 
 			Assert.Equal("Chinese", Localization.language);
 			Assert.Equal("语言", Text("options popup/language button/text"));
 			Assert.Equal("开始游戏", Text("Title Panel/play button/text"));
 			Assert.Null(GameObject.Find("select language popup"));
 
-			Click("back button");
+			Game.Click("back button");
 			Assert.Equal(Enums.PopupType.None, PopupManager.instance.currentPopup);
 			Assert.Null(GameObject.Find("options popup"));
 		}
@@ -81,14 +66,14 @@ public class MenuTests
 	public void IntroComicPanelAndSkipButtonEachShowTheNextPanel()
 	{
 		Game.ToTitleScreen();
-		Click("play button");
-		Assert.True(Game.RunUntil(delegate { return OnLevel(Constants.instance.INTRO_COMIC_SCREEN_INDEX); }, 5f));
+		Game.Click("play button");
+		Assert.True(Game.RunUntil(delegate { return Game.OnLevel(Constants.instance.INTRO_COMIC_SCREEN_INDEX); }, 5f));
 		UISprite panel = Get("Intro Comic/panel").GetComponent<UISprite>();
 		Assert.Equal("comic-intro-1", panel.spriteName);
 
-		Click("panel");
+		Game.Click("panel");
 		Assert.Equal("comic-intro-2", panel.spriteName);
-		Click("skip button");
+		Game.Click("skip button");
 		Assert.Equal("comic-intro-3", panel.spriteName);
 	}
 
@@ -96,15 +81,15 @@ public class MenuTests
 	public void DebugPanelTogglesSwitchTheDebugData()
 	{
 		Game.ToTitleScreen();
-		Click("skip to boss toggle");
-		Click("unlock levels toggle");
+		Game.Click("skip to boss toggle");
+		Game.Click("unlock levels toggle");
 		Assert.True(DebugData.SkipToBoss);
 		Assert.True(DebugData.AreLevelsUnlocked);
 		Assert.Equal("Skip to Boss: On", Text("skip to boss toggle/label"));
 		Assert.Equal("Unlocked", Text("unlock levels toggle/label"));
 
-		Click("skip to boss toggle");
-		Click("unlock levels toggle");
+		Game.Click("skip to boss toggle");
+		Game.Click("unlock levels toggle");
 		Assert.False(DebugData.SkipToBoss);
 		Assert.False(DebugData.AreLevelsUnlocked);
 		Assert.Equal("Skip to Boss: Off", Text("skip to boss toggle/label"));
@@ -117,31 +102,31 @@ public class MenuTests
 		try
 		{
 			int piltover = (int)Enums.PlayableChampions.PiltoverBlitz;
-			Click("piltoverblitz");
+			Game.Click("piltoverblitz");
 			Assert.Equal("1,500", Text("select champion popup/purchase unit/price/text"));
-			Click("buy button");
+			Game.Click("buy button");
 			Assert.Equal("You do not have enough gold.", Text("confirm message popup/text"));
 			Assert.Equal(0, CurrencyManager.instance.totalGold);
 			Assert.False(ChampionManager.instance.hasPurchasedChampion[piltover]);
-			Click("OK button");
+			Game.Click("OK button");
 
 			Input.PressKey(KeyCode.G);
 			Engine.Frame();
 			Assert.Equal(100000, CurrencyManager.instance.totalGold);
 
-			Click("piltoverblitz");
-			Click("buy button");
-			Click("yes button");
+			Game.Click("piltoverblitz");
+			Game.Click("buy button");
+			Game.Click("yes button");
 			Assert.Equal("Purchase complete!", Text("confirm message popup/text"));
 			Assert.Equal(98500, CurrencyManager.instance.totalGold);
 			Assert.True(ChampionManager.instance.hasPurchasedChampion[piltover]);
 			Assert.Equal(Enums.PlayableChampions.PiltoverBlitz, ChampionManager.instance.currentChampion);
 			Assert.Equal("98,500", Text("current gold/label"));
-			Click("OK button");
+			Game.Click("OK button");
 
-			Click("boots of mobility");
-			Click("buy button");
-			Click("yes button");
+			Game.Click("boots of mobility");
+			Game.Click("buy button");
+			Game.Click("yes button");
 			Assert.Equal(98000, CurrencyManager.instance.totalGold);
 			Assert.True(UpgradeManager.instance.hasPurchasedUpgrade[(int)Enums.UpgradeNames.BootsOfMobility]);
 			Assert.Equal(Enums.UpgradeNames.BootsOfMobility, UpgradeManager.instance.upgradeOne);
@@ -161,7 +146,7 @@ public class MenuTests
 		{
 			Input.PressKey(KeyCode.G);
 			Engine.Frame();
-			Click("thresh");
+			Game.Click("thresh");
 			Assert.NotNull(Get("select champion popup/unlock unit"));
 			Assert.Null(Get("select champion popup/purchase unit"));
 			Assert.Equal("Complete Story Mode to unlock Thresh.", Text("unlock unit/condition"));
@@ -180,7 +165,7 @@ public class MenuTests
 		try
 		{
 			Assert.Equal("Go!", Text("advance button/text"));
-			Click("advance button");
+			Game.Click("advance button");
 			Assert.True(Game.RunUntil(delegate { return Application.loadedLevel == Constants.instance.GAME_SCREEN_INDEX; }, 5f));
 		}
 		finally
@@ -199,10 +184,10 @@ public class MenuTests
 		SaveDataManager.instance.Save();
 
 		Game.Restart();
-		Assert.True(Game.RunUntil(delegate { return OnLevel(Constants.instance.TITLE_SCREEN_INDEX); }, 20f));
+		Assert.True(Game.RunUntil(delegate { return Game.OnLevel(Constants.instance.TITLE_SCREEN_INDEX); }, 20f));
 		Assert.Null(GameObject.Find("play button"));
-		Click("champions button");
-		Assert.True(Game.RunUntil(delegate { return OnLevel(Constants.instance.SETUP_SCREEN_INDEX); }, 5f));
+		Game.Click("champions button");
+		Assert.True(Game.RunUntil(delegate { return Game.OnLevel(Constants.instance.SETUP_SCREEN_INDEX); }, 5f));
 		Assert.False(StartingGameInfoManager.isInfiniteMode);
 	}
 }

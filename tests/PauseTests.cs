@@ -7,16 +7,6 @@ using Xunit;
 //	saves; the slow-down slider's speed is applied when play resumes.
 public class PauseTests
 {
-	static void Click(string name)
-	{
-		GameObject button = GameObject.Find(name);
-		Assert.NotNull(button);
-		button.SendMessage("OnPress", true);
-		button.SendMessage("OnPress", false);
-		button.SendMessage("OnClick");
-		Engine.Frame();
-	}
-
 	static void Press(KeyCode key)
 	{
 		Input.PressKey(key);
@@ -28,15 +18,7 @@ public class PauseTests
 	static void StartRun()
 	{
 		Game.ToTitleScreen();
-		Click("play button");
-		Assert.True(Game.RunUntil(delegate { return Application.loadedLevel == Constants.instance.INTRO_COMIC_SCREEN_INDEX && !ScreenManager.instance.isChangingScreens; }, 5f));
-		for (int i = 0; i < 6; i++)
-		{
-			Click("panel");
-		}
-		Assert.True(Game.RunUntil(delegate { return Application.loadedLevel == Constants.instance.GAME_SCREEN_INDEX; }, 5f));
-		TutorialSequenceBehavior.instance.hasSeenTutorial = true;
-		StartingGameInfoManager.shouldDisplayTutorialAgain = false;
+		Game.ToFirstRun();
 		Assert.True(Game.RunUntil(delegate { return IntroSequencePoroBehavior.instance.enabled; }, 10f));
 		Engine.RunFrames(60);
 	}
@@ -85,7 +67,7 @@ public class PauseTests
 		Assert.Equal(time, Time.time);
 
 		//	The pause button, pressed again, starts the countdown; the run stays still through it.
-		Click("pause button");
+		Game.Click("pause button");
 		Engine.Frame();
 		Assert.Null(GameObject.Find("UI Root/Camera/pause popup"));
 		Assert.Equal("3", Countdown());

@@ -7,30 +7,12 @@ using Xunit;
 //	behind him and eats him.
 public class PlayerTests
 {
-	static void Click(string name)
-	{
-		GameObject button = GameObject.Find(name);
-		Assert.NotNull(button);
-		button.SendMessage("OnPress", true);
-		button.SendMessage("OnPress", false);
-		button.SendMessage("OnClick");
-		Engine.Frame();
-	}
-
 	//	The title's play button, the intro comic's six pages, then the game screen with the tutorial marked seen
 	//	(another issue's); returns once the intro is over and the lanes let their poros go.
 	static void StartRun()
 	{
 		Game.ToTitleScreen();
-		Click("play button");
-		Assert.True(Game.RunUntil(delegate { return Application.loadedLevel == Constants.instance.INTRO_COMIC_SCREEN_INDEX && !ScreenManager.instance.isChangingScreens; }, 5f));
-		for (int i = 0; i < 6; i++)
-		{
-			Click("panel");
-		}
-		Assert.True(Game.RunUntil(delegate { return Application.loadedLevel == Constants.instance.GAME_SCREEN_INDEX; }, 5f));
-		TutorialSequenceBehavior.instance.hasSeenTutorial = true;
-		StartingGameInfoManager.shouldDisplayTutorialAgain = false;
+		Game.ToFirstRun();
 		Assert.True(Game.RunUntil(delegate { return IntroSequencePoroBehavior.instance.enabled; }, 10f));
 	}
 

@@ -9,21 +9,6 @@ using Xunit;
 //	Blitzcrank (stunned, slowed) is what its scripts say.
 public class PoroKindsTests
 {
-	static void Click(string name)
-	{
-		GameObject button = GameObject.Find(name);
-		Assert.NotNull(button);
-		button.SendMessage("OnPress", true);
-		button.SendMessage("OnPress", false);
-		button.SendMessage("OnClick");
-		Engine.Frame();
-	}
-
-	static bool OnLevel(int level)
-	{
-		return Application.loadedLevel == level && !ScreenManager.instance.isChangingScreens;
-	}
-
 	List<string> heard = new List<string>();
 
 	bool Hear(IEvent e)
@@ -43,14 +28,14 @@ public class PoroKindsTests
 	void StartRunIn(Enums.BackgroundAreas area, bool summonBoss)
 	{
 		Game.ToTitleScreen();
-		Click("play button");
-		Assert.True(Game.RunUntil(delegate { return OnLevel(Constants.instance.INTRO_COMIC_SCREEN_INDEX); }, 5f));
+		Game.Click("play button");
+		Assert.True(Game.RunUntil(delegate { return Game.OnLevel(Constants.instance.INTRO_COMIC_SCREEN_INDEX); }, 5f));
 		StartingGameInfoManager.startingBackground = area;
 		StartingGameInfoManager.startingNextBoss = (Enums.BossType)((int)area + 1);
 		StartingGameInfoManager.startingSummonBoss = summonBoss;
 		for (int i = 0; i < 6; i++)
 		{
-			Click("panel");
+			Game.Click("panel");
 		}
 		Assert.True(Game.RunUntil(delegate { return Application.loadedLevel == Constants.instance.GAME_SCREEN_INDEX; }, 5f));
 		TutorialSequenceBehavior.instance.hasSeenTutorial = true;

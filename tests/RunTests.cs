@@ -7,36 +7,13 @@ using Xunit;
 //	game over popup with the results, the gold and the high score kept after the program restarts.
 public class RunTests
 {
-	static void Click(string name)
-	{
-		GameObject button = GameObject.Find(name);
-		Assert.NotNull(button);
-		button.SendMessage("OnPress", true);
-		button.SendMessage("OnPress", false);
-		button.SendMessage("OnClick");
-		Engine.Frame();
-	}
-
-	static bool OnLevel(int level)
-	{
-		return Application.loadedLevel == level && !ScreenManager.instance.isChangingScreens;
-	}
-
 	//	The first run of a new save: the title's play button, the six pages of the intro comic, then the game screen.
 	//	The tutorial (another issue's) is marked seen once the screen is there, so the run goes on as for a player
 	//	who has done it; the run waits until Blitzcrank has control (the intro is over).
 	static void StartRun()
 	{
 		Game.ToTitleScreen();
-		Click("play button");
-		Assert.True(Game.RunUntil(delegate { return OnLevel(Constants.instance.INTRO_COMIC_SCREEN_INDEX); }, 5f));
-		for (int i = 0; i < 6; i++)
-		{
-			Click("panel");
-		}
-		Assert.True(Game.RunUntil(delegate { return Application.loadedLevel == Constants.instance.GAME_SCREEN_INDEX; }, 5f));
-		TutorialSequenceBehavior.instance.hasSeenTutorial = true;
-		StartingGameInfoManager.shouldDisplayTutorialAgain = false;
+		Game.ToFirstRun();
 		Assert.True(Game.RunUntil(delegate { return IntroSequencePoroBehavior.instance.enabled; }, 10f));
 	}
 
@@ -201,7 +178,7 @@ public class RunTests
 		Assert.True(GameObject.Find("Game Screen UI/game over popup/poro panel").transform.childCount > 3);
 
 		Game.Restart();
-		Assert.True(Game.RunUntil(delegate { return OnLevel(Constants.instance.TITLE_SCREEN_INDEX); }, 20f));
+		Assert.True(Game.RunUntil(delegate { return Game.OnLevel(Constants.instance.TITLE_SCREEN_INDEX); }, 20f));
 		Engine.Frame();
 		Assert.Equal(gold, CurrencyManager.instance.totalGold);
 	}
@@ -213,11 +190,11 @@ public class RunTests
 	{
 		StartRun();
 		Assert.True(Game.RunUntil(delegate { return PopupManager.instance.currentPopup == Enums.PopupType.GameOver; }, 40f));
-		Click("shop button");
-		Assert.True(Game.RunUntil(delegate { return OnLevel(Constants.instance.SETUP_SCREEN_INDEX); }, 5f));
-		Click("advance button");
-		Click("SummonersRift");
-		Click("advance button");
+		Game.Click("shop button");
+		Assert.True(Game.RunUntil(delegate { return Game.OnLevel(Constants.instance.SETUP_SCREEN_INDEX); }, 5f));
+		Game.Click("advance button");
+		Game.Click("SummonersRift");
+		Game.Click("advance button");
 		Assert.True(Game.RunUntil(delegate { return Application.loadedLevel == Constants.instance.GAME_SCREEN_INDEX; }, 5f));
 		Assert.Equal(Enums.PopupType.None, PopupManager.instance.currentPopup);
 		StartingGameInfoManager.shouldDisplayTutorialAgain = false;
@@ -260,12 +237,12 @@ public class RunTests
 		Engine.Frame();
 		if (!DebugData.IsInfiniteModeUnlocked)
 		{
-			Click("unlock infinite mode toggle");
+			Game.Click("unlock infinite mode toggle");
 		}
-		Assert.True(Game.RunUntil(delegate { return OnLevel(Constants.instance.TITLE_SCREEN_INDEX); }, 20f));
-		Click("infinite mode button");
-		Assert.True(Game.RunUntil(delegate { return OnLevel(Constants.instance.SETUP_SCREEN_INDEX); }, 5f));
-		Click("advance button");
+		Assert.True(Game.RunUntil(delegate { return Game.OnLevel(Constants.instance.TITLE_SCREEN_INDEX); }, 20f));
+		Game.Click("infinite mode button");
+		Assert.True(Game.RunUntil(delegate { return Game.OnLevel(Constants.instance.SETUP_SCREEN_INDEX); }, 5f));
+		Game.Click("advance button");
 		Assert.True(Game.RunUntil(delegate { return Application.loadedLevel == Constants.instance.GAME_SCREEN_INDEX; }, 5f));
 		Assert.True(GameManager.instance.isInfiniteMode);
 		TutorialSequenceBehavior.instance.hasSeenTutorial = true;

@@ -6,21 +6,6 @@ using Xunit;
 //	next run goes without it; a poor run (fewer than 10 poros) asks for it again on the next story run.
 public class TutorialTests
 {
-	static void Click(string name)
-	{
-		GameObject button = GameObject.Find(name);
-		Assert.NotNull(button);
-		button.SendMessage("OnPress", true);
-		button.SendMessage("OnPress", false);
-		button.SendMessage("OnClick");
-		Engine.Frame();
-	}
-
-	static bool OnLevel(int level)
-	{
-		return Application.loadedLevel == level && !ScreenManager.instance.isChangingScreens;
-	}
-
 	static TutorialSequenceBehavior Tutorial
 	{
 		get { return TutorialSequenceBehavior.instance; }
@@ -44,11 +29,11 @@ public class TutorialTests
 	//	The title's play button and the intro comic, to the game screen.
 	static void PlayFromTheTitle()
 	{
-		Click("play button");
-		Assert.True(Game.RunUntil(delegate { return OnLevel(Constants.instance.INTRO_COMIC_SCREEN_INDEX); }, 5f));
+		Game.Click("play button");
+		Assert.True(Game.RunUntil(delegate { return Game.OnLevel(Constants.instance.INTRO_COMIC_SCREEN_INDEX); }, 5f));
 		for (int i = 0; i < 6; i++)
 		{
-			Click("panel");
+			Game.Click("panel");
 		}
 		Assert.True(Game.RunUntil(delegate { return Application.loadedLevel == Constants.instance.GAME_SCREEN_INDEX; }, 5f));
 	}
@@ -124,13 +109,13 @@ public class TutorialTests
 
 			Game.Restart();
 			Engine.Frame();
-			Click("unlock infinite mode toggle");
-			Assert.True(Game.RunUntil(delegate { return OnLevel(Constants.instance.TITLE_SCREEN_INDEX); }, 20f));
+			Game.Click("unlock infinite mode toggle");
+			Assert.True(Game.RunUntil(delegate { return Game.OnLevel(Constants.instance.TITLE_SCREEN_INDEX); }, 20f));
 			Assert.True(Tutorial.hasSeenTutorial);
 
-			Click("infinite mode button");
-			Assert.True(Game.RunUntil(delegate { return OnLevel(Constants.instance.SETUP_SCREEN_INDEX); }, 5f));
-			Click("advance button");
+			Game.Click("infinite mode button");
+			Assert.True(Game.RunUntil(delegate { return Game.OnLevel(Constants.instance.SETUP_SCREEN_INDEX); }, 5f));
+			Game.Click("advance button");
 			Assert.True(Game.RunUntil(delegate { return Application.loadedLevel == Constants.instance.GAME_SCREEN_INDEX; }, 5f));
 			Assert.True(Game.RunUntil(delegate { return IntroSequencePoroBehavior.instance.enabled || Tutorial.enabled; }, 10f));
 			Assert.True(IntroSequencePoroBehavior.instance.enabled);
@@ -157,11 +142,11 @@ public class TutorialTests
 		Assert.True(PoroManager.instance.numPorosCaught < 10);
 
 		Assert.True(Game.RunUntil(delegate { return GameObject.Find("shop button") != null; }, 5f));
-		Click("shop button");
-		Assert.True(Game.RunUntil(delegate { return OnLevel(Constants.instance.SETUP_SCREEN_INDEX); }, 5f));
-		Click("advance button");
-		Click("SummonersRift");
-		Click("advance button");
+		Game.Click("shop button");
+		Assert.True(Game.RunUntil(delegate { return Game.OnLevel(Constants.instance.SETUP_SCREEN_INDEX); }, 5f));
+		Game.Click("advance button");
+		Game.Click("SummonersRift");
+		Game.Click("advance button");
 		Assert.True(Game.RunUntil(delegate { return Application.loadedLevel == Constants.instance.GAME_SCREEN_INDEX; }, 5f));
 		Assert.True(Game.RunUntil(delegate { return IntroSequencePoroBehavior.instance.enabled || Tutorial.enabled; }, 10f));
 		Assert.True(Tutorial.enabled);
