@@ -24,7 +24,8 @@ public static partial class PrefabLibrary
 		case "reticle":
 			return Asset(name, Reticle);
 		case "jinx":
-			return Asset(name, Jinx);
+			bundles["Jinx"] = new string[] { "jinx", "jinxEntranceRocket", "jinxEntranceRocketExplosion", "missile", "jinxStunGunHit", "jinxStunGunElectricity", "chomper" };
+			return Asset(name, delegate { return Jinx(name, false); });
 		case "jinxEntranceRocket":
 			return Asset(name, JinxEntranceRocket);
 		case "jinxEntranceRocketExplosion":
@@ -38,7 +39,9 @@ public static partial class PrefabLibrary
 		case "chomper":
 			return Asset(name, Chomper);
 		case "lulu":
-			return Asset(name, Lulu);
+			bundles["Lulu"] = new string[] { "lulu", "pix", "whimsyShot", "luluStunProjectile", "whimsyShotHit", "whimsyShotTransformationEffect",
+				"luluStunProjectileHit", "luluPetalHitBox" };
+			return Asset(name, delegate { return Lulu(name, false); });
 		case "pix":
 			return Asset(name, Pix);
 		case "whimsyShot":
@@ -54,7 +57,8 @@ public static partial class PrefabLibrary
 		case "luluPetalHitBox":
 			return Asset(name, LuluPetalHitBox);
 		case "lissandra":
-			return Asset(name, Lissandra);
+			bundles["Lissandra"] = new string[] { "lissandra", "iceShot", "iceShotParticles", "iceShotHit", "iceClawNew", "iceClawWarning", "iceClawHitEffect" };
+			return Asset(name, delegate { return Lissandra(name, false); });
 		case "iceShot":
 			return Asset(name, IceShot);
 		case "iceShotParticles":
@@ -67,6 +71,12 @@ public static partial class PrefabLibrary
 			return Asset(name, IceClawWarning);
 		case "iceClawHitEffect":
 			return Asset(name, delegate { return OneShotEffect(name, "ice_claw_hit"); });
+		case "jinxNasher":
+			return Asset(name, delegate { return Jinx(name, true); });
+		case "luluNasher":
+			return Asset(name, delegate { return Lulu(name, true); });
+		case "lissandraNasher":
+			return Asset(name, delegate { return Lissandra(name, true); });
 		}
 		return null;
 	}
@@ -324,9 +334,10 @@ public static partial class PrefabLibrary
 	//	whistles the poros in, fires her stun gun along the lane she has followed him into (the shot stuns him), tosses
 	//	chompers into his lane (running into one stuns him), and comes within the grab's reach for a while. Each poro
 	//	grabbed brings her closer too. Three hits beat her.
-	static GameObject Jinx()
+	//	Summoned by Baron Nashor ("jinxNasher"), she runs in without her rocket or title card, only fires her stun gun,
+	//	and is left behind when he is hit.
+	static GameObject Jinx(string name, bool nasher)
 	{
-		bundles["Jinx"] = new string[] { "jinx", "jinxEntranceRocket", "jinxEntranceRocketExplosion", "missile", "jinxStunGunHit", "jinxStunGunElectricity", "chomper" };
 		List<tk2dSpriteAnimationClip> clips = new List<tk2dSpriteAnimationClip>();
 		clips.Add(Clip("entrance_rocket_start", 4, 20f, false));
 		clips.Add(Clip("entrance_body", 12, 20f, false));
@@ -357,7 +368,7 @@ public static partial class PrefabLibrary
 		clips.Add(Clip("defeated_body", 4, 20f, true));
 		tk2dSpriteAnimation library = Library("jinx", clips);
 
-		GameObject jinx = BossOfLanes("jinx", 0.3f);
+		GameObject jinx = BossOfLanes(name, 0.3f);
 		//	Her box is off while she rides in from behind Blitzcrank (running into him would toss her): her running turns
 		//	it on.
 		jinx.GetComponent<BoxCollider>().enabled = false;
@@ -372,22 +383,39 @@ public static partial class PrefabLibrary
 		Animated("hair", sprites, library).GetComponent<MeshRenderer>().enabled = false;
 		Animated("whistle", sprites, library).GetComponent<MeshRenderer>().enabled = false;
 
+		//	Off until her entrance turns it on (and with it her rocket ride). Sent by Baron Nashor, she runs from her spawn:
+		//	it is on, and comes before her manager, which it would otherwise find awake but not yet fighting (no running).
+		Add<JinxAnimationController>(jinx, nasher);
 		JinxBossManager manager = Add<JinxBossManager>(jinx, false);
-		manager.maxHealth = 3;
 		manager.timeBeforeNewPhase = 1f;
 		manager.timeBeforeSummon = 0.5f;
 		manager.timeBeforeStunGun = 1f;
 		manager.timeBeforeChompersSlow = 1.5f;
 		manager.timeBeforeChompersFast = 1f;
 		manager.timeBeforeMovement = 1f;
-		manager.numPorosToGrabPerPhase = new int[] { 2, 2, 2 };
-		manager.phases = new JinxActionPhase[]
+		if (nasher)
 		{
-			JinxPhase(Enums.JinxActions.SummonPoros, Enums.JinxActions.ShootStunGun, Enums.JinxActions.MoveIntoRange),
-			JinxPhase(Enums.JinxActions.SummonPoros, Enums.JinxActions.MoveIntoRange, Enums.JinxActions.SummonChompers, Enums.JinxActions.ShootStunGun),
-			JinxPhase(Enums.JinxActions.SummonPoros, Enums.JinxActions.MoveIntoRange, Enums.JinxActions.ShootStunGun, Enums.JinxActions.SummonChompers)
-		};
-		manager.stunGunSpeedModifiers = new float[] { 0f, 0.2f, 0.4f };
+			//	Not grabbable: Baron Nashor is the one to beat. Sent by him to her place beside him.
+			jinx.layer = 0;
+			Add<MoveToPositionRelativeToTargetBehavior>(jinx, false).moveX = true;
+			Add<RemovePastBoundaryBehavior>(jinx, false);
+			manager.maxHealth = 1;
+			manager.numPorosToGrabPerPhase = new int[] { 1 };
+			manager.phases = new JinxActionPhase[] { JinxPhase(Enums.JinxActions.ShootStunGun) };
+			manager.stunGunSpeedModifiers = new float[] { 0f };
+		}
+		else
+		{
+			manager.maxHealth = 3;
+			manager.numPorosToGrabPerPhase = new int[] { 2, 2, 2 };
+			manager.phases = new JinxActionPhase[]
+			{
+				JinxPhase(Enums.JinxActions.SummonPoros, Enums.JinxActions.ShootStunGun, Enums.JinxActions.MoveIntoRange),
+				JinxPhase(Enums.JinxActions.SummonPoros, Enums.JinxActions.MoveIntoRange, Enums.JinxActions.SummonChompers, Enums.JinxActions.ShootStunGun),
+				JinxPhase(Enums.JinxActions.SummonPoros, Enums.JinxActions.MoveIntoRange, Enums.JinxActions.ShootStunGun, Enums.JinxActions.SummonChompers)
+			};
+			manager.stunGunSpeedModifiers = new float[] { 0f, 0.2f, 0.4f };
+		}
 		Add<JinxSummonPorosBehavior>(jinx, false);
 		JinxShootingBehavior shooting = Add<JinxShootingBehavior>(jinx, false);
 		shooting.numTimesToShoot = 1;
@@ -419,20 +447,21 @@ public static partial class PrefabLibrary
 		blink.timeToBlinkFor = 1.5f;
 		blink.timeBetweenStates = 0.1f;
 
-		//	Her rocket ride in: she comes down from high over the lanes as the entrance brings her forward.
-		MoveAlongCurveBehavior ride = Add<MoveAlongCurveBehavior>(jinx, false);
-		ride.curve = AnimationCurve.Linear(0f, 0.4f, 1f, 0f);
-		ride.timeToMoveFor = 0.6f;
-		ride.yMovementFactor = 1f;
-		ride.ignoreX = true;
-		JinxEntranceBehavior entrance = Add<JinxEntranceBehavior>(jinx, false);
-		entrance.timeToDelayEntrance = 0.5f;
-		entrance.cameraShakeSpeed = 0.02f;
-		entrance.timeToShakeCamera = 2f;
-		entrance.destinationCameraOffset = 0.9f;
-		entrance.timeToArriveAtDestination = 1.5f;
-		//	Off until her entrance turns it on (and with it her rocket ride).
-		Add<JinxAnimationController>(jinx, false);
+		if (!nasher)
+		{
+			//	Her rocket ride in: she comes down from high over the lanes as the entrance brings her forward.
+			MoveAlongCurveBehavior ride = Add<MoveAlongCurveBehavior>(jinx, false);
+			ride.curve = AnimationCurve.Linear(0f, 0.4f, 1f, 0f);
+			ride.timeToMoveFor = 0.6f;
+			ride.yMovementFactor = 1f;
+			ride.ignoreX = true;
+			JinxEntranceBehavior entrance = Add<JinxEntranceBehavior>(jinx, false);
+			entrance.timeToDelayEntrance = 0.5f;
+			entrance.cameraShakeSpeed = 0.02f;
+			entrance.timeToShakeCamera = 2f;
+			entrance.destinationCameraOffset = 0.9f;
+			entrance.timeToArriveAtDestination = 1.5f;
+		}
 		jinx.SetActive(false);
 		return jinx;
 	}
@@ -504,10 +533,10 @@ public static partial class PrefabLibrary
 	//	shot instead), shields poros, and from the second phase on sends Pix to slow him down (grabbing Pix and punching
 	//	him away frees him). Each poro grabbed brings her closer; enough of them bring her within the grab's reach. Three
 	//	hits beat her.
-	static GameObject Lulu()
+	//	Summoned by Baron Nashor ("luluNasher", Pix put on her shoulder by the summon), she runs in without a title card,
+	//	only shoots Whimsy, and is left behind when he is hit.
+	static GameObject Lulu(string name, bool nasher)
 	{
-		bundles["Lulu"] = new string[] { "lulu", "pix", "whimsyShot", "luluStunProjectile", "whimsyShotHit", "whimsyShotTransformationEffect",
-			"luluStunProjectileHit", "luluPetalHitBox" };
 		List<tk2dSpriteAnimationClip> clips = new List<tk2dSpriteAnimationClip>();
 		clips.Add(Clip("run_body", 8, 20f, true));
 		clips.Add(Clip("face_left_body", 4, 20f, false));
@@ -530,7 +559,7 @@ public static partial class PrefabLibrary
 		clips.Add(Clip("defeated_body", 4, 20f, true));
 		tk2dSpriteAnimation library = Library("lulu", clips);
 
-		GameObject lulu = BossOfLanes("lulu", 0.3f);
+		GameObject lulu = BossOfLanes(name, 0.3f);
 		Transform sprites = lulu.transform.Find("sprites");
 		Add<BlinkBehavior>(Animated("body", sprites, library).gameObject, false).timeBetweenBlinks = 0.1f;
 		Animated("whimsyCharge", sprites, library).GetComponent<MeshRenderer>().enabled = false;
@@ -540,19 +569,32 @@ public static partial class PrefabLibrary
 		Particles("petal burst", sprites).enableEmission = false;
 
 		LuluBossManager manager = Add<LuluBossManager>(lulu, false);
-		manager.maxHealth = 3;
 		manager.timeBeforeNewPhase = 1f;
 		manager.timeBeforeSummon = 0.5f;
 		manager.timeBeforeWhimsy = 1f;
 		manager.timeBeforeShield = 0.5f;
-		manager.numPorosToGrabPerPhase = new int[] { 2, 2, 2 };
-		manager.phases = new LuluActionPhase[]
+		if (nasher)
 		{
-			LuluPhase(Enums.LuluActions.SummonPoros, Enums.LuluActions.Whimsy, Enums.LuluActions.ShieldPoros),
-			LuluPhase(Enums.LuluActions.SummonPoros, Enums.LuluActions.ShieldPoros, Enums.LuluActions.Whimsy),
-			LuluPhase(Enums.LuluActions.SummonPoros, Enums.LuluActions.Whimsy, Enums.LuluActions.ShieldPoros, Enums.LuluActions.Whimsy)
-		};
-		manager.shieldsPerPhase = new int[] { 1, 2, 2 };
+			//	Not grabbable: Baron Nashor is the one to beat. Sent by him to her place beside him.
+			lulu.layer = 0;
+			Add<MoveToPositionRelativeToTargetBehavior>(lulu, false).moveX = true;
+			Add<RemovePastBoundaryBehavior>(lulu, false);
+			manager.maxHealth = 1;
+			manager.numPorosToGrabPerPhase = new int[] { 1 };
+			manager.phases = new LuluActionPhase[] { LuluPhase(Enums.LuluActions.Whimsy) };
+		}
+		else
+		{
+			manager.maxHealth = 3;
+			manager.numPorosToGrabPerPhase = new int[] { 2, 2, 2 };
+			manager.phases = new LuluActionPhase[]
+			{
+				LuluPhase(Enums.LuluActions.SummonPoros, Enums.LuluActions.Whimsy, Enums.LuluActions.ShieldPoros),
+				LuluPhase(Enums.LuluActions.SummonPoros, Enums.LuluActions.ShieldPoros, Enums.LuluActions.Whimsy),
+				LuluPhase(Enums.LuluActions.SummonPoros, Enums.LuluActions.Whimsy, Enums.LuluActions.ShieldPoros, Enums.LuluActions.Whimsy)
+			};
+			manager.shieldsPerPhase = new int[] { 1, 2, 2 };
+		}
 		Add<LuluSummonPorosBehavior>(lulu, false);
 		LuluWhimsyShootingBehavior whimsy = Add<LuluWhimsyShootingBehavior>(lulu, false);
 		whimsy.numTimesToShoot = 1;
@@ -582,13 +624,16 @@ public static partial class PrefabLibrary
 		punched.timeToReachZeroSpeed = 0.5f;
 		Add<LuluBlinkAndDestroyBehavior>(lulu, false).timeToBlinkFor = 1.5f;
 
-		//	On when she is spawned: she runs in to her place ahead of Blitzcrank, then her title card shows.
-		LuluEntranceBehavior entrance = lulu.AddComponent<LuluEntranceBehavior>();
-		entrance.timeToDelayEntrance = 0.5f;
-		entrance.cameraShakeSpeed = 0.02f;
-		entrance.timeToShakeCamera = 1f;
-		entrance.destinationCameraOffset = 0.9f;
-		entrance.timeToArriveAtDestination = 1.5f;
+		if (!nasher)
+		{
+			//	On when she is spawned: she runs in to her place ahead of Blitzcrank, then her title card shows.
+			LuluEntranceBehavior entrance = lulu.AddComponent<LuluEntranceBehavior>();
+			entrance.timeToDelayEntrance = 0.5f;
+			entrance.cameraShakeSpeed = 0.02f;
+			entrance.timeToShakeCamera = 1f;
+			entrance.destinationCameraOffset = 0.9f;
+			entrance.timeToArriveAtDestination = 1.5f;
+		}
 		//	Off until the spawn has put Pix on her.
 		Add<LuluAnimationController>(lulu, false);
 		lulu.SetActive(false);
@@ -672,9 +717,10 @@ public static partial class PrefabLibrary
 	//	along the lane she has followed him into (a shot freezes him from behind), sends an ice claw along his lane (it
 	//	freezes him where he stands), and in the last phase freezes the ground under him. Each poro grabbed brings her
 	//	closer; enough of them bring her within the grab's reach. Three hits beat her.
-	static GameObject Lissandra()
+	//	Summoned by Baron Nashor ("lissandraNasher"), she glides in without a title card, only shoots ice shots, and is
+	//	left behind when he is hit.
+	static GameObject Lissandra(string name, bool nasher)
 	{
-		bundles["Lissandra"] = new string[] { "lissandra", "iceShot", "iceShotParticles", "iceShotHit", "iceClawNew", "iceClawWarning", "iceClawHitEffect" };
 		List<tk2dSpriteAnimationClip> clips = new List<tk2dSpriteAnimationClip>();
 		//	Fifteen frames of running: the controller places her hair for each.
 		clips.Add(Clip("run_body", 15, 20f, true));
@@ -701,7 +747,7 @@ public static partial class PrefabLibrary
 		clips.Add(Clip("defeated_body", 12, 20f, false));
 		tk2dSpriteAnimation library = Library("lissandra", clips);
 
-		GameObject lissandra = BossOfLanes("lissandra", 0.3f);
+		GameObject lissandra = BossOfLanes(name, 0.3f);
 		Transform sprites = lissandra.transform.Find("sprites");
 		tk2dSpriteAnimator body = Animated("body", sprites, library);
 		Animated("orb", body.transform, library).GetComponent<MeshRenderer>().enabled = false;
@@ -713,7 +759,6 @@ public static partial class PrefabLibrary
 		flash.GetComponent<MeshRenderer>().enabled = false;
 
 		LissandraBossManager manager = Add<LissandraBossManager>(lissandra, false);
-		manager.maxHealth = 3;
 		manager.timeBeforeNewPhase = 1f;
 		manager.timeBeforeOldPhase = 1f;
 		manager.timeBeforeSummon = 0.5f;
@@ -724,14 +769,28 @@ public static partial class PrefabLibrary
 		manager.timeBeforeCircle = 1f;
 		manager.timeBeforeFlashFreeze = 1f;
 		manager.timeBeforeFreezeGround = 1f;
-		manager.numPorosToGrabPerPhase = new int[] { 2, 2, 2 };
-		manager.phases = new LissandraActionPhase[]
+		if (nasher)
 		{
-			LissandraPhase(Enums.LissandraActions.SummonPoros, Enums.LissandraActions.ShootIceShot, Enums.LissandraActions.FireIceClaw),
-			LissandraPhase(Enums.LissandraActions.SummonPoros, Enums.LissandraActions.FireIceClaw, Enums.LissandraActions.ShootIceShot),
-			LissandraPhase(Enums.LissandraActions.SummonPoros, Enums.LissandraActions.FreezeGround, Enums.LissandraActions.ShootIceShot, Enums.LissandraActions.FireIceClaw)
-		};
-		manager.iceShotSpeedModifiers = new float[] { 0f, 0.2f, 0.4f };
+			//	Not grabbable: Baron Nashor is the one to beat.
+			lissandra.layer = 0;
+			Add<RemovePastBoundaryBehavior>(lissandra, false);
+			manager.maxHealth = 1;
+			manager.numPorosToGrabPerPhase = new int[] { 1 };
+			manager.phases = new LissandraActionPhase[] { LissandraPhase(Enums.LissandraActions.ShootIceShot) };
+			manager.iceShotSpeedModifiers = new float[] { 0f };
+		}
+		else
+		{
+			manager.maxHealth = 3;
+			manager.numPorosToGrabPerPhase = new int[] { 2, 2, 2 };
+			manager.phases = new LissandraActionPhase[]
+			{
+				LissandraPhase(Enums.LissandraActions.SummonPoros, Enums.LissandraActions.ShootIceShot, Enums.LissandraActions.FireIceClaw),
+				LissandraPhase(Enums.LissandraActions.SummonPoros, Enums.LissandraActions.FireIceClaw, Enums.LissandraActions.ShootIceShot),
+				LissandraPhase(Enums.LissandraActions.SummonPoros, Enums.LissandraActions.FreezeGround, Enums.LissandraActions.ShootIceShot, Enums.LissandraActions.FireIceClaw)
+			};
+			manager.iceShotSpeedModifiers = new float[] { 0f, 0.2f, 0.4f };
+		}
 		Add<LissandraSummonPorosBehavior>(lissandra, false);
 		LissandraShootingBehavior shooting = Add<LissandraShootingBehavior>(lissandra, false);
 		shooting.followSpeed = 0.5f;
@@ -771,12 +830,15 @@ public static partial class PrefabLibrary
 		blink.timeBetweenStates = 0.1f;
 		blink.timeToShiftPerspectiveBack = 1.5f;
 
-		LissandraEntranceBehavior entrance = Add<LissandraEntranceBehavior>(lissandra, false);
-		entrance.timeToDelayEntrance = 0.5f;
-		entrance.cameraShakeSpeed = 0.02f;
-		entrance.timeToShakeCamera = 1f;
-		entrance.destinationCameraOffset = 0.9f;
-		entrance.timeToArriveAtDestination = 1.5f;
+		if (!nasher)
+		{
+			LissandraEntranceBehavior entrance = Add<LissandraEntranceBehavior>(lissandra, false);
+			entrance.timeToDelayEntrance = 0.5f;
+			entrance.cameraShakeSpeed = 0.02f;
+			entrance.timeToShakeCamera = 1f;
+			entrance.destinationCameraOffset = 0.9f;
+			entrance.timeToArriveAtDestination = 1.5f;
+		}
 		//	On from her spawn (nothing else turns it on).
 		lissandra.AddComponent<LissandraAnimationController>();
 		lissandra.SetActive(false);
