@@ -145,18 +145,6 @@ public static partial class PrefabLibrary
 		return boss;
 	}
 
-	//	The hop of a tossed boss while Blitzcrank winds up his uppercut, and the flight and bounces of the punch.
-	static AnimationCurve BossTossCurve()
-	{
-		return new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(0.5f, 0.2f), new Keyframe(1f, 0f));
-	}
-
-	static AnimationCurve BossPunchCurve()
-	{
-		return new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(0.35f, 0.3f), new Keyframe(0.7f, 0f), new Keyframe(0.85f, 0.08f),
-			new Keyframe(1f, 0f), new Keyframe(1.12f, 0.03f), new Keyframe(1.25f, 0f), new Keyframe(2f, 0f));
-	}
-
 	//	Singed: he runs in ahead of Blitzcrank and, phase by phase (one a hit), summons the poros, lays poison trails
 	//	across the lanes, picks poros up and flings them at Blitzcrank, and drinks his insanity potion for a shield that
 	//	takes three grabs to break. Each poro grabbed brings him closer; enough of them bring him within the grab's
@@ -252,10 +240,10 @@ public static partial class PrefabLibrary
 		singed.AddComponent<SingedCollisionBehavior>();
 
 		SingedTossedBodyMovementBehavior tossed = Add<SingedTossedBodyMovementBehavior>(singed, false);
-		tossed.verticalMovementCurve = BossTossCurve();
+		tossed.verticalMovementCurve = BossArc(0.2f);
 		SingedPunchedBodyMovementBehavior punched = Add<SingedPunchedBodyMovementBehavior>(singed, false);
 		punched.speed = 1f;
-		punched.verticalMovementCurve = BossPunchCurve();
+		punched.verticalMovementCurve = BossBounces();
 		punched.verticalMovementDuration = 0.6f;
 		punched.timeToReachZeroSpeed = 0.5f;
 		Add<SingedBlinkAndDestroyBehavior>(singed, false).timeToBlinkFor = 1.5f;
@@ -437,10 +425,10 @@ public static partial class PrefabLibrary
 		movement.shouldMoveBackOverTime = true;
 		jinx.AddComponent<JinxCollisionBehavior>();
 		JinxTossedBodyMovementBehavior tossed = Add<JinxTossedBodyMovementBehavior>(jinx, false);
-		tossed.verticalMovementCurve = BossTossCurve();
+		tossed.verticalMovementCurve = BossArc(0.2f);
 		JinxPunchedBodyMovementBehavior punched = Add<JinxPunchedBodyMovementBehavior>(jinx, false);
 		punched.speed = 1f;
-		punched.verticalMovementCurve = BossPunchCurve();
+		punched.verticalMovementCurve = BossBounces();
 		punched.verticalMovementDuration = 0.6f;
 		punched.timeToReachZeroSpeed = 0.5f;
 		JinxBlinkAndDestroyBehavior blink = Add<JinxBlinkAndDestroyBehavior>(jinx, false);
@@ -616,10 +604,10 @@ public static partial class PrefabLibrary
 		movement.awaySpeed = 0.5f;
 		lulu.AddComponent<LuluCollisionBehavior>();
 		LuluTossedBodyMovementBehavior tossed = Add<LuluTossedBodyMovementBehavior>(lulu, false);
-		tossed.verticalMovementCurve = BossTossCurve();
+		tossed.verticalMovementCurve = BossArc(0.2f);
 		LuluPunchedBodyMovementBehavior punched = Add<LuluPunchedBodyMovementBehavior>(lulu, false);
 		punched.speed = 1f;
-		punched.verticalMovementCurve = BossPunchCurve();
+		punched.verticalMovementCurve = BossBounces();
 		punched.verticalMovementDuration = 0.6f;
 		punched.timeToReachZeroSpeed = 0.5f;
 		Add<LuluBlinkAndDestroyBehavior>(lulu, false).timeToBlinkFor = 1.5f;
@@ -676,10 +664,10 @@ public static partial class PrefabLibrary
 		Add<RotateAroundTargetBehavior>(pix, false).timeToCompleteCircle = 1.5f;
 		pix.AddComponent<PixCollisionBehavior>();
 		PixTossedBodyMovementBehavior tossed = Add<PixTossedBodyMovementBehavior>(pix, false);
-		tossed.verticalMovementCurve = BossTossCurve();
+		tossed.verticalMovementCurve = BossArc(0.2f);
 		PixPunchedBodyMovementBehavior punched = Add<PixPunchedBodyMovementBehavior>(pix, false);
 		punched.speed = 1f;
-		punched.verticalMovementCurve = BossPunchCurve();
+		punched.verticalMovementCurve = BossBounces();
 		punched.verticalMovementDuration = 0.5f;
 		PixShootingBehavior shooting = Add<PixShootingBehavior>(pix, false);
 		shooting.numTimesToShoot = 2;
@@ -820,10 +808,10 @@ public static partial class PrefabLibrary
 		movement.awaySpeed = 0.5f;
 		lissandra.AddComponent<LissandraCollisionBehavior>();
 		LissandraTossedBodyMovementBehavior tossed = Add<LissandraTossedBodyMovementBehavior>(lissandra, false);
-		tossed.verticalMovementCurve = BossTossCurve();
+		tossed.verticalMovementCurve = BossArc(0.2f);
 		LissandraPunchedBodyMovementBehavior punched = Add<LissandraPunchedBodyMovementBehavior>(lissandra, false);
 		punched.speed = 1f;
-		punched.verticalMovementCurve = BossPunchCurve();
+		punched.verticalMovementCurve = BossBounces();
 		punched.verticalMovementDuration = 0.6f;
 		LissandraBlinkAndDestroyBehavior blink = Add<LissandraBlinkAndDestroyBehavior>(lissandra, false);
 		blink.timeToBlinkFor = 1.5f;

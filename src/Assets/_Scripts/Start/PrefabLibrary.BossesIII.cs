@@ -58,7 +58,8 @@ public static partial class PrefabLibrary
 		return part;
 	}
 
-	//	A rise and fall of the given height over the curve's time (0 to 1).
+	//	A rise and fall of the given height over the curve's time (0 to 1): the hop of a tossed boss while Blitzcrank winds
+	//	up his uppercut.
 	static AnimationCurve BossArc(float height)
 	{
 		return new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(0.5f, height), new Keyframe(1f, 0f));
@@ -387,6 +388,7 @@ public static partial class PrefabLibrary
 		movement.awaySpeed = 1f;
 		movement.shouldMove = true;
 		MoveToPositionRelativeToTargetBehavior relative = Add<MoveToPositionRelativeToTargetBehavior>(katarina, false);
+		relative.moveX = true;
 		relative.timeToArriveAtDestination = 0.5f;
 		Simple2DPhysicsScript physics = Add<Simple2DPhysicsScript>(katarina, false);
 		physics.gravity = 6f;
