@@ -12,7 +12,8 @@ public static partial class PrefabLibrary
 		switch (name)
 		{
 		case "veigar":
-			return Asset(name, Veigar);
+			Bundle("Veigar", "veigar", "veigarBalloons", "primordialBurst", "primordialBurstHit", "veigarFatPoroEffect", "eventHorizon");
+			return Asset(name, delegate { return Veigar(name, false); });
 		case "veigarBalloons":
 			return Asset(name, VeigarBalloons);
 		case "primordialBurst":
@@ -24,7 +25,8 @@ public static partial class PrefabLibrary
 		case "eventHorizon":
 			return Asset(name, EventHorizon);
 		case "gangplank":
-			return Asset(name, Gangplank);
+			Bundle("Gangplank", "gangplank", "parrley", "parrleyHit", "cannonballMarker", "cannonball", "cannonballExplosion", "cannonballSplash", "cannonballFish");
+			return Asset(name, delegate { return Gangplank(name, false); });
 		case "parrley":
 			return Asset(name, Parrley);
 		case "parrleyHit":
@@ -40,7 +42,8 @@ public static partial class PrefabLibrary
 		case "cannonballFish":
 			return Asset(name, CannonballFish);
 		case "twitch":
-			return Asset(name, Twitch);
+			Bundle("Twitch", "twitch", "twitchManholeLid", "twitchShot", "venomCask", "venomCaskGoop", "ratTaTatTatEffect", "deadlyVenomEffect");
+			return Asset(name, delegate { return Twitch(name, false); });
 		case "twitchManhole":
 			return Asset(name, TwitchManhole);
 		case "twitchManholeLid":
@@ -69,6 +72,12 @@ public static partial class PrefabLibrary
 			return Asset(name, LifeformDisintegrationRay);
 		case "lifeformDisintegrationRayHitEffect":
 			return Asset(name, delegate { return EndingEffect(name, "lifeform_disintegration_ray_hit", "lifeform_disintegration_ray_hit_end"); });
+		case "veigarNasher":
+			return Asset(name, delegate { return Veigar(name, true); });
+		case "gangplankNasher":
+			return Asset(name, delegate { return Gangplank(name, true); });
+		case "twitchNasher":
+			return Asset(name, delegate { return Twitch(name, true); });
 		}
 		return null;
 	}
@@ -121,9 +130,10 @@ public static partial class PrefabLibrary
 	//	Veigar: he floats in on his balloons and drops into the middle lane, then, phase by phase (one a hit), summons
 	//	the poros, fattens a lane of them, walls lanes off with event horizons and fires primordial bursts at Blitzcrank.
 	//	Each poro grabbed brings him closer; two a phase bring him within the grab's reach. Three hits beat him.
-	static GameObject Veigar()
+	//	Sent by Baron Nashor ("veigarNasher"), he comes in running, without balloons or title card, only fires primordial
+	//	bursts, and is left behind when Baron Nashor is hit.
+	static GameObject Veigar(string name, bool nasher)
 	{
-		Bundle("Veigar", "veigar", "veigarBalloons", "primordialBurst", "primordialBurstHit", "veigarFatPoroEffect", "eventHorizon");
 		List<tk2dSpriteAnimationClip> clips = new List<tk2dSpriteAnimationClip>();
 		clips.Add(Clip("entrance_body", 4, 10f, true));
 		clips.Add(Clip("entrance_fall_body", 4, 20f, true));
@@ -147,26 +157,39 @@ public static partial class PrefabLibrary
 		clips.Add(Clip("defeated_body", 4, 20f, true));
 		tk2dSpriteAnimation library = Library("veigar", clips);
 
-		GameObject veigar = BossRoot("veigar", 0.3f);
+		GameObject veigar = BossRoot(name, 0.3f);
 		Transform sprites = SceneBuilder.Make("sprites", veigar.transform).transform;
 		BossBody(sprites, library);
 		Animated("primordialBurstCharge", sprites, library).GetComponent<MeshRenderer>().enabled = false;
 		Animated("spellCastEffect", sprites, library).GetComponent<MeshRenderer>().enabled = false;
 
 		VeigarBossManager manager = Add<VeigarBossManager>(veigar, false);
-		manager.maxHealth = 3;
 		manager.timeBeforeNewPhase = 1.5f;
 		manager.timeBeforeSummon = 0.5f;
 		manager.timeBeforeFatPoro = 1.5f;
 		manager.timeBeforeEventHorizon = 1.5f;
 		manager.timeBeforePrimordialBurst = 1.5f;
-		manager.numPorosToGrabPerPhase = new int[] { 2, 2, 2 };
-		manager.phases = new VeigarActionPhase[]
+		if (nasher)
 		{
-			VeigarPhase(Enums.VeigarActions.SummonPoros, Enums.VeigarActions.PrimordialBurst, Enums.VeigarActions.FatPoro),
-			VeigarPhase(Enums.VeigarActions.SummonPoros, Enums.VeigarActions.EventHorizon, Enums.VeigarActions.PrimordialBurst),
-			VeigarPhase(Enums.VeigarActions.SummonPoros, Enums.VeigarActions.FatPoro, Enums.VeigarActions.EventHorizon, Enums.VeigarActions.PrimordialBurst)
-		};
+			//	Not grabbable: Baron Nashor is the one to beat. Baron Nashor's summon brings him to his place along the track.
+			veigar.layer = 0;
+			Add<RemovePastBoundaryBehavior>(veigar, false);
+			Add<MoveToPositionRelativeToTargetBehavior>(veigar, false).moveX = true;
+			manager.maxHealth = 1;
+			manager.numPorosToGrabPerPhase = new int[] { 1 };
+			manager.phases = new VeigarActionPhase[] { VeigarPhase(Enums.VeigarActions.PrimordialBurst) };
+		}
+		else
+		{
+			manager.maxHealth = 3;
+			manager.numPorosToGrabPerPhase = new int[] { 2, 2, 2 };
+			manager.phases = new VeigarActionPhase[]
+			{
+				VeigarPhase(Enums.VeigarActions.SummonPoros, Enums.VeigarActions.PrimordialBurst, Enums.VeigarActions.FatPoro),
+				VeigarPhase(Enums.VeigarActions.SummonPoros, Enums.VeigarActions.EventHorizon, Enums.VeigarActions.PrimordialBurst),
+				VeigarPhase(Enums.VeigarActions.SummonPoros, Enums.VeigarActions.FatPoro, Enums.VeigarActions.EventHorizon, Enums.VeigarActions.PrimordialBurst)
+			};
+		}
 
 		Add<VeigarSummonPorosBehavior>(veigar, false);
 		VeigarFatPoroBehavior fatPoro = Add<VeigarFatPoroBehavior>(veigar, false);
@@ -192,15 +215,18 @@ public static partial class PrefabLibrary
 		movement.awaySpeed = 0.5f;
 		veigar.AddComponent<VeigarCollisionBehavior>();
 
-		VeigarEntranceBehavior entrance = veigar.AddComponent<VeigarEntranceBehavior>();
-		entrance.timeToDelayEntrance = 0.5f;
-		entrance.cameraShakeSpeed = 0.02f;
-		entrance.timeToShakeCamera = 1f;
-		entrance.destinationCameraOffset = 0.9f;
-		entrance.timeToArriveAtDestination = 2f;
-		entrance.fallingDestinationY = 0.35f;
-		entrance.timeToStartFalling = 1f;
-		entrance.fallingGravity = 0.01f;
+		if (!nasher)
+		{
+			VeigarEntranceBehavior entrance = veigar.AddComponent<VeigarEntranceBehavior>();
+			entrance.timeToDelayEntrance = 0.5f;
+			entrance.cameraShakeSpeed = 0.02f;
+			entrance.timeToShakeCamera = 1f;
+			entrance.destinationCameraOffset = 0.9f;
+			entrance.timeToArriveAtDestination = 2f;
+			entrance.fallingDestinationY = 0.35f;
+			entrance.timeToStartFalling = 1f;
+			entrance.fallingGravity = 0.01f;
+		}
 
 		VeigarTossedBodyMovementBehavior tossed = Add<VeigarTossedBodyMovementBehavior>(veigar, false);
 		tossed.verticalMovementCurve = TossCurve();
@@ -212,7 +238,8 @@ public static partial class PrefabLibrary
 		Add<VeigarBlinkAndDestroyBehavior>(veigar, false).timeToBlinkFor = 1.5f;
 
 		//	Off until the spawn has placed him: turning it on starts his entrance (and stops his lane movement).
-		Add<VeigarAnimationController>(veigar, false);
+		//	Sent by Baron Nashor, it is on from his spawn: he runs.
+		Add<VeigarAnimationController>(veigar, nasher);
 		veigar.SetActive(false);
 		return veigar;
 	}
@@ -301,9 +328,10 @@ public static partial class PrefabLibrary
 	//	Gangplank: he swings in on a rope and drops into the middle lane, then, phase by phase (one a hit), summons the
 	//	poros, shoots his pistol (parrley) along Blitzcrank's lane, which slows him, and calls down a barrage of
 	//	cannonballs on marked spots, which stun him or leave holes in the track. Two poros a phase bring him in reach.
-	static GameObject Gangplank()
+	//	Sent by Baron Nashor ("gangplankNasher"), he comes in running, without rope or title card, only calls down his
+	//	barrage (ahead of Blitzcrank), and is left behind when Baron Nashor is hit.
+	static GameObject Gangplank(string name, bool nasher)
 	{
-		Bundle("Gangplank", "gangplank", "parrley", "parrleyHit", "cannonballMarker", "cannonball", "cannonballExplosion", "cannonballSplash", "cannonballFish");
 		List<tk2dSpriteAnimationClip> clips = new List<tk2dSpriteAnimationClip>();
 		//	The controller places him for each frame of his entrance, and his head and arms for each frame of his run.
 		clips.Add(Clip("entrance_body_swing", 6, 12f, false));
@@ -335,7 +363,7 @@ public static partial class PrefabLibrary
 		clips.Add(Clip("defeated_body", 4, 20f, true));
 		tk2dSpriteAnimation library = Library("gangplank", clips);
 
-		GameObject gangplank = BossRoot("gangplank", 0.3f);
+		GameObject gangplank = BossRoot(name, 0.3f);
 		Transform sprites = SceneBuilder.Make("sprites", gangplank.transform).transform;
 		BossBody(sprites, library);
 		Animated("head", sprites, library);
@@ -346,18 +374,31 @@ public static partial class PrefabLibrary
 		Animated("rope", sprites, library).GetComponent<MeshRenderer>().enabled = false;
 
 		GangplankBossManager manager = Add<GangplankBossManager>(gangplank, false);
-		manager.maxHealth = 3;
 		manager.timeBeforeNewPhase = 1.5f;
 		manager.timeBeforeSummon = 0.5f;
 		manager.timeBeforeParrley = 1f;
 		manager.timeBeforeCannonBarrage = 1f;
-		manager.numPorosToGrabPerPhase = new int[] { 2, 2, 2 };
-		manager.phases = new GangplankActionPhase[]
+		if (nasher)
 		{
-			GangplankPhase(Enums.GangplankActions.SummonPoros, Enums.GangplankActions.Parrley),
-			GangplankPhase(Enums.GangplankActions.SummonPoros, Enums.GangplankActions.CannonBarrage),
-			GangplankPhase(Enums.GangplankActions.SummonPoros, Enums.GangplankActions.CannonBarrage, Enums.GangplankActions.Parrley)
-		};
+			//	Not grabbable: Baron Nashor is the one to beat. Baron Nashor's summon brings him to his place along the track.
+			gangplank.layer = 0;
+			Add<RemovePastBoundaryBehavior>(gangplank, false);
+			Add<MoveToPositionRelativeToTargetBehavior>(gangplank, false).moveX = true;
+			manager.maxHealth = 1;
+			manager.numPorosToGrabPerPhase = new int[] { 1 };
+			manager.phases = new GangplankActionPhase[] { GangplankPhase(Enums.GangplankActions.CannonBarrage) };
+		}
+		else
+		{
+			manager.maxHealth = 3;
+			manager.numPorosToGrabPerPhase = new int[] { 2, 2, 2 };
+			manager.phases = new GangplankActionPhase[]
+			{
+				GangplankPhase(Enums.GangplankActions.SummonPoros, Enums.GangplankActions.Parrley),
+				GangplankPhase(Enums.GangplankActions.SummonPoros, Enums.GangplankActions.CannonBarrage),
+				GangplankPhase(Enums.GangplankActions.SummonPoros, Enums.GangplankActions.CannonBarrage, Enums.GangplankActions.Parrley)
+			};
+		}
 		Add<GangplankSummonPorosBehavior>(gangplank, false);
 
 		FollowPlayerBehavior follow = Add<FollowPlayerBehavior>(gangplank, false);
@@ -379,12 +420,15 @@ public static partial class PrefabLibrary
 		movement.awaySpeed = 0.5f;
 		gangplank.AddComponent<GangplankCollisionBehavior>();
 
-		GangplankEntranceBehavior entrance = gangplank.AddComponent<GangplankEntranceBehavior>();
-		entrance.timeToDelayEntrance = 0.5f;
-		entrance.cameraShakeSpeed = 0.02f;
-		entrance.timeToShakeCamera = 1f;
-		entrance.destinationCameraOffset = 0.9f;
-		entrance.timeToArriveAtDestination = 1.5f;
+		if (!nasher)
+		{
+			GangplankEntranceBehavior entrance = gangplank.AddComponent<GangplankEntranceBehavior>();
+			entrance.timeToDelayEntrance = 0.5f;
+			entrance.cameraShakeSpeed = 0.02f;
+			entrance.timeToShakeCamera = 1f;
+			entrance.destinationCameraOffset = 0.9f;
+			entrance.timeToArriveAtDestination = 1.5f;
+		}
 
 		GangplankTossedBodyMovementBehavior tossed = Add<GangplankTossedBodyMovementBehavior>(gangplank, false);
 		tossed.verticalMovementCurve = TossCurve();
@@ -396,7 +440,8 @@ public static partial class PrefabLibrary
 		Add<GangplankBlinkAndDestroyBehavior>(gangplank, false).timeToBlinkFor = 1.5f;
 
 		//	Off until his entrance has waited its delay: turning it on starts his swing.
-		Add<GangplankAnimationController>(gangplank, false);
+		//	Sent by Baron Nashor, it is on from his spawn: he runs.
+		Add<GangplankAnimationController>(gangplank, nasher);
 		gangplank.SetActive(false);
 		return gangplank;
 	}
@@ -505,9 +550,10 @@ public static partial class PrefabLibrary
 	//	casks whose goop poisons Blitzcrank (deadly venom: slowed a while for each stack), hops about unseen (ambush),
 	//	buffs his venom (rat-ta-tat-tat), and, from the second phase on, ducks into a pipe and shoots out of a manhole
 	//	again (three times in the third). Each shot that hits adds deadly venom. Two poros a phase bring him in reach.
-	static GameObject Twitch()
+	//	Sent by Baron Nashor ("twitchNasher"), he comes in running, without manhole or title card, only throws venom casks
+	//	(far ahead of Blitzcrank, in his lane), and is left behind when Baron Nashor is hit.
+	static GameObject Twitch(string name, bool nasher)
 	{
-		Bundle("Twitch", "twitch", "twitchManholeLid", "twitchShot", "venomCask", "venomCaskGoop", "ratTaTatTatEffect", "deadlyVenomEffect");
 		List<tk2dSpriteAnimationClip> clips = new List<tk2dSpriteAnimationClip>();
 		//	Eight frames: the controller places his head and arms for each.
 		clips.Add(Clip("run_body", 8, 20f, true));
@@ -545,8 +591,9 @@ public static partial class PrefabLibrary
 		clips.Add(Clip("defeated_body", 4, 20f, true));
 		tk2dSpriteAnimation library = Library("twitch", clips);
 
-		GameObject twitch = BossRoot("twitch", 0.3f);
-		Add<MoveToPositionRelativeToTargetBehavior>(twitch, false);
+		GameObject twitch = BossRoot(name, 0.3f);
+		//	His manhole shot moves him along the track, as does Baron Nashor's summon.
+		Add<MoveToPositionRelativeToTargetBehavior>(twitch, false).moveX = true;
 		Transform sprites = SceneBuilder.Make("sprites", twitch.transform).transform;
 		BossBody(sprites, library);
 		Animated("head", sprites, library);
@@ -559,20 +606,32 @@ public static partial class PrefabLibrary
 		Animated("ratTaTatTatFlash", sprites, library).GetComponent<MeshRenderer>().enabled = false;
 
 		TwitchBossManager manager = Add<TwitchBossManager>(twitch, false);
-		manager.maxHealth = 3;
 		manager.timeBeforeNewPhase = 1.5f;
 		manager.timeBeforeManholeAttack = 1f;
 		manager.timeBeforeSummon = 0.5f;
 		manager.timeBeforeVenomCask = 1f;
 		manager.timeBeforeAmbush = 1f;
 		manager.timeBeforeRatTaTatTat = 1f;
-		manager.numPorosToGrabPerPhase = new int[] { 2, 2, 2 };
-		manager.phases = new TwitchActionPhase[]
+		if (nasher)
 		{
-			TwitchPhase(Enums.TwitchActions.ManholeAttack, Enums.TwitchActions.SummonPoros, Enums.TwitchActions.VenomCask),
-			TwitchPhase(Enums.TwitchActions.ManholeAttack, Enums.TwitchActions.SummonPoros, Enums.TwitchActions.Ambush, Enums.TwitchActions.VenomCask),
-			TwitchPhase(Enums.TwitchActions.ManholeAttackX3, Enums.TwitchActions.SummonPoros, Enums.TwitchActions.RatTaTatTat, Enums.TwitchActions.VenomCask, Enums.TwitchActions.Ambush)
-		};
+			//	Not grabbable: Baron Nashor is the one to beat.
+			twitch.layer = 0;
+			Add<RemovePastBoundaryBehavior>(twitch, false);
+			manager.maxHealth = 1;
+			manager.numPorosToGrabPerPhase = new int[] { 1 };
+			manager.phases = new TwitchActionPhase[] { TwitchPhase(Enums.TwitchActions.VenomCask) };
+		}
+		else
+		{
+			manager.maxHealth = 3;
+			manager.numPorosToGrabPerPhase = new int[] { 2, 2, 2 };
+			manager.phases = new TwitchActionPhase[]
+			{
+				TwitchPhase(Enums.TwitchActions.ManholeAttack, Enums.TwitchActions.SummonPoros, Enums.TwitchActions.VenomCask),
+				TwitchPhase(Enums.TwitchActions.ManholeAttack, Enums.TwitchActions.SummonPoros, Enums.TwitchActions.Ambush, Enums.TwitchActions.VenomCask),
+				TwitchPhase(Enums.TwitchActions.ManholeAttackX3, Enums.TwitchActions.SummonPoros, Enums.TwitchActions.RatTaTatTat, Enums.TwitchActions.VenomCask, Enums.TwitchActions.Ambush)
+			};
+		}
 		Add<TwitchSummonPorosBehavior>(twitch, false);
 		Add<TwitchManholeAttackBehavior>(twitch, false);
 		Add<TwitchSpawnManholeAndAttackBehavior>(twitch, false);
@@ -597,7 +656,10 @@ public static partial class PrefabLibrary
 		movement.awaySpeed = 0.5f;
 		movement.shouldMove = true;
 		twitch.AddComponent<TwitchCollisionBehavior>();
-		Add<TwitchEntranceBehavior>(twitch, false).timeToDelayEntrance = 0.5f;
+		if (!nasher)
+		{
+			Add<TwitchEntranceBehavior>(twitch, false).timeToDelayEntrance = 0.5f;
+		}
 
 		TwitchTossedBodyMovementBehavior tossed = Add<TwitchTossedBodyMovementBehavior>(twitch, false);
 		tossed.verticalMovementCurve = TossCurve();
@@ -608,8 +670,8 @@ public static partial class PrefabLibrary
 		punched.timeToReachZeroSpeed = 0.5f;
 		Add<TwitchBlinkAndDestroyBehavior>(twitch, false).timeToBlinkFor = 1.5f;
 
-		//	Off until his spawn has placed him.
-		Add<TwitchAnimationController>(twitch, false);
+		//	Off until his spawn has placed him. Sent by Baron Nashor, it is on from his spawn: he runs.
+		Add<TwitchAnimationController>(twitch, nasher);
 		twitch.SetActive(false);
 		return twitch;
 	}
