@@ -102,9 +102,9 @@ static class BossFightIII
 		return true;
 	}
 
-	//	A player: bumps the poro that would otherwise get past (moving to its lane in time), keeps out of the way of
-	//	the attacks, grabs the boss when it is in reach, else grabs a poro when no other would get past meanwhile,
-	//	else waits in the lane of the poro that comes first.
+	//	A player: frozen, taps the space bar; else bumps the poro that would otherwise get past (moving to its lane in
+	//	time), keeps out of the way of the attacks, grabs the boss when it is in reach, else grabs a poro when no other
+	//	would get past meanwhile, else waits in the lane of the poro that comes first.
 	class Bot
 	{
 		Dictionary<GameObject, float> lastDx = new Dictionary<GameObject, float>();
@@ -113,6 +113,16 @@ static class BossFightIII
 		public void Step(Func<Transform> grabbableBoss, Func<float, bool> dangerous, bool mayGrab)
 		{
 			Transform player = Player;
+			if (player.GetComponent<FrozenBehavior>().enabled)
+			{
+				Input.ReleaseKey(KeyCode.UpArrow);
+				Input.ReleaseKey(KeyCode.DownArrow);
+				if (Time.frameCount % 6 == 0)
+				{
+					Input.PressKey(KeyCode.Space);
+				}
+				return;
+			}
 			int playerLane = LaneManager.instance.ClosestLaneIndexToObject(player);
 			float moveSpeed = UpgradeManager.instance.movementSpeed;
 			float[] deadline = new float[6];

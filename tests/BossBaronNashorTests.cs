@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 //	Baron Nashor, the last boss, from the program's start: he comes up beside the player with his title card, spits
-//	acid, sends Annie and Katarina at him, is hurt by the minions the player punches back at him, eats the player when
+//	acid, sends an earlier boss at him in each phase, is hurt by the minions the player punches back at him, eats the player when
 //	beaten, and bursts when the player punches his way out; the game is won.
 public class BossBaronNashorTests
 {
@@ -12,7 +12,7 @@ public class BossBaronNashorTests
 		get { return GameManager.instance.baronNashor.transform; }
 	}
 
-	//	His acid (or the acid he is gathering) would meet the player at that height.
+	//	His acid (or the acid he is gathering), or a shot of a boss he sent, would meet the player at that height.
 	static bool Dangerous(float y)
 	{
 		if (Nashor.GetComponent<BaronNasherPrepAcidBehavior>().enabled
@@ -20,11 +20,10 @@ public class BossBaronNashorTests
 		{
 			return true;
 		}
-		foreach (AcidCollisionBehavior acid in Object.FindObjectsOfType<AcidCollisionBehavior>())
+		foreach (MissileMovementBehavior shot in Object.FindObjectsOfType<MissileMovementBehavior>())
 		{
-			float dx = acid.transform.position.x - BossFightIII.Player.position.x;
-			if (dx > -0.05f && dx < 2f && acid.GetComponent<MissileMovementBehavior>().enabled
-				&& BossFightIII.Hits(acid.transform.position.y, -0.015f, 0.315f, y))
+			float dx = shot.transform.position.x - BossFightIII.Player.position.x;
+			if (dx > -0.05f && dx < 2f && shot.enabled && BossFightIII.Hits(shot.transform.position.y, -0.045f, 0.315f, y))
 			{
 				return true;
 			}
@@ -45,16 +44,20 @@ public class BossBaronNashorTests
 			BreakOutOfNasherBehavior breakOut = BossFightIII.Player.GetComponent<BreakOutOfNasherBehavior>();
 			bool titleCardShown = false;
 			bool acidSpat = false;
-			bool annieSent = false;
-			bool katarinaSent = false;
+			HashSet<string> sent = new HashSet<string>();
 			bool eaten = false;
 			int frame = 0;
 			Assert.True(BossFightIII.Play(delegate { return null; }, Dangerous, delegate { return acidSpat; }, delegate
 			{
 				titleCardShown |= titleCard.enabled;
 				acidSpat |= Object.FindObjectsOfType<AcidCollisionBehavior>().Length > 0;
-				annieSent |= GameObject.Find("annieNasher(Clone)") != null;
-				katarinaSent |= GameObject.Find("katarinaNasher(Clone)") != null;
+				foreach (BossAttackManager boss in Object.FindObjectsOfType<BossAttackManager>())
+				{
+					if (boss.name.EndsWith("Nasher(Clone)") && boss != BaronNasherBossManager.instance)
+					{
+						sent.Add(boss.name);
+					}
+				}
 				eaten |= breakOut.enabled;
 				//	Inside him, the player taps the space bar to punch his way out.
 				if (breakOut.enabled && ++frame % 10 == 0)
@@ -66,8 +69,8 @@ public class BossBaronNashorTests
 
 			Assert.True(titleCardShown);
 			Assert.True(acidSpat);
-			Assert.True(annieSent);
-			Assert.True(katarinaSent);
+			//	One boss a phase, each of another tier.
+			Assert.Equal(4, sent.Count);
 			Assert.True(eaten);
 			Assert.Equal(0, BaronNasherBossManager.instance.currentHealth);
 			Assert.True(CurrencyManager.instance.currentGold >= gold + Constants.instance.NASHOR_GOLD);
@@ -113,6 +116,51 @@ public class BossBaronNashorTests
 			minion.GetComponent<RunAlongTrackBehavior>().enabled = true;
 			minion.GetComponent<PunchedMinionMovementBehavior>().enabled = true;
 			Assert.True(Game.RunUntil(delegate { return BaronNasherBossManager.instance.currentHealth < health; }, 3f));
+		}
+		finally
+		{
+			BossFightIII.Reset();
+		}
+	}
+
+	//	Each boss he can send runs in from behind the screen to its place beside him and attacks; when he is hit, those he
+	//	sent stop running along.
+	[Fact]
+	public void TheBossesHeSendsComeInBesideHimAttackAndStopWhenHeIsHit()
+	{
+		try
+		{
+			BossFightIII.ToBoss("Shurima");
+			Assert.True(Game.RunUntil(delegate { return BaronNasherBossManager.instance != null && BaronNasherBossManager.instance.enabled; }, 20f));
+			BaronNasherSummonBossBehavior summon = Nashor.GetComponent<BaronNasherSummonBossBehavior>();
+			Dictionary<Enums.BossType, string> attacks = new Dictionary<Enums.BossType, string>
+			{
+				{ Enums.BossType.Jinx, "missile" }, { Enums.BossType.Lissandra, "iceShot" }, { Enums.BossType.Lulu, "whimsyShot" },
+				{ Enums.BossType.Annie, "disintegrateShot" }, { Enums.BossType.Gangplank, "cannonball" }, { Enums.BossType.Veigar, "primordialBurst" },
+				{ Enums.BossType.Twitch, "venomCask" }, { Enums.BossType.Katarina, "katarinaDagger" }
+			};
+			foreach (KeyValuePair<Enums.BossType, string> attack in attacks)
+			{
+				summon.boss = attack.Key;
+				summon.enabled = true;
+				Engine.Frame();
+				BossAttackManager boss = GameObject.Find(attack.Key.ToString().ToLower() + "Nasher(Clone)").GetComponent<BossAttackManager>();
+				Assert.True(Game.RunUntil(delegate { return boss.enabled; }, 3f));
+				Assert.Equal(Nashor.position.x + summon.relativeDestination.x, boss.transform.position.x, 2);
+				//	What is looked at is the bosses: the player, hit by each, loses no lives.
+				Assert.True(BossFightIII.Play(delegate { return null; }, delegate { return false; }, delegate { return false; }, delegate
+				{
+					HealthManager.instance.canBeHit = false;
+					return GameObject.Find(attack.Value + "(Clone)") != null;
+				}, 10f), attack.Key + " did not attack");
+			}
+
+			//	Hit, he stops them running along with him.
+			BaronNasherBossManager.instance.TakeHit();
+			foreach (Enums.BossType boss in attacks.Keys)
+			{
+				Assert.False(GameObject.Find(boss.ToString().ToLower() + "Nasher(Clone)").GetComponent<RunAlongTrackBehavior>().enabled);
+			}
 		}
 		finally
 		{

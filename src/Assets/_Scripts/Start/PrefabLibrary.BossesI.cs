@@ -383,11 +383,9 @@ public static partial class PrefabLibrary
 		manager.timeBeforeMovement = 1f;
 		if (nasher)
 		{
-			//	Not grabbable: Baron Nashor is the one to beat. Sent by him to her place beside him.
-			jinx.layer = 0;
+			SentByNashor(jinx, manager);
+			//	Brought to her place beside Baron Nashor by his summon.
 			Add<MoveToPositionRelativeToTargetBehavior>(jinx, false).moveX = true;
-			Add<RemovePastBoundaryBehavior>(jinx, false);
-			manager.maxHealth = 1;
 			manager.numPorosToGrabPerPhase = new int[] { 1 };
 			manager.phases = new JinxActionPhase[] { JinxPhase(Enums.JinxActions.ShootStunGun) };
 			manager.stunGunSpeedModifiers = new float[] { 0f };
@@ -563,11 +561,9 @@ public static partial class PrefabLibrary
 		manager.timeBeforeShield = 0.5f;
 		if (nasher)
 		{
-			//	Not grabbable: Baron Nashor is the one to beat. Sent by him to her place beside him.
-			lulu.layer = 0;
+			SentByNashor(lulu, manager);
+			//	Brought to her place beside Baron Nashor by his summon.
 			Add<MoveToPositionRelativeToTargetBehavior>(lulu, false).moveX = true;
-			Add<RemovePastBoundaryBehavior>(lulu, false);
-			manager.maxHealth = 1;
 			manager.numPorosToGrabPerPhase = new int[] { 1 };
 			manager.phases = new LuluActionPhase[] { LuluPhase(Enums.LuluActions.Whimsy) };
 		}
@@ -759,10 +755,7 @@ public static partial class PrefabLibrary
 		manager.timeBeforeFreezeGround = 1f;
 		if (nasher)
 		{
-			//	Not grabbable: Baron Nashor is the one to beat.
-			lissandra.layer = 0;
-			Add<RemovePastBoundaryBehavior>(lissandra, false);
-			manager.maxHealth = 1;
+			SentByNashor(lissandra, manager);
 			manager.numPorosToGrabPerPhase = new int[] { 1 };
 			manager.phases = new LissandraActionPhase[] { LissandraPhase(Enums.LissandraActions.ShootIceShot) };
 			manager.iceShotSpeedModifiers = new float[] { 0f };

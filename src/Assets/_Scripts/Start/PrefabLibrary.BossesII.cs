@@ -115,18 +115,6 @@ public static partial class PrefabLibrary
 		return body;
 	}
 
-	//	The hop a tossed boss makes while Blitzcrank winds up his uppercut, and the flight and bounces of the punch.
-	static AnimationCurve TossCurve()
-	{
-		return new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(0.5f, 0.25f), new Keyframe(1f, 0f));
-	}
-
-	static AnimationCurve PunchCurve()
-	{
-		return new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(0.35f, 0.3f), new Keyframe(0.7f, 0f), new Keyframe(0.85f, 0.08f),
-			new Keyframe(1f, 0f), new Keyframe(1.12f, 0.03f), new Keyframe(1.25f, 0f), new Keyframe(2f, 0f));
-	}
-
 	//	Veigar: he floats in on his balloons and drops into the middle lane, then, phase by phase (one a hit), summons
 	//	the poros, fattens a lane of them, walls lanes off with event horizons and fires primordial bursts at Blitzcrank.
 	//	Each poro grabbed brings him closer; two a phase bring him within the grab's reach. Three hits beat him.
@@ -171,11 +159,9 @@ public static partial class PrefabLibrary
 		manager.timeBeforePrimordialBurst = 1.5f;
 		if (nasher)
 		{
-			//	Not grabbable: Baron Nashor is the one to beat. Baron Nashor's summon brings him to his place along the track.
-			veigar.layer = 0;
-			Add<RemovePastBoundaryBehavior>(veigar, false);
+			SentByNashor(veigar, manager);
+			//	Brought to his place beside Baron Nashor by the summon.
 			Add<MoveToPositionRelativeToTargetBehavior>(veigar, false).moveX = true;
-			manager.maxHealth = 1;
 			manager.numPorosToGrabPerPhase = new int[] { 1 };
 			manager.phases = new VeigarActionPhase[] { VeigarPhase(Enums.VeigarActions.PrimordialBurst) };
 		}
@@ -229,10 +215,10 @@ public static partial class PrefabLibrary
 		}
 
 		VeigarTossedBodyMovementBehavior tossed = Add<VeigarTossedBodyMovementBehavior>(veigar, false);
-		tossed.verticalMovementCurve = TossCurve();
+		tossed.verticalMovementCurve = BossArc(0.25f);
 		VeigarPunchedBodyMovementBehavior punched = Add<VeigarPunchedBodyMovementBehavior>(veigar, false);
 		punched.speed = 1f;
-		punched.verticalMovementCurve = PunchCurve();
+		punched.verticalMovementCurve = BossBounces();
 		punched.verticalMovementDuration = 0.6f;
 		punched.timeToReachZeroSpeed = 0.5f;
 		Add<VeigarBlinkAndDestroyBehavior>(veigar, false).timeToBlinkFor = 1.5f;
@@ -380,11 +366,9 @@ public static partial class PrefabLibrary
 		manager.timeBeforeCannonBarrage = 1f;
 		if (nasher)
 		{
-			//	Not grabbable: Baron Nashor is the one to beat. Baron Nashor's summon brings him to his place along the track.
-			gangplank.layer = 0;
-			Add<RemovePastBoundaryBehavior>(gangplank, false);
+			SentByNashor(gangplank, manager);
+			//	Brought to his place beside Baron Nashor by the summon.
 			Add<MoveToPositionRelativeToTargetBehavior>(gangplank, false).moveX = true;
-			manager.maxHealth = 1;
 			manager.numPorosToGrabPerPhase = new int[] { 1 };
 			manager.phases = new GangplankActionPhase[] { GangplankPhase(Enums.GangplankActions.CannonBarrage) };
 		}
@@ -431,10 +415,10 @@ public static partial class PrefabLibrary
 		}
 
 		GangplankTossedBodyMovementBehavior tossed = Add<GangplankTossedBodyMovementBehavior>(gangplank, false);
-		tossed.verticalMovementCurve = TossCurve();
+		tossed.verticalMovementCurve = BossArc(0.25f);
 		GangplankPunchedBodyMovementBehavior punched = Add<GangplankPunchedBodyMovementBehavior>(gangplank, false);
 		punched.speed = 1f;
-		punched.verticalMovementCurve = PunchCurve();
+		punched.verticalMovementCurve = BossBounces();
 		punched.verticalMovementDuration = 0.6f;
 		punched.timeToReachZeroSpeed = 0.5f;
 		Add<GangplankBlinkAndDestroyBehavior>(gangplank, false).timeToBlinkFor = 1.5f;
@@ -614,10 +598,7 @@ public static partial class PrefabLibrary
 		manager.timeBeforeRatTaTatTat = 1f;
 		if (nasher)
 		{
-			//	Not grabbable: Baron Nashor is the one to beat.
-			twitch.layer = 0;
-			Add<RemovePastBoundaryBehavior>(twitch, false);
-			manager.maxHealth = 1;
+			SentByNashor(twitch, manager);
 			manager.numPorosToGrabPerPhase = new int[] { 1 };
 			manager.phases = new TwitchActionPhase[] { TwitchPhase(Enums.TwitchActions.VenomCask) };
 		}
@@ -662,10 +643,10 @@ public static partial class PrefabLibrary
 		}
 
 		TwitchTossedBodyMovementBehavior tossed = Add<TwitchTossedBodyMovementBehavior>(twitch, false);
-		tossed.verticalMovementCurve = TossCurve();
+		tossed.verticalMovementCurve = BossArc(0.25f);
 		TwitchPunchedBodyMovementBehavior punched = Add<TwitchPunchedBodyMovementBehavior>(twitch, false);
 		punched.speed = 1f;
-		punched.verticalMovementCurve = PunchCurve();
+		punched.verticalMovementCurve = BossBounces();
 		punched.verticalMovementDuration = 0.6f;
 		punched.timeToReachZeroSpeed = 0.5f;
 		Add<TwitchBlinkAndDestroyBehavior>(twitch, false).timeToBlinkFor = 1.5f;
@@ -876,10 +857,10 @@ public static partial class PrefabLibrary
 		entrance.velkozAnims = library;
 
 		VelKozTossedBodyMovementBehavior tossed = Add<VelKozTossedBodyMovementBehavior>(velkoz, false);
-		tossed.verticalMovementCurve = TossCurve();
+		tossed.verticalMovementCurve = BossArc(0.25f);
 		VelKozPunchedBodyMovementBehavior punched = Add<VelKozPunchedBodyMovementBehavior>(velkoz, false);
 		punched.speed = 1f;
-		punched.verticalMovementCurve = PunchCurve();
+		punched.verticalMovementCurve = BossBounces();
 		punched.verticalMovementDuration = 0.6f;
 		punched.timeToReachZeroSpeed = 0.5f;
 		Add<VelKozBlinkAndDestroyBehavior>(velkoz, false).timeToBlinkFor = 1.5f;

@@ -65,6 +65,15 @@ public static partial class PrefabLibrary
 		return new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(0.5f, height), new Keyframe(1f, 0f));
 	}
 
+	//	A boss Baron Nashor sends (its pool "<boss>Nasher"): not grabbable, as he is the one to beat, with one health, and
+	//	removed once it is left behind when he is hit.
+	static void SentByNashor(GameObject boss, BossAttackManager manager)
+	{
+		boss.layer = 0;
+		Add<RemovePastBoundaryBehavior>(boss, false);
+		manager.maxHealth = 1;
+	}
+
 	//	The flight of a punched boss: up, down, and two bounces before it lies still.
 	static AnimationCurve BossBounces()
 	{
@@ -185,10 +194,7 @@ public static partial class PrefabLibrary
 		manager.summon = annie.GetComponent<AnnieSummonPorosBehavior>();
 		if (nasher)
 		{
-			//	Not grabbable: Baron Nashor is the one to beat.
-			annie.layer = 0;
-			Add<RemovePastBoundaryBehavior>(annie, false);
-			manager.maxHealth = 1;
+			SentByNashor(annie, manager);
 			manager.numPorosToGrabPerPhase = new int[] { 1 };
 			manager.phases = new AnnieActionPhase[] { AnniePhase(Enums.AnnieActions.Disintegrate) };
 		}
@@ -434,10 +440,7 @@ public static partial class PrefabLibrary
 		manager.timeBeforeDeathLotus = 1f;
 		if (nasher)
 		{
-			//	Not grabbable: Baron Nashor is the one to beat.
-			katarina.layer = 0;
-			Add<RemovePastBoundaryBehavior>(katarina, false);
-			manager.maxHealth = 1;
+			SentByNashor(katarina, manager);
 			manager.numPorosToGrabPerPhase = new int[] { 1 };
 			manager.phases = new KatarinaActionPhase[] { KatarinaPhase(Enums.KatarinaActions.Daggers) };
 		}
@@ -550,8 +553,8 @@ public static partial class PrefabLibrary
 		Transform smallHead = sprites.Find("small head");
 		BaronNashorSmallHeadEatPoroBehavior top = SmallHeadNeck("top neck", smallHead, false);
 		BaronNashorSmallHeadEatPoroBehavior bottom = SmallHeadNeck("bottom neck", smallHead, true);
-		SmallHeadReach("poro hit box top", nashor.transform, 0.15f, top, bottom);
-		SmallHeadReach("poro hit box bottom", nashor.transform, -0.25f, bottom, top);
+		SmallHeadReach("small head reach top", nashor.transform, 0.15f, top, bottom);
+		SmallHeadReach("small head reach bottom", nashor.transform, -0.25f, bottom, top);
 
 		//	Where the punched minions come down on him: behind the player, over his back.
 		GameObject back = SceneBuilder.Make("minion hit box", nashor.transform);
@@ -620,16 +623,19 @@ public static partial class PrefabLibrary
 		explosion.timeAfterExplosionBitsToShowPoros = 0.5f;
 		Add<BaronNashorStunnedBehavior>(nashor, false).timeToShowNashor = 1f;
 
-		//	Phases: each big hit (numSmallHitsForBigHit minions) moves on to the next; three beat him.
+		//	Phases: each big hit (numSmallHitsForBigHit minions) moves on to the next; five beat him. After the first, each
+		//	phase sends one of the earlier bosses, of a harder tier each time.
 		BaronNasherBossManager manager = Add<BaronNasherBossManager>(nashor, false);
-		manager.maxHealth = 3;
+		manager.maxHealth = 5;
 		manager.numSmallHitsForBigHit = 1;
 		manager.timeBeforeNewPhase = 1.5f;
 		manager.phases = new BaronNasherActionPhase[]
 		{
 			NashorPhase(Enums.BaronNasherActions.SummonPoros, Enums.BaronNasherActions.Acid),
-			NashorPhase(Enums.BaronNasherActions.SummonPoros, Enums.BaronNasherActions.Annie, Enums.BaronNasherActions.Acid),
-			NashorPhase(Enums.BaronNasherActions.SummonPoros, Enums.BaronNasherActions.Katarina, Enums.BaronNasherActions.Acid)
+			NashorPhase(Enums.BaronNasherActions.SummonPoros, Enums.BaronNasherActions.EasyTierBoss, Enums.BaronNasherActions.Acid),
+			NashorPhase(Enums.BaronNasherActions.SummonPoros, Enums.BaronNasherActions.MediumTierBoss, Enums.BaronNasherActions.Acid),
+			NashorPhase(Enums.BaronNasherActions.SummonPoros, Enums.BaronNasherActions.HardTierBoss, Enums.BaronNasherActions.Acid),
+			NashorPhase(Enums.BaronNasherActions.SummonPoros, Enums.BaronNasherActions.IntenseTierBoss, Enums.BaronNasherActions.Acid)
 		};
 		return nashor;
 	}

@@ -209,6 +209,8 @@ public static partial class PrefabLibrary
 		minion.AddComponent<LocalTimeScale>();
 		minion.AddComponent<MoveToLaneBehavior>().timeToArriveAtDestinationLane = 0.3f;
 		minion.AddComponent<RunAwayFromPlayerBehavior>();
+		//	As a poro's: Gangplank's barrage, sent by Baron Nashor, reckons where each thing in a lane will be.
+		Add<RunBackToRightSideBehavior>(minion, false);
 		Add<FollowTargetScript>(minion, false);
 		Add<RunAlongTrackBehavior>(minion, false);
 		minion.AddComponent<ShadowBehavior>();
