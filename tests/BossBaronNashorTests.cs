@@ -124,9 +124,9 @@ public class BossBaronNashorTests
 	}
 
 	//	Each boss he can send runs in from behind the screen to its place beside him and attacks; when he is hit, those he
-	//	sent stop running along.
+	//	sent are left behind and go.
 	[Fact]
-	public void TheBossesHeSendsComeInBesideHimAttackAndStopWhenHeIsHit()
+	public void TheBossesHeSendsComeInBesideHimAttackAndAreLeftBehindWhenHeIsHit()
 	{
 		try
 		{
@@ -155,12 +155,20 @@ public class BossBaronNashorTests
 				}, 10f), attack.Key + " did not attack");
 			}
 
-			//	Hit, he stops them running along with him.
+			//	Hit, he stops them running along with him: they are left behind, and go.
 			BaronNasherBossManager.instance.TakeHit();
-			foreach (Enums.BossType boss in attacks.Keys)
+			Assert.True(Game.RunUntil(delegate
 			{
-				Assert.False(GameObject.Find(boss.ToString().ToLower() + "Nasher(Clone)").GetComponent<RunAlongTrackBehavior>().enabled);
-			}
+				HealthManager.instance.canBeHit = false;
+				foreach (Enums.BossType boss in attacks.Keys)
+				{
+					if (GameObject.Find(boss.ToString().ToLower() + "Nasher(Clone)") != null)
+					{
+						return false;
+					}
+				}
+				return true;
+			}, 15f));
 		}
 		finally
 		{

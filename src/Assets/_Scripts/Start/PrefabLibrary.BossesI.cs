@@ -421,7 +421,11 @@ public static partial class PrefabLibrary
 		movement.towardsSpeed = 1f;
 		movement.awaySpeed = 0.5f;
 		movement.shouldMoveBackOverTime = true;
-		jinx.AddComponent<JinxCollisionBehavior>();
+		//	One sent by Baron Nashor has nothing to run into (its manager goes without).
+		if (!nasher)
+		{
+			jinx.AddComponent<JinxCollisionBehavior>();
+		}
 		JinxTossedBodyMovementBehavior tossed = Add<JinxTossedBodyMovementBehavior>(jinx, false);
 		tossed.verticalMovementCurve = BossArc(0.2f);
 		JinxPunchedBodyMovementBehavior punched = Add<JinxPunchedBodyMovementBehavior>(jinx, false);

@@ -199,7 +199,11 @@ public static partial class PrefabLibrary
 		VeigarMoveTowardsPlayerBehavior movement = Add<VeigarMoveTowardsPlayerBehavior>(veigar, false);
 		movement.towardsSpeed = 1f;
 		movement.awaySpeed = 0.5f;
-		veigar.AddComponent<VeigarCollisionBehavior>();
+		//	One sent by Baron Nashor has nothing to run into (its manager goes without).
+		if (!nasher)
+		{
+			veigar.AddComponent<VeigarCollisionBehavior>();
+		}
 
 		if (!nasher)
 		{
@@ -402,7 +406,11 @@ public static partial class PrefabLibrary
 		GangplankMoveTowardsPlayerBehavior movement = Add<GangplankMoveTowardsPlayerBehavior>(gangplank, false);
 		movement.towardsSpeed = 1f;
 		movement.awaySpeed = 0.5f;
-		gangplank.AddComponent<GangplankCollisionBehavior>();
+		//	One sent by Baron Nashor has nothing to run into (its manager goes without).
+		if (!nasher)
+		{
+			gangplank.AddComponent<GangplankCollisionBehavior>();
+		}
 
 		if (!nasher)
 		{
@@ -636,7 +644,11 @@ public static partial class PrefabLibrary
 		movement.towardsSpeed = 1f;
 		movement.awaySpeed = 0.5f;
 		movement.shouldMove = true;
-		twitch.AddComponent<TwitchCollisionBehavior>();
+		//	One sent by Baron Nashor has nothing to run into (its manager goes without).
+		if (!nasher)
+		{
+			twitch.AddComponent<TwitchCollisionBehavior>();
+		}
 		if (!nasher)
 		{
 			Add<TwitchEntranceBehavior>(twitch, false).timeToDelayEntrance = 0.5f;

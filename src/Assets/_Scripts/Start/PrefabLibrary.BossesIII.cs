@@ -422,7 +422,11 @@ public static partial class PrefabLibrary
 		deathLotus.timeToMoveAcrossLanes = 1.2f;
 		deathLotus.timeToWaitAfterAttack = 0.5f;
 
-		katarina.AddComponent<KatarinaCollisionBehavior>();
+		//	One sent by Baron Nashor has nothing to run into (its manager goes without).
+		if (!nasher)
+		{
+			katarina.AddComponent<KatarinaCollisionBehavior>();
+		}
 		KatarinaTossedBodyMovementBehavior tossed = Add<KatarinaTossedBodyMovementBehavior>(katarina, false);
 		tossed.verticalMovementCurve = BossArc(0.25f);
 		KatarinaPunchedBodyMovementBehavior punched = Add<KatarinaPunchedBodyMovementBehavior>(katarina, false);
