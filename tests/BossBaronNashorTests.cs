@@ -155,19 +155,19 @@ public class BossBaronNashorTests
 				}, 10f), attack.Key + " did not attack");
 			}
 
-			//	Hit, he stops them running along with him: they are left behind, and go.
+			//	Hit, he stops them running along with him: they are left behind, and go (before the boss of his next phase
+			//	comes).
+			List<GameObject> sent = new List<GameObject>();
+			foreach (Enums.BossType boss in attacks.Keys)
+			{
+				sent.Add(GameObject.Find(boss.ToString().ToLower() + "Nasher(Clone)"));
+			}
 			BaronNasherBossManager.instance.TakeHit();
 			Assert.True(Game.RunUntil(delegate
 			{
 				HealthManager.instance.canBeHit = false;
-				foreach (Enums.BossType boss in attacks.Keys)
-				{
-					if (GameObject.Find(boss.ToString().ToLower() + "Nasher(Clone)") != null)
-					{
-						return false;
-					}
-				}
-				return true;
+				sent.RemoveAll(delegate (GameObject boss) { return !boss.activeInHierarchy; });
+				return sent.Count == 0;
 			}, 15f));
 		}
 		finally

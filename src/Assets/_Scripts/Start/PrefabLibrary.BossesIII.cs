@@ -135,10 +135,14 @@ public static partial class PrefabLibrary
 
 		Add<AnnieAnimationController>(annie, false);
 
-		AnnieMoveTowardsPlayerBehavior movement = Add<AnnieMoveTowardsPlayerBehavior>(annie, false);
-		movement.towardsSpeed = 1f;
-		movement.moltenShieldSpeed = 2f;
-		movement.awaySpeed = 1f;
+		//	Sent by Baron Nashor, she keeps to her place beside him (her manager goes without this).
+		if (!nasher)
+		{
+			AnnieMoveTowardsPlayerBehavior movement = Add<AnnieMoveTowardsPlayerBehavior>(annie, false);
+			movement.towardsSpeed = 1f;
+			movement.moltenShieldSpeed = 2f;
+			movement.awaySpeed = 1f;
+		}
 
 		Add<FollowPlayerBehavior>(annie, false).followY = true;
 		MoveToPositionRelativeToTargetBehavior relative = Add<MoveToPositionRelativeToTargetBehavior>(annie, false);
