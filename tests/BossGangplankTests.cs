@@ -11,7 +11,7 @@ public class BossGangplankTests
 	{
 		try
 		{
-			BossFight.ToBoss("Bilgewater");
+			BossRun.ToBoss("Bilgewater");
 			HashSet<string> seen = BossFight.BeatBoss(Enums.BossType.Gangplank, Constants.instance.GANGPLANK_GOLD);
 			Assert.Contains("parrley", seen);
 			Assert.Contains("cannonball", seen);
@@ -30,7 +30,7 @@ public class BossGangplankTests
 	{
 		try
 		{
-			BossFight.ToBoss("Bilgewater");
+			BossRun.ToBoss("Bilgewater");
 			BossFight.ToFight();
 			Transform player = ChampionManager.instance.playerTransform;
 			SlowPlayerBehavior slow = player.GetComponent<SlowPlayerBehavior>();

@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 //	Reaching a boss from the program's start as a player does, and fighting it with the keys (the boss tests of
-//	Singed, Jinx, Lulu and Lissandra share it).
+//	Singed, Jinx, Lulu and Lissandra share it; the later bosses' tests reach theirs with it too).
 static class BossRun
 {
 	public static Transform Player

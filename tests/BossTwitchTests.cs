@@ -11,7 +11,7 @@ public class BossTwitchTests
 	{
 		try
 		{
-			BossFight.ToBoss("Zaun");
+			BossRun.ToBoss("Zaun");
 			HashSet<string> seen = BossFight.BeatBoss(Enums.BossType.Twitch, Constants.instance.TWITCH_GOLD);
 			Assert.Contains("twitchManhole", seen);
 			Assert.Contains("twitchShot", seen);
@@ -31,7 +31,7 @@ public class BossTwitchTests
 	{
 		try
 		{
-			BossFight.ToBoss("Zaun");
+			BossRun.ToBoss("Zaun");
 			BossFight.ToFight();
 			HashSet<string> seen = new HashSet<string>();
 			Assert.True(BossFight.PlayUntil(delegate { BossFight.Watch(seen); return seen.Contains("venomCaskGoop"); }, 30f, false));

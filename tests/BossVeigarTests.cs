@@ -3,31 +3,13 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-//	Reaching a boss from the program's start as a player does, and fighting it with the keys (the boss tests of
-//	Veigar, Gangplank, Twitch and Vel'Koz share it).
+//	Fighting a boss with the keys, once BossRun has reached it from the program's start (the boss tests of Veigar,
+//	Gangplank, Twitch and Vel'Koz share it).
 static class BossFight
 {
 	static Transform Player
 	{
 		get { return ChampionManager.instance.playerTransform; }
-	}
-
-	//	A new save: the debug panel's "skip to boss" and "unlock levels", the title's play button and the intro comic,
-	//	a first run (the tutorial taken as seen, as the run's tests do) left to the poros until it is over; the
-	//	results' shop button leads to the setup screen, whose map starts the area's boss at once.
-	public static void ToBoss(string area)
-	{
-		Game.ToTitleScreen();
-		Game.Click("skip to boss toggle");
-		Game.Click("unlock levels toggle");
-		Game.ToFirstRun();
-		Assert.True(Game.RunUntil(delegate { return PopupManager.instance.currentPopup == Enums.PopupType.GameOver; }, 60f));
-		Game.Click("shop button");
-		Assert.True(Game.RunUntil(delegate { return Game.OnLevel(Constants.instance.SETUP_SCREEN_INDEX); }, 5f));
-		Game.Click("advance button");
-		Game.Click(area);
-		Game.Click("advance button");
-		Assert.True(Game.RunUntil(delegate { return Game.OnLevel(Constants.instance.GAME_SCREEN_INDEX); }, 5f));
 	}
 
 	//	The debug switches and the starting game's info are the program's, not the save's: a test leaves them as a new
@@ -247,7 +229,7 @@ public class BossVeigarTests
 	{
 		try
 		{
-			BossFight.ToBoss("BandleCity");
+			BossRun.ToBoss("BandleCity");
 			HashSet<string> seen = BossFight.BeatBoss(Enums.BossType.Veigar, Constants.instance.VEIGAR_GOLD);
 			Assert.Contains("veigarBalloons", seen);
 			Assert.Contains("primordialBurst", seen);
@@ -267,7 +249,7 @@ public class BossVeigarTests
 	{
 		try
 		{
-			BossFight.ToBoss("BandleCity");
+			BossRun.ToBoss("BandleCity");
 			BossFight.ToFight();
 			HashSet<string> seen = new HashSet<string>();
 			Assert.True(BossFight.PlayUntil(delegate { BossFight.Watch(seen); return seen.Contains("veigarFatPoroEffect"); }, 40f, false));

@@ -11,7 +11,7 @@ public class BossVelKozTests
 	{
 		try
 		{
-			BossFight.ToBoss("Void");
+			BossRun.ToBoss("Void");
 			HashSet<string> seen = BossFight.BeatBoss(Enums.BossType.VelKoz, Constants.instance.VELKOZ_GOLD);
 			Assert.Contains("plasmaFission", seen);
 			Assert.Contains("plasmaFissionVertical", seen);
@@ -30,7 +30,7 @@ public class BossVelKozTests
 	{
 		try
 		{
-			BossFight.ToBoss("Void");
+			BossRun.ToBoss("Void");
 			BossFight.ToFight();
 			GameObject player = ChampionManager.instance.player;
 			FullSlowPlayerBehavior slow = player.GetComponent<FullSlowPlayerBehavior>();
