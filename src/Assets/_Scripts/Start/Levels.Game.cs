@@ -52,7 +52,8 @@ public static partial class Levels
 		FadeInOrOutSpriteBehavior flourishFade = flourish.AddComponent<FadeInOrOutSpriteBehavior>();
 		flourishFade.alphaCurve = AnimationCurve.Linear(0f, 0f, 1f, 1f);
 		flourishFade.enabled = false;
-		VictoryFlash(card.transform);
+		//	The flash where the victory card's pieces meet.
+		PrefabLibrary.FlashSprite("flash", card.transform);
 
 		GameObject continueButton = SceneBuilder.Button("continue button", victory, typeof(TweenPosition), typeof(VictoryContinueButtonBehavior));
 		TweenPosition rise = Tween<TweenPosition>(continueButton);
@@ -70,34 +71,6 @@ public static partial class Levels
 		outro.enabled = false;
 		SceneBuilder.Make<UISprite>("panel", popups.outroComicPopup.transform);
 		Tween<TweenScale>(SceneBuilder.Make("circle", popups.outroComicPopup.transform, typeof(UISprite), typeof(TweenScale)));
-	}
-
-	//	The flash where the victory card's pieces meet: it turns, grows and fades (PunchEffectBackgroundFlashBehavior).
-	static void VictoryFlash(Transform card)
-	{
-		GameObject flash = SceneBuilder.Make("flash", card, typeof(tk2dSprite), typeof(RotateObjectBehavior), typeof(FadeInOrOutSpriteBehavior), typeof(ScaleSpriteUpOrDownBehavior));
-		flash.GetComponent<MeshRenderer>().enabled = false;
-		flash.GetComponent<RotateObjectBehavior>().rotateZ = true;
-		flash.GetComponent<RotateObjectBehavior>().enabled = false;
-		flash.GetComponent<FadeInOrOutSpriteBehavior>().alphaCurve = AnimationCurve.Linear(0f, 0f, 1f, 1f);
-		flash.GetComponent<FadeInOrOutSpriteBehavior>().enabled = false;
-		flash.GetComponent<ScaleSpriteUpOrDownBehavior>().scaleCurve = AnimationCurve.Linear(0f, 0f, 1f, 1f);
-		flash.GetComponent<ScaleSpriteUpOrDownBehavior>().enabled = false;
-		PunchEffectBackgroundFlashBehavior behaviour = flash.AddComponent<PunchEffectBackgroundFlashBehavior>();
-		behaviour.rotationPerSecond = 90f;
-		behaviour.fadeInEndAlpha = 1f;
-		behaviour.fadeInTime = 0.1f;
-		behaviour.scaleUpStartScale = 0.5f;
-		behaviour.scaleUpEndScale = 1f;
-		behaviour.scaleUpTime = 0.1f;
-		behaviour.timeToDelayFadeOut = 0.2f;
-		behaviour.fadeOutStartAlpha = 1f;
-		behaviour.fadeOutTime = 0.2f;
-		behaviour.timeToDelayScaleDown = 0.2f;
-		behaviour.scaleDownStartScale = 1f;
-		behaviour.scaleDownEndScale = 0.5f;
-		behaviour.scaleDownTime = 0.2f;
-		behaviour.enabled = false;
 	}
 
 	static void BuildGameScreen()

@@ -224,6 +224,12 @@ public static partial class PrefabLibrary
 
 		Movement(player);
 
+		Afflictions(player);
+	}
+
+	//	What can befall a player (Blitzcrank or a champion) and his victory, off until something turns them on.
+	static void Afflictions(GameObject player)
+	{
 		Add<StunnedBehavior>(player, false).timeToBeStunned = 1f;
 		Add<FrozenBehavior>(player, false).numTapsToFree = 5;
 		Add<WhimsyTransformBehavior>(player, false).timeToWearOff = 3f;

@@ -290,35 +290,7 @@ public static partial class PrefabLibrary
 		ShadowBehavior shadow = player.AddComponent<ShadowBehavior>();
 		shadow.baseY = -0.08f;
 
-		Add<StunnedBehavior>(player, false).timeToBeStunned = 1f;
-		FrozenBehavior frozen = Add<FrozenBehavior>(player, false);
-		frozen.numTapsToFree = 5;
-		Add<WhimsyTransformBehavior>(player, false).timeToWearOff = 3f;
-		FireBehavior fire = Add<FireBehavior>(player, false);
-		fire.timeToWearOff = 2f;
-		fire.timeIntervalToChangeDirection = 0.25f;
-		fire.movementMultiplier = 1f;
-		SlowPlayerBehavior slow = Add<SlowPlayerBehavior>(player, false);
-		slow.timeToSlowFor = 2f;
-		slow.slowFactor = 0.5f;
-		Add<DeadlyVenomBehavior>(player, false).timePerStack = 2f;
-		FullSlowPlayerBehavior fullSlow = Add<FullSlowPlayerBehavior>(player, false);
-		fullSlow.timeToSlowFor = 2f;
-		fullSlow.verticalSlowFactor = 0.5f;
-		fullSlow.horizontalSlowFactor = 0.5f;
-		GuardianAngelBehavior angel = Add<GuardianAngelBehavior>(player, false);
-		angel.timeToRevive = 2f;
-		angel.flashTime = 0.5f;
-		Add<BreakOutOfNasherBehavior>(player, false).numTapsToBreakOut = 10;
-		PlayerVictoryMovementBehavior victory = Add<PlayerVictoryMovementBehavior>(player, false);
-		victory.amountToMoveHorizontally = 1f;
-		victory.horizontalMovementCurve = AnimationCurve.Linear(0f, 0f, 1f, 1f);
-		victory.verticalMovementCurve = AnimationCurve.Linear(0f, 0f, 1f, 0f);
-		victory.movementTime = 1f;
-		victory.timeToWaitBeforeVictoryCard = 1f;
-		VictoryJumpMovementBehavior jump = Add<VictoryJumpMovementBehavior>(player, false);
-		jump.timeToComeToStop = 0.5f;
-		jump.yMovementCurve = AnimationCurve.Linear(0f, 0f, 1f, 0f);
+		Afflictions(player);
 		return player;
 	}
 
@@ -809,7 +781,7 @@ public static partial class PrefabLibrary
 	}
 
 	//	A flash of light that turns, grows and fades (PunchEffectBackgroundFlashBehavior), hidden until it plays.
-	static GameObject FlashSprite(string name, Transform parent)
+	public static GameObject FlashSprite(string name, Transform parent)
 	{
 		GameObject flash = Sprite(name, parent);
 		flash.GetComponent<MeshRenderer>().enabled = false;
