@@ -12,7 +12,7 @@ static class Program
 		"press KEY       tap a key (down one frame, up the next): Space, P, UpArrow, DownArrow, ...\n" +
 		"hold KEY        hold a key down until released\n" +
 		"release KEY     let a held key go\n" +
-		"click NAME      press and release the named active object (a name, or a path like A/B), as NGUI's UICamera: OnPress(true), OnPress(false), OnClick\n" +
+		"click NAME      press and release the named active object (a name, or a path like A/B), as NGUI's UICamera: OnPress(true), OnPress(false), OnClick; only when its collider is on\n" +
 		"down NAME       OnPress(true) on the named object\n" +
 		"up NAME         OnPress(false) on the named object\n" +
 		"apppause B      tell the game the application was paused (true) or resumed (false)\n" +
@@ -40,6 +40,8 @@ static class Program
 				Console.WriteLine("! " + e.Message);
 			}
 		}
+		//	Unity writes the PlayerPrefs when the application quits.
+		PlayerPrefs.Save();
 		return 0;
 	}
 
@@ -71,9 +73,11 @@ static class Program
 			Engine.Frame();
 			return true;
 		case "click":
-			Send(argument, "OnPress", true);
-			Send(argument, "OnPress", false);
-			Send(argument, "OnClick", null);
+			if (Send(argument, "OnPress", true))
+			{
+				Send(argument, "OnPress", false);
+				Send(argument, "OnClick", null);
+			}
 			Engine.Frame();
 			return true;
 		case "down":
@@ -103,12 +107,19 @@ static class Program
 		return (KeyCode)Enum.Parse(typeof(KeyCode), name, true);
 	}
 
-	static void Send(string name, string message, object value)
+	//	As NGUI's UICamera: only an object whose collider is on is pressed or clicked; false when it is not.
+	static bool Send(string name, string message, object value)
 	{
 		GameObject target = GameObject.Find(name);
 		if (target == null)
 		{
 			throw new ArgumentException("no active object named " + name);
+		}
+		Collider collider = target.GetComponent<Collider>();
+		if (collider == null || !collider.enabled)
+		{
+			Console.WriteLine("! " + name + " takes no clicks: it has no collider on");
+			return false;
 		}
 		if (value == null)
 		{
@@ -118,6 +129,7 @@ static class Program
 		{
 			target.SendMessage(message, value, SendMessageOptions.DontRequireReceiver);
 		}
+		return true;
 	}
 
 	static string Screen(string under)

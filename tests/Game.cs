@@ -59,15 +59,22 @@ static class Game
 		return condition();
 	}
 
-	//	A press and release of the named button, as NGUI's UICamera sends them.
+	//	A press and release of the named button, as NGUI's UICamera sends them: only to a button whose collider is on.
 	public static void Click(string name)
 	{
+		Assert.True(Clickable(name), name + " takes no clicks");
 		GameObject button = GameObject.Find(name);
-		Assert.NotNull(button);
 		button.SendMessage("OnPress", true);
 		button.SendMessage("OnPress", false);
 		button.SendMessage("OnClick");
 		Engine.Frame();
+	}
+
+	public static bool Clickable(string name)
+	{
+		GameObject button = GameObject.Find(name);
+		Assert.NotNull(button);
+		return button.GetComponent<Collider>() != null && button.GetComponent<Collider>().enabled;
 	}
 
 	public static bool OnLevel(int level)

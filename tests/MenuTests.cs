@@ -62,6 +62,40 @@ public class MenuTests
 		}
 	}
 
+	//	The language chosen is saved: the program, started again, shows the Chinese splash after the first and the
+	//	title in Chinese.
+	[Fact]
+	public void TheChosenLanguageIsKeptWhenTheProgramStartsAgain()
+	{
+		Game.ToTitleScreen();
+		Game.Click("options button");
+		Game.Click("language button");
+		Game.Click("chinese button");
+		PlayerPrefs.Save();
+		Game.Restart();
+		Assert.True(Game.RunUntil(delegate { return GameObject.Find("Splashscreens").GetComponent<SplashScreenTransitionBehavior>().splashScreenPanels[1].enabled; }, 3f));
+		Assert.True(Game.RunUntil(delegate { return Game.OnLevel(Constants.instance.TITLE_SCREEN_INDEX); }, 20f));
+		Assert.Equal("开始游戏", Text("Title Panel/play button/text"));
+	}
+
+	//	As NGUI's UICamera, clicks reach only a button whose collider is on: the options' intro comic button is disabled,
+	//	its collider off, until the comic has been seen.
+	[Fact]
+	public void TheIntroComicButtonTakesNoClicksUntilTheComicIsSeen()
+	{
+		Game.ToTitleScreen();
+		Game.Click("options button");
+		Assert.False(Game.Clickable("intro comic button"));
+		Game.Click("back button");
+		Game.ToFirstRun();
+		PlayerPrefs.Save();
+		Game.Restart();
+		Assert.True(Game.RunUntil(delegate { return Game.OnLevel(Constants.instance.TITLE_SCREEN_INDEX); }, 20f));
+		Game.Click("options button");
+		Game.Click("intro comic button");
+		Assert.True(Game.RunUntil(delegate { return Game.OnLevel(Constants.instance.INTRO_COMIC_SCREEN_INDEX); }, 5f));
+	}
+
 	[Fact]
 	public void IntroComicPanelAndSkipButtonEachShowTheNextPanel()
 	{

@@ -12,7 +12,7 @@ public static class Localization
 	private static Dictionary<string, string[]> mDictionary = new Dictionary<string, string[]>();
 	private static int mLanguageIndex = 0;
 
-	// The current language: a column of the file, the first one until another is chosen.
+	// The current language: a column of the file, the first one until another is chosen; kept in PlayerPrefs under "Language", as in NGUI.
 	public static string language
 	{
 		get
@@ -30,6 +30,7 @@ public static class Localization
 				index = 0;
 			}
 			mLanguageIndex = index;
+			PlayerPrefs.SetString("Language", language);
 		}
 	}
 
@@ -79,6 +80,7 @@ public static class Localization
 			}
 			mDictionary[row[0]] = row.GetRange(1, row.Count - 1).ToArray();
 		}
+		mLanguageIndex = Math.Max(0, Array.IndexOf(mLanguages, PlayerPrefs.GetString("Language", mLanguages[0])));
 	}
 
 	// Fields are split by commas; a quoted field may hold commas, doubled quotes and line breaks; \n stands for a line break.

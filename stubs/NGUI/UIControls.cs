@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 // A button colours its target widget (its own object's by default) by state and, when that widget is a sprite, gives it the state's sprite.
-// isEnabled stands for NGUI's enabled collider. A click runs its onClick delegates (set in the Inspector), as in NGUI.
+// isEnabled switches its collider too, as in NGUI, so clicks no longer reach it. A click runs its onClick delegates (set in the Inspector), as in NGUI.
 public class UIButton : MonoBehaviour
 {
 	private enum State
@@ -55,6 +55,7 @@ public class UIButton : MonoBehaviour
 			if (isEnabled != value)
 			{
 				mIsEnabled = value;
+				EnableCollider(gameObject, value);
 				UpdateColor(true);
 			}
 		}
@@ -110,6 +111,16 @@ public class UIButton : MonoBehaviour
 		}
 	}
 
+	// NGUI's UICamera presses and clicks only an object whose collider is on.
+	public static void EnableCollider(GameObject button, bool value)
+	{
+		Collider collider = button.GetComponent<Collider>();
+		if (collider != null)
+		{
+			collider.enabled = value;
+		}
+	}
+
 	private void SetSprite(string name)
 	{
 		UISprite sprite = mWidget as UISprite;
@@ -121,7 +132,7 @@ public class UIButton : MonoBehaviour
 }
 
 // Shows normalSprite on its target sprite (the first below it by default) while enabled, disabledSprite when not.
-// isEnabled stands for NGUI's enabled collider.
+// isEnabled switches its collider too, as UIButton's does.
 public class UIImageButton : MonoBehaviour
 {
 	public UISprite target;
@@ -141,6 +152,7 @@ public class UIImageButton : MonoBehaviour
 			if (mIsEnabled != value)
 			{
 				mIsEnabled = value;
+				UIButton.EnableCollider(gameObject, value);
 				UpdateImage();
 			}
 		}
