@@ -133,4 +133,68 @@ public class PauseTests
 			Assert.Equal(0.5f, Time.timeScale);
 		}
 	}
+
+	static void Pause()
+	{
+		Press(KeyCode.P);
+		Engine.Frame();
+		Assert.Equal(Enums.PopupType.Pause, PopupManager.instance.currentPopup);
+	}
+
+	//	Restart loads the game screen again on the same map, no longer paused, and the run starts over; home leads to the
+	//	title screen, from where the champions button (play, once the tutorial is seen) leads to a run again.
+	[Fact]
+	public void RestartStartsTheRunOverAndHomeGoesToTheTitleScreen()
+	{
+		StartRun();
+		Pause();
+		Game.Click("restart button");
+		Assert.True(Game.RunUntil(delegate { return Game.OnLevel(Constants.instance.GAME_SCREEN_INDEX); }, 5f));
+		Assert.Equal(Constants.instance.GAME_SCREEN_INDEX, ScreenManager.instance.previousLevelIndex);
+		Assert.Equal(Enums.PopupType.None, PopupManager.instance.currentPopup);
+		Assert.False(SoftPauseScript.softPaused);
+		Assert.Equal(StartingGameInfoManager.startingBackground, BackgroundManager.instance.currentBackground);
+		Assert.True(Game.RunUntil(delegate { return IntroSequencePoroBehavior.instance.enabled; }, 10f));
+
+		Pause();
+		Game.Click("home button");
+		Assert.True(Game.RunUntil(delegate { return Game.OnLevel(Constants.instance.TITLE_SCREEN_INDEX); }, 5f));
+		Assert.Equal(1f, Time.timeScale);
+		Assert.False(SoftPauseScript.softPaused);
+		Game.Click("champions button");
+		Assert.True(Game.RunUntil(delegate { return Game.OnLevel(Constants.instance.SETUP_SCREEN_INDEX); }, 5f));
+	}
+
+	//	The music button mutes the music that plays, and the sound button stops the sounds; both are saved, still off
+	//	when the program starts again; clicked again, the music plays on at its volume.
+	[Fact]
+	public void MusicAndSoundButtonsSwitchTheOptionsAndTheSaveKeepsThem()
+	{
+		StartRun();
+		BPRSoundManager sounds = BPRSoundManager.instance;
+		sounds.PlayGameMusic(true, 0f, false);
+		AudioSource music = null;
+		foreach (AudioSource source in sounds.GetComponents<AudioSource>())
+		{
+			if (source.clip.name == Constants.instance.GAME_MUSIC)
+			{
+				music = source;
+			}
+		}
+		Pause();
+		Game.Click("music button");
+		Game.Click("sound button");
+		Assert.Equal(0f, music.volume);
+		sounds.StopAllSFX();
+		Game.Click("music button");
+		Assert.False(sounds.SoundIsPlaying(Constants.instance.MENU_BUTTON_CLICK_SOUND));
+		Assert.Equal(sounds.musicVolume, music.volume);
+		Game.Click("music button");
+
+		Game.Restart();
+		Assert.True(Game.RunUntil(delegate { return Game.OnLevel(Constants.instance.TITLE_SCREEN_INDEX); }, 20f));
+		Assert.False(OptionsManager.musicEnabled);
+		Assert.False(OptionsManager.soundsEnabled);
+		Assert.Equal(0f, sounds.ProperMusicVolume());
+	}
 }

@@ -56,6 +56,18 @@ public class BPRSoundManager : MonoBehaviour
 		return OptionsManager.musicEnabled ? musicVolume : 0f;
 	}
 
+	//	The music that plays goes on at the volume of the options: none while music is off.
+	public void UpdateMusicVolume()
+	{
+		foreach (Playing p in playing)
+		{
+			if (p.isMusic)
+			{
+				p.source.volume = ProperMusicVolume();
+			}
+		}
+	}
+
 	//	A sound may come from an object on screen (source); it is heard the same.
 	public void PlaySound(string name, float volume = 1f, Transform source = null)
 	{

@@ -522,8 +522,8 @@ public static partial class Levels
 		SceneBuilder.Make("shop alert", achievements.transform).SetActive(false);
 		GameObject leaderboards = SceneBuilder.Button("leaderboards button", buttons, typeof(UISprite), typeof(LeaderboardsButtonBehavior));
 		SceneBuilder.Make("shop alert", leaderboards.transform).SetActive(false);
-		SceneBuilder.Button("main menu button", buttons, typeof(UISprite));
-		SceneBuilder.Button("play again button", buttons, typeof(UISprite));
+		ChangeScreenButton("main menu button", buttons, Constants.instance.TITLE_SCREEN_INDEX);
+		ChangeScreenButton("play again button", buttons, Constants.instance.GAME_SCREEN_INDEX);
 		SceneBuilder.Button("shop button", buttons, typeof(UISprite), typeof(ResultsScreenShopButtonBehavior));
 
 		Transform pile = SceneBuilder.Make("poro panel", popup.transform).transform;

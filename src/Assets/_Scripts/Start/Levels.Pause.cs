@@ -5,18 +5,18 @@ public static partial class Levels
 {
 	static void BuildPausePopups(PopupCollection popups, Transform camera)
 	{
-		//	The pause popup: resume (pressing pause again, as P does, goes to the countdown), the achievements, and the
-		//	buttons that PauseButtonBehavior lays out (the leaderboards one it hides); the slider that slows the game,
-		//	applied when play resumes.
+		//	The pause popup: resume (pressing pause again, as P does, goes to the countdown), home to the title screen, the
+		//	achievements, restart, music and sound on or off, laid out by PauseButtonBehavior (which hides leaderboards);
+		//	the slider that slows the game, applied when play resumes.
 		popups.pausePopup = Popup("pause popup", camera);
 		Transform pause = popups.pausePopup.transform;
 		SceneBuilder.Button("resume button", pause, typeof(PauseButtonBehavior));
 		SceneBuilder.Button("leaderboards button", pause);
-		SceneBuilder.Button("home button", pause);
+		ChangeScreenButton("home button", pause, Constants.instance.TITLE_SCREEN_INDEX);
 		SceneBuilder.Button("achievements button", pause, typeof(AchievementsButtonBehavior));
-		SceneBuilder.Button("restart button", pause);
-		SceneBuilder.Button("music button", pause);
-		SceneBuilder.Button("sound button", pause);
+		ChangeScreenButton("restart button", pause, Constants.instance.GAME_SCREEN_INDEX);
+		SceneBuilder.Button("music button", pause, typeof(SoundOptionButtonBehavior)).GetComponent<SoundOptionButtonBehavior>().isMusic = true;
+		SceneBuilder.Button("sound button", pause, typeof(SoundOptionButtonBehavior));
 		SceneBuilder.Make("slow down slider", pause, typeof(UISlider), typeof(SlowDownSliderBehavior));
 
 		//	3, 2, 1 a second each, each number shrinking in and fading; then "Go!" for half a second, and play goes on.
@@ -36,5 +36,12 @@ public static partial class Levels
 		countdown.goScaleEnd = 1.5f;
 		countdown.goAlphaStart = 1f;
 		countdown.goAlphaEnd = 0f;
+	}
+
+	static GameObject ChangeScreenButton(string name, Transform parent, int levelIndex)
+	{
+		GameObject button = SceneBuilder.Button(name, parent, typeof(UISprite), typeof(ChangeScreenButtonBehavior));
+		button.GetComponent<ChangeScreenButtonBehavior>().levelIndex = levelIndex;
+		return button;
 	}
 }
