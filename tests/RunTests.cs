@@ -118,6 +118,16 @@ public class RunTests
 		}, 3f));
 	}
 
+	//	The gold counter counts up from the number it shows, written with thousands separators: it goes past 1,000.
+	[Fact]
+	public void TheGoldCounterCountsPastAThousandToTheRealGold()
+	{
+		StartRun();
+		CurrencyManager.instance.currentGold = 1100;
+		UILabel label = GameObject.Find("Game Screen UI/ui bar/gold").GetComponent<UILabel>();
+		Assert.True(Game.RunUntil(delegate { return label.text == "1,100"; }, 6f));
+	}
+
 	[Fact]
 	public void RunningIntoAPoroBumpsItAhead()
 	{

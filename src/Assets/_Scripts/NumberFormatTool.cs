@@ -15,7 +15,7 @@ public static class NumberFormatTool
 	public static int ParseInt(string text)
 	{
 		int result;
-		int.TryParse(text, NumberStyles.Integer, CultureInfo.InvariantCulture, out result);
+		int.TryParse(text, NumberStyles.Integer | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out result);
 		return result;
 	}
 }
