@@ -193,6 +193,19 @@ public class RunTests
 		Assert.Equal(gold, CurrencyManager.instance.totalGold);
 	}
 
+	//	The results' pile holds one poro for each poro saved, dropped as the poros saved are tallied.
+	[Fact]
+	public void ThePileShowsAsManyPorosAsWereSaved()
+	{
+		StartRun();
+		GrabTheComingPoro(3);
+		Assert.True(Game.RunUntil(delegate { return PopupManager.instance.currentPopup == Enums.PopupType.GameOver; }, 40f));
+		ResultsScreenPoroPileShadowBehavior pile = GameObject.Find("Game Screen UI/game over popup/poro panel/pileShadow").GetComponent<ResultsScreenPoroPileShadowBehavior>();
+		Engine.RunFrames(60);
+		Assert.Equal(1, PoroManager.instance.numPorosCaught);
+		Assert.Equal(1, pile.poros.Count);
+	}
+
 	//	After a game over, the results' shop button leads to the setup screen, whose play button starts the next run
 	//	afresh: the poros pooled in the last run are not the ones of the new screen.
 	[Fact]

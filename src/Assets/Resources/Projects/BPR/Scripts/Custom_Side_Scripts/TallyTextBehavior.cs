@@ -2,7 +2,7 @@ using UnityEngine;
 
 //	Counts its label up from startValue to endValue over timeToArriveAtEndValue (between minTicksPerFrame and
 //	maxTicksPerFrame a frame), showing prefix + number + suffix and ticking at tallyVolume.
-//	OnTally gets the amount added each frame, OnEnd the end value.
+//	OnTally gets the amount added each frame, OnEnd the end value (the frame after the last OnTally).
 public class TallyTextBehavior : MonoBehaviour
 {
 	public delegate void TallyHandler(int num);
@@ -72,7 +72,7 @@ public class TallyTextBehavior : MonoBehaviour
 				this.OnTally(ticks);
 			}
 		}
-		if (currentValue >= endValue)
+		else
 		{
 			currentValue = endValue;
 			SetText();
