@@ -71,6 +71,9 @@ public static partial class Levels
 		outro.enabled = false;
 		SceneBuilder.Make<UISprite>("panel", popups.outroComicPopup.transform);
 		Tween<TweenScale>(SceneBuilder.Make("circle", popups.outroComicPopup.transform, typeof(UISprite), typeof(TweenScale)));
+
+		//	Over the results, the first time the total gold buys an item (OutroComicBehavior, EndGameBehavior).
+		popups.resultsScreenCalloutPopup = Popup("results screen callout popup", camera);
 	}
 
 	static void BuildGameScreen()
