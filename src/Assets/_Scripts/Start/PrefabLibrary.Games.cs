@@ -29,7 +29,13 @@ public static partial class PrefabLibrary
 		case "poroGrabCoin":
 			return Asset(name, PoroGrabCoin);
 		case "coinTrail":
-			return Asset(name, delegate { return SceneBuilder.Make("coinTrail", null, typeof(TrailRenderer)); });
+			//	Its trail is gone before the sparkles are (0.3 s after the coins, PoroGrabCoin): the coins' magnet returns it between.
+			return Asset(name, delegate
+			{
+				TrailRenderer trail = SceneBuilder.Make<TrailRenderer>("coinTrail", null);
+				trail.time = 0.2f;
+				return trail.gameObject;
+			});
 		case "plusGoldNGUI":
 		case "bonusPointsNGUI":
 			return Asset(name, delegate { return BonusText(name); });
