@@ -314,6 +314,7 @@ public static partial class PrefabLibrary
 		foreach (string color in poroColors)
 		{
 			clips.Add(Clip(color + "_idle", 4, 10f, true));
+			clips.Add(Clip(color + "_fling_hold", 4, 20f, true));
 			clips.Add(Clip(color + "_fling_toss", 4, 20f, true));
 			clips.Add(Clip(color + "_fling_land", 4, 20f, false));
 			foreach (string graffiti in graffitis)
