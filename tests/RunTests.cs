@@ -203,7 +203,7 @@ public class RunTests
 		ResultsScreenPoroPileShadowBehavior pile = GameObject.Find("Game Screen UI/game over popup/poro panel/pileShadow").GetComponent<ResultsScreenPoroPileShadowBehavior>();
 		Engine.RunFrames(60);
 		Assert.Equal(1, PoroManager.instance.numPorosCaught);
-		Assert.Equal(1, pile.poros.Count);
+		Assert.Single(pile.poros);
 	}
 
 	//	After a game over, the results' shop button leads to the setup screen, whose play button starts the next run
