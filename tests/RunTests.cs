@@ -118,6 +118,16 @@ public class RunTests
 		}, 3f));
 	}
 
+	//	The gold counter counts up from the number it shows, written with thousands separators: it goes past 1,000.
+	[Fact]
+	public void TheGoldCounterCountsPastAThousandToTheRealGold()
+	{
+		StartRun();
+		CurrencyManager.instance.currentGold = 1100;
+		UILabel label = GameObject.Find("Game Screen UI/ui bar/gold").GetComponent<UILabel>();
+		Assert.True(Game.RunUntil(delegate { return label.text == "1,100"; }, 6f));
+	}
+
 	[Fact]
 	public void RunningIntoAPoroBumpsItAhead()
 	{
@@ -181,6 +191,19 @@ public class RunTests
 		Assert.True(Game.RunUntil(delegate { return Game.OnLevel(Constants.instance.TITLE_SCREEN_INDEX); }, 20f));
 		Engine.Frame();
 		Assert.Equal(gold, CurrencyManager.instance.totalGold);
+	}
+
+	//	The results' pile holds one poro for each poro saved, dropped as the poros saved are tallied.
+	[Fact]
+	public void ThePileShowsAsManyPorosAsWereSaved()
+	{
+		StartRun();
+		GrabTheComingPoro(3);
+		Assert.True(Game.RunUntil(delegate { return PopupManager.instance.currentPopup == Enums.PopupType.GameOver; }, 40f));
+		ResultsScreenPoroPileShadowBehavior pile = GameObject.Find("Game Screen UI/game over popup/poro panel/pileShadow").GetComponent<ResultsScreenPoroPileShadowBehavior>();
+		Engine.RunFrames(60);
+		Assert.Equal(1, PoroManager.instance.numPorosCaught);
+		Assert.Single(pile.poros);
 	}
 
 	//	After a game over, the results' shop button leads to the setup screen, whose play button starts the next run
