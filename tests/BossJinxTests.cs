@@ -75,4 +75,42 @@ public class BossJinxTests
 			BossRun.End();
 		}
 	}
+
+	//	Once hit, she comes within reach, stays 1 s and drifts back to the screen's edge. Grabbed while drifting, she
+	//	stops: the grab pulls her in, she is tossed and punched, and the fight goes on to her defeat.
+	[Fact]
+	public void GrabbedWhileDriftingBackSheIsTossedAndPunched()
+	{
+		try
+		{
+			BossRun.ToBoss("Piltover");
+			Assert.True(Game.RunUntil(delegate { return BossRun.Manager.enabled; }, 20f));
+			Assert.True(BossRun.PlayUntil(delegate { return BossRun.Manager.currentHealth == BossRun.Manager.maxHealth - 1; }, 60f));
+			GameObject jinx = BossManager.instance.currentBossObject;
+			JinxMoveBackToEdgeOfScreenBehavior drift = jinx.GetComponent<JinxMoveBackToEdgeOfScreenBehavior>();
+			Assert.True(Game.RunUntil(delegate
+			{
+				float dy = jinx.transform.position.y - BossRun.Player.position.y;
+				BossRun.Hold(dy > 0.02f ? KeyCode.UpArrow : dy < -0.02f ? KeyCode.DownArrow : KeyCode.None);
+				return drift.enabled && Mathf.Abs(dy) < 0.03f;
+			}, 30f));
+			Input.PressKey(KeyCode.Space);
+			bool drifting = false;
+			Assert.True(Game.RunUntil(delegate
+			{
+				if (jinx.transform.parent != null)
+				{
+					return true;
+				}
+				drifting = drift.enabled;
+				return false;
+			}, 2f));
+			Assert.True(drifting);
+			Assert.True(BossRun.PlayUntil(delegate { return BossManager.instance.currentBoss == Enums.BossType.None; }, 60f));
+		}
+		finally
+		{
+			BossRun.End();
+		}
+	}
 }

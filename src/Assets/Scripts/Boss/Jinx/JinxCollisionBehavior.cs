@@ -51,6 +51,7 @@ public class JinxCollisionBehavior : BossCollisionBehavior {
     public override void PrepSqueeze(Transform grab) {
         if (!hasStartedSqueeze) {
             hasStartedSqueeze = true;
+            GetComponent<JinxMoveBackToEdgeOfScreenBehavior>().enabled = false;
             JinxBossManager.instance.TakeHit();
             JinxAnimationController.instance.PlayGrabbedAnimation();
             run.enabled = false;
