@@ -65,6 +65,8 @@ public static partial class PrefabLibrary
 			return Asset(name, IceShotParticles);
 		case "iceShotHit":
 			return Asset(name, delegate { return OneShotEffect(name, "ice_shot_hit"); });
+		case "frozenIceExplosion":
+			return Asset(name, FrozenIceExplosion);
 		case "iceClawNew":
 			return Asset(name, IceClaw);
 		case "iceClawWarning":
@@ -858,6 +860,15 @@ public static partial class PrefabLibrary
 		Add<FollowTargetScript>(particles, false);
 		Add<DestroyAfterDelayBehavior>(particles, false).delay = 1f;
 		return particles;
+	}
+
+	//	The ice a frozen player breaks out of bursts into chunks; his animation controller emits them and turns on their
+	//	going back to the pool a second later.
+	static GameObject FrozenIceExplosion()
+	{
+		GameObject chunks = SceneBuilder.Make("frozenIceExplosion", null, typeof(ParticleSystem));
+		Add<DestroyAfterDelayBehavior>(chunks, false).delay = 1f;
+		return chunks;
 	}
 
 	//	An ice claw: it runs along Blitzcrank's lane from Lissandra and freezes him if it meets his "ground obstacle hit
