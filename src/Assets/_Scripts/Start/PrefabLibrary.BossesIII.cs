@@ -269,14 +269,18 @@ public static partial class PrefabLibrary
 		//	His box wakes once he has grown.
 		Box(tibbers, Vector3.zero, 0.4f, 0.1f).enabled = false;
 		Transform sprites = SceneBuilder.Make("sprites", tibbers.transform).transform;
-		BlinkingPart("body", sprites, library);
+		tk2dSpriteAnimator body = BlinkingPart("body", sprites, library);
 		GameObject shadow = Sprite("shadow", tibbers.transform);
 		Position(shadow, 0f, -0.08f, 0.01f);
 		shadow.GetComponent<tk2dSprite>().scale = new Vector3(1.7f, 1f, 1f);
-		//	His claws reach the ground in front of him.
+		//	His claws reach the ground in front of him in his swipe (TibbersChargeAttackBehavior plays it where his charge
+		//	stops): only then do they hit, not while he is small in Annie's arms or held in the grab.
 		GameObject claw = SceneBuilder.Make("claw", tibbers.transform);
-		Box(claw, new Vector3(-0.35f, -0.05f, 0f), 0.2f, 0.06f);
+		Box(claw, new Vector3(-0.35f, -0.05f, 0f), 0.2f, 0.06f).enabled = false;
 		claw.AddComponent<TibbersClawCollisionBehavior>();
+		HitBoxWhileClipPlaysBehavior swipe = claw.AddComponent<HitBoxWhileClipPlaysBehavior>();
+		swipe.animator = body;
+		swipe.clip = "charge_body_swipe_big";
 
 		tibbers.AddComponent<LocalTimeScale>();
 		tibbers.AddComponent<ShadowBehavior>().baseY = -0.08f;
