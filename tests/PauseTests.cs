@@ -172,6 +172,7 @@ public class PauseTests
 	{
 		StartRun();
 		BPRSoundManager sounds = BPRSoundManager.instance;
+		//	The game's music, as it plays after a boss's defeat.
 		sounds.PlayGameMusic(true, 0f, false);
 		AudioSource music = null;
 		foreach (AudioSource source in sounds.GetComponents<AudioSource>())
@@ -195,6 +196,6 @@ public class PauseTests
 		Assert.True(Game.RunUntil(delegate { return Game.OnLevel(Constants.instance.TITLE_SCREEN_INDEX); }, 20f));
 		Assert.False(OptionsManager.musicEnabled);
 		Assert.False(OptionsManager.soundsEnabled);
-		Assert.Equal(0f, sounds.ProperMusicVolume());
+		Assert.Equal(0f, BPRSoundManager.instance.ProperMusicVolume());
 	}
 }
