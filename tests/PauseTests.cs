@@ -141,15 +141,47 @@ public class PauseTests
 		Assert.Equal(Enums.PopupType.Pause, PopupManager.instance.currentPopup);
 	}
 
-	//	Restart loads the game screen again on the same map, no longer paused, and the run starts over; home leads to the
-	//	title screen, from where the champions button (play, once the tutorial is seen) leads to a run again.
+	static bool SomethingFallsToItsLane()
+	{
+		foreach (FallToLaneBehavior fall in Object.FindObjectsOfType<FallToLaneBehavior>())
+		{
+			if (fall.isActiveAndEnabled)
+			{
+				return true;
+			}
+		}
+		return false;
+	}
+
+	//	Restart loads the game screen again on the same map, no longer paused, and the run starts over, though something
+	//	still fell to its lane (the old level's teardown logs no exception); home leads to the title screen, from where
+	//	the champions button (play, once the tutorial is seen) leads to a run again.
 	[Fact]
 	public void RestartStartsTheRunOverAndHomeGoesToTheTitleScreen()
 	{
 		StartRun();
+		Assert.True(Game.RunUntil(delegate { BossRun.Play(); return SomethingFallsToItsLane(); }, 60f));
+		BossRun.Hold(KeyCode.None);
 		Pause();
-		Game.Click("restart button");
-		Assert.True(Game.RunUntil(delegate { return Game.OnLevel(Constants.instance.GAME_SCREEN_INDEX); }, 5f));
+		List<string> exceptions = new List<string>();
+		Application.LogCallback listen = delegate(string message, string stack, LogType type)
+		{
+			if (type == LogType.Exception)
+			{
+				exceptions.Add(message);
+			}
+		};
+		Application.logMessageReceived += listen;
+		try
+		{
+			Game.Click("restart button");
+			Assert.True(Game.RunUntil(delegate { return Game.OnLevel(Constants.instance.GAME_SCREEN_INDEX); }, 5f));
+		}
+		finally
+		{
+			Application.logMessageReceived -= listen;
+		}
+		Assert.Empty(exceptions);
 		Assert.Equal(Constants.instance.GAME_SCREEN_INDEX, ScreenManager.instance.previousLevelIndex);
 		Assert.Equal(Enums.PopupType.None, PopupManager.instance.currentPopup);
 		Assert.False(SoftPauseScript.softPaused);

@@ -78,13 +78,7 @@ namespace UnityEngine
 		public static void Reset()
 		{
 			// As when the application quits: every object is destroyed, with its OnDisable and OnDestroy.
-			foreach (GameObject go in gameObjects.ToArray())
-			{
-				if (ReferenceEquals(go.transform.parent, null))
-				{
-					DestroyNow(go);
-				}
-			}
+			DestroyRoots(true);
 			gameObjects.Clear();
 			behaviours.Clear();
 			destroyQueue.Clear();
@@ -155,13 +149,7 @@ namespace UnityEngine
 
 		static void LoadLevelNow(int level)
 		{
-			foreach (GameObject go in gameObjects.ToArray())
-			{
-				if (ReferenceEquals(go.transform.parent, null) && !go.dontDestroyOnLoad && !go.isDestroyed)
-				{
-					DestroyNow(go);
-				}
-			}
+			DestroyRoots(false);
 			loadedLevel = level;
 			Time.OnLevelLoaded();
 			deferActivation++;
@@ -328,6 +316,8 @@ namespace UnityEngine
 			GameObject go = obj as GameObject;
 			if (go != null)
 			{
+				// Every behaviour of the hierarchy gets OnDisable while all its components can be found, then each gets OnDestroy.
+				go.DisableHierarchy();
 				DestroyHierarchy(go);
 				go.transform.SetParentRaw(null);
 				return;
@@ -340,6 +330,20 @@ namespace UnityEngine
 				return;
 			}
 			obj.isDestroyed = true;
+		}
+
+		// As Unity unloads a level or quits: every root object first gets OnDisable, then each is destroyed.
+		static void DestroyRoots(bool evenDontDestroyOnLoad)
+		{
+			List<GameObject> roots = gameObjects.FindAll(go => ReferenceEquals(go.transform.parent, null) && (evenDontDestroyOnLoad || !go.dontDestroyOnLoad));
+			foreach (GameObject go in roots)
+			{
+				go.DisableHierarchy();
+			}
+			foreach (GameObject go in roots)
+			{
+				DestroyNow(go);
+			}
 		}
 
 		static void DestroyHierarchy(GameObject go)
