@@ -55,6 +55,8 @@ public class AnnieIncinerateBehavior : MonoBehaviour {
 			else if(currentTime >= timeToWaitBeforeCast) {				
 				bool validLane = true;
 				
+				validLanes.Clear();
+				
 				for(int i = 1; i <= 5; i++) {	
 					List<GameObject> laneContents = spawns[i].laneContents;
 					
