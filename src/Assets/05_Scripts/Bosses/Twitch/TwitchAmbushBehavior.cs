@@ -79,7 +79,7 @@ public class TwitchAmbushBehavior : MonoBehaviour {
 		if (relativeDestinationX - minDistanceToMove < minBoundRelativeToCamera) {
 			shouldJumpTowardsPlayer = false;
 		}
-		else if (relativeDestinationX - minDistanceToMove > maxBoundRelativeToCamera) {
+		else if (relativeDestinationX + minDistanceToMove > maxBoundRelativeToCamera) {
 			shouldJumpTowardsPlayer = true;
 		}
 
