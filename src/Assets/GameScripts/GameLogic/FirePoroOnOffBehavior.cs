@@ -104,7 +104,7 @@ public class FirePoroOnOffBehavior : MonoBehaviour {
 			}
 			
 		} else {
-			isOn = GlobalFireOnOffBehavior.instance.isOn;
+			if (isOn != GlobalFireOnOffBehavior.instance.isOn) isOn = GlobalFireOnOffBehavior.instance.isOn;
 		}
 		
 	}
