@@ -39,8 +39,9 @@ public class RiseAndFadeOutTextBehavior : MonoBehaviour {
 		if (currentDelay > 0) {
 			currentDelay = Mathf.Max (0, currentDelay - Time.deltaTime);
 		} else {
-			if (!scaleUp.enabled) {
-				scaleUp.enabled = true;
+			if (currentDelay == 0) {
+				currentDelay = -1;
+				scaleDown.enabled = true;
 			}
 			
 			myTransform.Translate (new Vector3 (xSpeed * Time.deltaTime, ySpeed * fadeSpeedMultiplier * Time.deltaTime, 0));
