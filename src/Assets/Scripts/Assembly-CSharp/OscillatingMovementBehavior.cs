@@ -58,7 +58,7 @@ public class OscillatingMovementBehavior : MonoBehaviour
 		if (move == null || !move.isCurrentlyMoving)
 		{
 			currentTime += Time.deltaTime / ((!ignoreTimeScale) ? 1f : Mathf.Max(Time.timeScale, 0.0001f));
-			float num = (!useLocal) ? LaneManager.instance.lanes[move.currentLane].transform.position.y : myTransform.localPosition.y;
+			float num = (!useLocal) ? ((move != null) ? LaneManager.instance.lanes[move.currentLane].transform.position.y : myTransform.position.y) : myTransform.localPosition.y;
 			float time = currentTime / timeToExecuteCurve;
 			float num2 = movementCurve.Evaluate(time);
 			float num3 = num + num2 * yAmountToOscillate;
