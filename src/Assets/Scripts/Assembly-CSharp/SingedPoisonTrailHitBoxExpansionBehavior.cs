@@ -69,6 +69,10 @@ public class SingedPoisonTrailHitBoxExpansionBehavior : MonoBehaviour {
             }
         }
 
+        if (maxY < minY) {
+            return;
+        }
+
         float newYCenter = (maxY - minY) / 2 + minY;
         float newYSize = (maxY - minY) * hitBoxHeightPercentage;
 
