@@ -60,7 +60,7 @@ public class Simple2DPhysicsScript : MonoBehaviour
         myTransform.position = pos;
 
 		Quaternion localRotation = myTransform.rotation;
-		Vector3 rotation = new Vector3(localRotation.x, localRotation.y, localRotation.z + _rotation);
+		Vector3 rotation = new Vector3(0f, 0f, _rotation * Time.deltaTime);
 		myTransform.rotation = localRotation * Quaternion.Euler(rotation);
 	}
 }
