@@ -61,6 +61,7 @@ public class RunBackToRightSideBehavior : MonoBehaviour
 		else
 		{
 			enabled = false;
+			return;
 		}
         SoftPauseScript.instance.AddToHandler(Enums.UpdateType.EarlySoftUpdate, SoftUpdate);
     }
