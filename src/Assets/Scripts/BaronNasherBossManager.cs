@@ -82,7 +82,7 @@ public class BaronNasherBossManager : BossAttackManager {
 					// the nasher boss already has two of this enemy, we need to skip to a new enemy
 					
 					// if we're not at the end of the array, increment the index and run the method again
-					if (phase.Length > 1) {
+					if (phase.Length > 1 && PhaseHasAcid(phase)) {
 						currentActionIndex++;
 						SetNewAction();
 					} else {
@@ -116,6 +116,16 @@ public class BaronNasherBossManager : BossAttackManager {
 				}
 			}
 		}
+	}
+	
+	/**
+	 * Method for checking whether a phase contains an acid action
+	 */
+	private bool PhaseHasAcid(BaronNasherActionPhase phase) {
+		for (int i = 0; i < phase.Length; i++) {
+			if (phase[i] == Enums.BaronNasherActions.Acid) return true;
+		}
+		return false;
 	}
 	
 	/**
