@@ -37,6 +37,8 @@ public class BaronNasherExplosionSequenceBehavior : MonoBehaviour {
 		currentRealTime = 0.0f; // start the real time at this time as well
 		canMakeExplosionBits = false;
 		hasMadeExplosionBits = false;
+		hasShownPoros = false;
+		hasMadePlayerAppear = false;
 		slowDownSpeed = SpeedManager.instance.currentSpeed / timeToComeToStop;
 		hasUpdatedBraum = false;
 		
