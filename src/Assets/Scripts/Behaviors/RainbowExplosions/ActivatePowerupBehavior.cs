@@ -35,7 +35,7 @@ public class ActivatePowerupBehavior : MonoBehaviour {
 		float curveValue = this.timeScaleCurve.Evaluate(percentage);
 		float newTimeScale = ((destinationTimeScale - originalTimeScale) * curveValue + originalTimeScale) * GameManager.instance.gameTimeScale;
 		Time.timeScale = Mathf.Min(Time.timeScale, newTimeScale);
-		if (Time.timeScale <= this.destinationTimeScale) {
+		if (Time.timeScale <= this.destinationTimeScale * GameManager.instance.gameTimeScale) {
 			this.enabled = false;
 		}
 	}
