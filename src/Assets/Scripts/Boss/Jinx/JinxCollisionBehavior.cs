@@ -35,7 +35,7 @@ public class JinxCollisionBehavior : BossCollisionBehavior {
     }
 
     void OnTriggerStay(Collider trig) {
-        if (trig.name.Contains("poro hit box") && !hasCollided) {
+        if (trig.name.Contains("poro hit box") && !hasCollided && hasStartedSqueeze) {
             hasCollided = true;
             TossSelf();
             box.enabled = false;
