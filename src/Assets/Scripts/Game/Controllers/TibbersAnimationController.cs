@@ -952,7 +952,7 @@ public class TibbersAnimationController : MonoBehaviour
 	public void PlayChargeSmallAnimation()
 	{
 		//Only change animation if there is no current animation or the animation is not this one
-		if(bodyAnimator.CurrentClip == null || (bodyAnimator.CurrentClip != null && !bodyAnimator.CurrentClip.name.Contains("charge_body_small"))) {
+		if(bodyAnimator.CurrentClip == null || (bodyAnimator.CurrentClip != null && bodyAnimator.CurrentClip.name != "charge_body_small")) {
 			
 			int animTime = 0;
 			
