@@ -7,7 +7,7 @@ public class PuddleCollisionBehavior : MonoBehaviour
 	{
 		if (trig.name.Contains("ground obstacle hit box"))
 		{
-			trig.GetComponent<StunnedBehavior>().enabled = true;
+			trig.GetComponentInParent<StunnedBehavior>().enabled = true;
 		}
 	}
 }
