@@ -45,6 +45,7 @@ public class LuluSlowBlitzBehavior : MonoBehaviour{
             BPRSoundManager.instance.PlaySound (Constants.instance.PIX_SLOWING_SOUND, 1f);
         } else {
             enabled = false;
+            return;
         }
 
         SoftPauseScript.instance.AddToHandler (Enums.UpdateType.SoftUpdate, SoftUpdate);
