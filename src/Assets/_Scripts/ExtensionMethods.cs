@@ -45,7 +45,7 @@ public static class ExtensionMethods
 	}
 
 	//	Shuffles the list in place and returns it.
-	static List<T> Shuffle<T>(List<T> list)
+	public static List<T> Shuffle<T>(List<T> list)
 	{
 		for (int i = list.Count - 1; i > 0; i--)
 		{

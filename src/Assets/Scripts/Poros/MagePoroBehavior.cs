@@ -96,7 +96,7 @@ public class MagePoroBehavior : MonoBehaviour
                 }
             }
 
-            validPoros.Sort((poro1, poro2) => Random.Range(-1, 2));
+            validPoros = ExtensionMethods.Shuffle(validPoros);
             for (var i = 0; i < validPoros.Count; i++) {
                 Transform validPoro = validPoros[i].transform;
                 validPoro.Find("barrier").GetComponent<BarrieredPoroBehavior> ().enabled = true;
