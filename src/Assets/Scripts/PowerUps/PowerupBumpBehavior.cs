@@ -48,6 +48,7 @@ public class PowerupBumpBehavior : MonoBehaviour
 		else
 		{
 			base.enabled = false;
+			return;
 		}
 		switch (ChampionManager.instance.currentBaseChampion)
 		{
