@@ -36,7 +36,7 @@ public class RotateAroundTargetBehavior : MonoBehaviour
 		switch (axis)
 		{
 		case Axis.X:
-			currentAngle = Mathf.Atan2(myTransform.position.y - target.position.y, myTransform.position.z - target.position.z);
+			currentAngle = Mathf.Atan2(myTransform.position.z - target.position.z, myTransform.position.y - target.position.y);
 			break;
 		case Axis.Y:
 			currentAngle = Mathf.Atan2(myTransform.position.z - target.position.z, myTransform.position.x - target.position.x);
