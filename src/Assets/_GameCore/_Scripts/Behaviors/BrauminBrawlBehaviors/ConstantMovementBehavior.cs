@@ -29,6 +29,10 @@ public class ConstantMovementBehavior : MonoBehaviour
 		{
 			SoftPauseScript.instance.AddToHandler (Enums.UpdateType.FinalSoftPause, SoftUpdate);
 		}
+		else
+		{
+			SoftPauseScript.instance.AddToHandler (Enums.UpdateType.FinalSoftPause, SoftPauseTick);
+		}
 	}
 
 	void OnDisable ()
@@ -38,6 +42,10 @@ public class ConstantMovementBehavior : MonoBehaviour
 		{
 			SoftPauseScript.instance.RemoveFromHandler (Enums.UpdateType.FinalSoftPause, SoftUpdate);
 		}
+		else
+		{
+			SoftPauseScript.instance.RemoveFromHandler (Enums.UpdateType.FinalSoftPause, SoftPauseTick);
+		}
 	}
 
 	void SoftUpdate (GameObject dispatcher)
@@ -46,5 +54,10 @@ public class ConstantMovementBehavior : MonoBehaviour
 		lastTime = Time.realtimeSinceStartup;
 
 		myTransform.position += movement * time;
+	}
+
+	private void SoftPauseTick (GameObject dispatcher)
+	{
+		lastTime = Time.realtimeSinceStartup;
 	}
 }
