@@ -44,6 +44,7 @@ public class MultiplierManager : MonoBehaviour
 		if(currentTime > 0.0f)
 		{
 			currentTime -= Time.deltaTime;
+			if(currentTime <= 0.0f) ResetMultiplier(false);
 		}
 	}
 
