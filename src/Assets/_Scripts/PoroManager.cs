@@ -282,6 +282,7 @@ public class PoroManager : MonoBehaviour
 		fatPorosCaught = 0;
 		poisonPorosCaught = 0;
 		angelPorosCaught = 0;
+		nextLifePoros = 0;
 		
 		numRowsBumped = 0;
 	}
