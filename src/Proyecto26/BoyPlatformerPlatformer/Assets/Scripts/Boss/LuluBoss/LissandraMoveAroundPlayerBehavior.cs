@@ -74,7 +74,7 @@ public class LissandraMoveAroundPlayerBehavior : MonoBehaviour {
 				this.currentAngle = Mathf.Atan2(myTransform.position.y - center.position.y, myTransform.position.x - center.position.x);
 				this.startAngle = this.currentAngle;
 				this.numTimesAround = 0;
-				this.hasSetTimeAroundThisTime = false;
+				this.hasSetTimeAroundThisTime = this.rotateClockwise || this.startAngle >= 0.0f;
 			}
 		}
 		else if (this.numTimesAround < this.timesToCircleBeforeShooting) {
@@ -111,7 +111,8 @@ public class LissandraMoveAroundPlayerBehavior : MonoBehaviour {
 					this.hasSetTimeAroundThisTime = false;
 				}
 			}
-			if (!this.hasSetTimeAroundThisTime && this.currentAngle >= this.startAngle) {
+			float lapAngle = (!this.rotateClockwise && this.startAngle < 0.0f) ? this.startAngle + 2 * Mathf.PI : this.startAngle;
+			if (!this.hasSetTimeAroundThisTime && (this.rotateClockwise ? this.currentAngle <= this.startAngle : this.currentAngle >= lapAngle)) {
 				this.numTimesAround++;
 				this.hasSetTimeAroundThisTime = true;
 			}
