@@ -94,6 +94,7 @@ public class VelKozLifeformDisintegrationRayBehavior : MonoBehaviour
 		if (hasStartedFiringLaser) {
 			currentTime += Time.deltaTime;
 			if (currentTime >= timeToFireLaserFor) {
+				hasStartedFiringLaser = false;
 				EndLaser ();
 			}
 		}
