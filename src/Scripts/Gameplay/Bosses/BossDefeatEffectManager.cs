@@ -126,6 +126,8 @@ public class BossDefeatEffectManager : UnityEngine.MonoBehaviour {
 
     hasStartedNewLevel = false;
 
+    currentTime = 0f;
+
     SoftPauseScript.instance.AddToHandler(Enums.UpdateType.SoftUpdate, SoftUpdate);
     SoftPauseScript.instance.AddToHandler(Enums.UpdateType.SoftPause, SoftUpdate);
   }
