@@ -134,6 +134,7 @@ public class KatarinaShunpoBehavior : MonoBehaviour {
 	void OnArrivalBackAtEdge(GameObject e) {
 		moveTo.OnArrival -= OnArrivalBackAtEdge;
 
+		currentTime = 0;
 		hasAttacked = true;
 	}
 
