@@ -380,7 +380,7 @@ public class SpawnManager : MonoBehaviour {
 		}
 		
 		if (patterns.Count > 0) {
-			canFinishCombo = (numCaughtInARow >= MaxPorosPerPattern(patterns[0]));
+			canFinishCombo = (numCaughtInARow >= MaxPorosPerPattern(currentPattern));
 		}
 		else {
 			canFinishCombo = (numCaughtInARow >= 5);
