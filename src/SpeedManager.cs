@@ -190,6 +190,12 @@ public class SpeedManager : MonoBehaviour {
                     speedCurve = voidSpeedCurve;
                     maxRows = voidRowsToReachMaxSpeed;
                     break;
+                case Enums.BackgroundAreas.Noxus:
+                    baseSpeed = noxusBaseSpeed;
+                    maxSpeed = noxusEndSpeed;
+                    speedCurve = noxusSpeedCurve;
+                    maxRows = noxusRowsToReachMaxSpeed;
+                    break;
                 case Enums.BackgroundAreas.Shurima:
                     baseSpeed = shurimaBaseSpeed;
                     maxSpeed = shurimaEndSpeed;
