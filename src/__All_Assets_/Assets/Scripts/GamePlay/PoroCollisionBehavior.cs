@@ -283,12 +283,14 @@ public class PoroCollisionBehavior : GrabbableCollisionBehavior {
                     }
                 }
 	        } else if (currentCollidedTransform.name.Contains("standBehindBraum(Clone)")) {
-                int laneIndex = moveToLane.currentLane;
-                ExecuteBumpSequence(laneIndex, true, true);
-                BPRSoundManager.instance.PlaySound(Constants.instance.BRAUM_BUMP_SOUND, 1f);
                 tk2dSpriteAnimator tempAnimator = currentCollidedTransform.GetComponent<tk2dSpriteAnimator>();
-                tempAnimator.Play("stand_behind_braum_disappear");
-                tempAnimator.AnimationCompleted += OnShieldBumpAnimationComplete;
+                if (!tempAnimator.IsPlaying("stand_behind_braum_disappear") && currentCollidedTransform.GetComponent<StayInPositionRelativeToTargetBehavior>().enabled) {
+                    int laneIndex = moveToLane.currentLane;
+                    ExecuteBumpSequence(laneIndex, true, true);
+                    BPRSoundManager.instance.PlaySound(Constants.instance.BRAUM_BUMP_SOUND, 1f);
+                    tempAnimator.Play("stand_behind_braum_disappear");
+                    tempAnimator.AnimationCompleted += OnShieldBumpAnimationComplete;
+                }
             } else if (currentCollidedTransform.name.Contains("poro hit box")) {
                 //PORO HIT BOX
                 if (hasStartedSqueeze) {
