@@ -55,6 +55,7 @@ public class FrozenBehavior : MonoBehaviour {
 			EventManager.instance.QueueEvent(new PlayerFrozenEvent());
 		} else {
 			this.enabled = false;
+			return;
 		}
 		
 		SoftPauseScript.instance.AddToHandler(Enums.UpdateType.SoftUpdate, SoftUpdate);
