@@ -40,6 +40,7 @@ public class VeigarFatPoroBehavior : MonoBehaviour {
         {
             bool valid = true;
             int numLanesWithFatPoros = 0;
+            validLanes.Clear();
             for(int i = 1; i <= 5; i++)
             {
                 List<GameObject> thisLane = spawns[i].laneContents;
