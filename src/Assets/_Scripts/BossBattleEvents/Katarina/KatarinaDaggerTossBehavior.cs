@@ -84,7 +84,7 @@ public class KatarinaDaggerTossBehavior : MonoBehaviour
 			{
 				destIsInFrontOfPlayer = false;
 			}
-			else if(destX - minDistanceToMove > maxBoundRelativeToCamera)
+			else if(destX + minDistanceToMove > maxBoundRelativeToCamera)
 			{
 				destIsInFrontOfPlayer = true;
 			}
