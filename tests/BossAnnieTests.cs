@@ -341,7 +341,8 @@ public class BossAnnieTests
 			int health = 0;
 			int hits = 0;
 			//	The player lets each phase show its new attacks before he grabs: her poros, bolt and incinerate, Tibbers in
-			//	front of her, her molten shield and charge, then her hop behind the player with Tibbers there too.
+			//	front of her, her molten shield and charge (small Tibbers charging with her), then her hop behind the player
+			//	with Tibbers there too.
 			string[][] attacks = new string[][]
 			{
 				new string[] { "summon poros", "disintegrate", "incinerate" },
@@ -384,6 +385,10 @@ public class BossAnnieTests
 					if (Annie.GetComponent<AnnieChargingBehavior>().enabled)
 					{
 						seen.Add("charge");
+						if (TibbersAnimationController.instance.bodyAnimator.CurrentClip.name == "charge_body_small")
+						{
+							seen.Add("tibbers charges");
+						}
 					}
 					if (AnnieBossManager.instance.CurrentPhaseContains(Enums.AnnieActions.Hop) && Annie.position.x < player - 0.5f)
 					{
@@ -400,7 +405,7 @@ public class BossAnnieTests
 
 			Assert.True(titleCardShown);
 			Assert.Equal(new string[] { "charge", "disintegrate", "hop", "incinerate", "molten shield", "summon poros", "tibbers behind",
-				"tibbers in front" },
+				"tibbers charges", "tibbers in front" },
 				seen.OrderBy(attack => attack));
 			Assert.Equal(3, hits);
 			Assert.Equal(0, health);

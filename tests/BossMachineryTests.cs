@@ -318,7 +318,8 @@ class BossEventListener
 	}
 }
 
-//	The machinery every boss uses: the victory after the last boss, and the bonuses of a boss beaten.
+//	The machinery every boss uses: the victory after the last boss, the bonuses of a boss beaten, and its defeat's
+//	"You have slain" text.
 public class BossMachineryTests
 {
 	//	When the last boss is beaten PlayerVictoryMovementBehavior shows the victory popup: its card's pieces fly in
@@ -371,5 +372,35 @@ public class BossMachineryTests
 		Assert.Equal(1000, BossManager.instance.CalculateStreakBonusForBossesDefeated(2));
 		Assert.Equal(2500, BossManager.instance.CalculateStreakBonusForBossesDefeated(3));
 		Assert.Equal(5000, BossManager.instance.CalculateStreakBonusForBossesDefeated(4));
+	}
+
+	//	A boss beaten turns BossDefeatEffectManager on, which shows "You have slain" after its delay. Jinx is beaten, her
+	//	text comes and goes, the next boss (Lulu) is summoned as clearing enough poro rows does, and when she is beaten
+	//	her text waits as long as Jinx's did.
+	[Fact]
+	public void TheSecondBossBeatenInAGameIsSlainAfterTheSameDelay()
+	{
+		try
+		{
+			BossRun.ToBoss("Piltover");
+			BossDefeatEffectManager effect = BossDefeatEffectManager.instance;
+			Assert.True(BossRun.PlayUntil(delegate { return effect.enabled; }, 90f));
+			int start = Time.frameCount;
+			Assert.True(Game.RunUntil(delegate { return GameObject.Find("youHaveSlain(Clone)") != null; }, 5f));
+			int delay = Time.frameCount - start;
+			Assert.True(Game.RunUntil(delegate { return GameObject.Find("youHaveSlain(Clone)") == null; }, 30f));
+			Assert.False(effect.enabled);
+
+			GameManager.instance.SummonBoss(3);
+			Assert.True(BossRun.PlayUntil(delegate { return effect.enabled; }, 90f));
+			Assert.Equal(Enums.BossType.Lulu, BossManager.instance.currentBoss);
+			start = Time.frameCount;
+			Assert.True(Game.RunUntil(delegate { return GameObject.Find("youHaveSlain(Clone)") != null; }, 5f));
+			Assert.Equal(delay, Time.frameCount - start);
+		}
+		finally
+		{
+			BossRun.End();
+		}
 	}
 }
