@@ -599,6 +599,46 @@ public class PoroKindsTests
 		Assert.Equal(lives + 1, HealthManager.instance.lives);
 	}
 
+	//	In the Freljord that pickup brings Braum instead: grabbed, Braum runs in behind Blitzcrank and stands there; a
+	//	poro of his lane that got past Blitzcrank and is right on him is bumped back once, and Braum goes.
+	[Fact]
+	public void BraumBumpsAPoroThatGotPastBlitzcrankOnce()
+	{
+		StartRunIn(Enums.BackgroundAreas.Freljord);
+		GameObject poro = PlayUntilALaneHolds(delegate(GameObject o) { return Poro(o) != null && Ahead(o) > 1.5f && !Poro(o).run.matchCamera; }, 10f);
+		PowerupManager.instance.CreatePowerup(true, poro.transform, LaneOf(poro));
+		GameObject pickup = GameObject.Find("standBehindBraumPickup(Clone)");
+		Assert.NotNull(pickup);
+		spare = null;
+		Assert.True(Game.RunUntil(delegate { return !pickup.GetComponent<FallToLaneBehavior>().enabled; }, 2f));
+		goal = pickup;
+		Assert.True(PlayUntil(delegate { return !pickup.activeSelf; }, 10f));
+		GameObject braum = GameObject.Find("standBehindBraum(Clone)");
+		StayInPositionRelativeToTargetBehavior stay = braum.GetComponent<StayInPositionRelativeToTargetBehavior>();
+		Assert.True(Game.RunUntil(delegate { return stay.enabled; }, 2f));
+		int lane = LaneManager.instance.ClosestLaneIndexToObject(braum.transform);
+
+		//	Blitzcrank goes up to the top lane; Braum steps onto the first poro of his lane that gets past.
+		Hold(KeyCode.UpArrow);
+		GameObject past = null;
+		Assert.True(Game.RunUntil(delegate
+		{
+			past = LaneManager.instance.spawns[lane].laneContents.Find(delegate(GameObject o) { return Poro(o) != null && Ahead(o) < -0.2f; });
+			return past != null;
+		}, 10f));
+		Hold(KeyCode.None);
+		stay.relativeDestination.x = past.transform.position.x - Camera.main.transform.position.x;
+		int bumps = 0;
+		EventManager.instance.AddListener(this, "PoroBumpedEvent", delegate(IEvent e)
+		{
+			bumps += ((PoroBumpedEvent)e).lane == lane ? 1 : 0;
+			return true;
+		});
+		Engine.RunFrames(120);
+		Assert.Equal(1, bumps);
+		Assert.False(braum.activeSelf);
+	}
+
 	//	Baron Nashor's fight sends minions riding poros: a caught minion poro is stuffed, and its minion tossed up and
 	//	punched back at Baron, behind Blitzcrank.
 	[Fact]

@@ -118,6 +118,29 @@ public class RunTests
 		}, 3f));
 	}
 
+	//	A row's single poro caught clears the row for a row-clear bonus; so too in the last row of the lane's list, after
+	//	which the lane sends rows of two.
+	[Fact]
+	public void TheSinglePoroOfTheListsLastRowCaughtCountsARowClearBonus()
+	{
+		StartRun();
+		//	Lane 4 is let go first: Blitzcrank steps down into it and catches its poro.
+		Hold(KeyCode.DownArrow, 0.1f);
+		SpawnManager spawn = LaneManager.instance.spawns[4];
+		GrabTheComingPoro(4);
+		Assert.True(Game.RunUntil(delegate { return LaneManager.instance.numRowClearBonuses == 1; }, 3f));
+
+		//	The lane's next row is the last of its list.
+		spawn.cycleLocation = spawn.currentTypes.Length - 1;
+		Assert.True(Game.RunUntil(delegate { return Lane(4).Count == 0; }, 5f));
+
+		GrabTheComingPoro(4);
+		Assert.Equal(Enums.PoroPattern.Two, spawn.patterns[0]);
+		Assert.True(Game.RunUntil(delegate { return PoroManager.instance.numPorosCaught == 2; }, 3f));
+		Engine.RunFrames(60);
+		Assert.Equal(2, LaneManager.instance.numRowClearBonuses);
+	}
+
 	//	The gold counter counts up from the number it shows, written with thousands separators: it goes past 1,000.
 	[Fact]
 	public void TheGoldCounterCountsPastAThousandToTheRealGold()
