@@ -42,8 +42,8 @@ public class GlobalOscillatingMovementBehavior : MonoBehaviour
 	{
 		currentTime += Time.deltaTime;
 		float time = currentTime / timeToExecuteCurve;
-		float num = movementCurve.Evaluate(time);
-		positionToMoveTo = num * yAmountToOscillate;
+		float curveValue = movementCurve.Evaluate(time);
+		positionToMoveTo = curveValue * yAmountToOscillate;
 		if (currentTime >= timeToExecuteCurve)
 		{
 			currentTime = 0f;

@@ -63,16 +63,16 @@ public class MissileMovementBehavior : MonoBehaviour
 		}
 		if (!preservePastRight)
 		{
-			float num = cameraTransform.position.x + 1.5f + poroWidth + GameScreenCameraAspectRatioBehavior.instance.distanceToAdd;
+			float rightBoundaryX = cameraTransform.position.x + 1.5f + poroWidth + GameScreenCameraAspectRatioBehavior.instance.distanceToAdd;
 			if (base.name.Contains("iceShot"))
 			{
-				num += 0.75f;
+				rightBoundaryX += 0.75f;
 			}
 			if (base.name.Contains("acid"))
 			{
-				num += 0.75f;
+				rightBoundaryX += 0.75f;
 			}
-			if (myTransform.position.x > num)
+			if (myTransform.position.x > rightBoundaryX)
 			{
 				if (base.name.Contains("iceShot"))
 				{

@@ -45,10 +45,10 @@ public class MoveAlongCurveBehavior : MonoBehaviour
 	{
 		currentTime += Time.deltaTime;
 		float time = currentTime / timeToMoveFor;
-		float num = curve.Evaluate(time);
-		float num2 = time * xMovementFactor;
-		float num3 = num * yMovementFactor;
-		myTransform.position = new Vector3((!ignoreX) ? (((!additiveX) ? originalPosition : myTransform.position).x + num2) : myTransform.position.x, (!ignoreY) ? (((!additiveY) ? originalPosition : myTransform.position).y + num3) : myTransform.position.y, myTransform.position.z);
+		float curveValue = curve.Evaluate(time);
+		float xOffset = time * xMovementFactor;
+		float yOffset = curveValue * yMovementFactor;
+		myTransform.position = new Vector3((!ignoreX) ? (((!additiveX) ? originalPosition : myTransform.position).x + xOffset) : myTransform.position.x, (!ignoreY) ? (((!additiveY) ? originalPosition : myTransform.position).y + yOffset) : myTransform.position.y, myTransform.position.z);
 		if (currentTime >= timeToMoveFor)
 		{
 			base.enabled = false;

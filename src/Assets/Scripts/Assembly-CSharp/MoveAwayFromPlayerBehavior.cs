@@ -53,13 +53,13 @@ public class MoveAwayFromPlayerBehavior : MonoBehaviour
 
 	private void CalculateDestination()
 	{
-		float num = Mathf.Abs(top - player.position.y);
-		float num2 = Mathf.Abs(player.position.y - bottom);
-		if (Mathf.Abs(num - num2) <= randomThreshold)
+		float distanceToTop = Mathf.Abs(top - player.position.y);
+		float distanceToBottom = Mathf.Abs(player.position.y - bottom);
+		if (Mathf.Abs(distanceToTop - distanceToBottom) <= randomThreshold)
 		{
 			destination = ((Random.Range(0, 2) < 1) ? top : bottom);
 		}
-		else if (num > num2)
+		else if (distanceToTop > distanceToBottom)
 		{
 			destination = top;
 		}

@@ -115,17 +115,17 @@ public class MoveToLaneBehavior : MonoBehaviour
 		}
 		if (!isCurrentlyMoving)
 		{
-			float num = 0f;
+			float distanceToLane = 0f;
 			if (lastLane >= 1 && myTransform.position.y == lanes[lastLane].transform.position.y)
 			{
-				num = Mathf.Abs(currentLane - lastLane) * laneDistance;
+				distanceToLane = Mathf.Abs(currentLane - lastLane) * laneDistance;
 			}
 			else
 			{
 				Vector3 position = lanes[currentLane].transform.position;
-				num = Mathf.Abs(position.y - myTransform.position.y);
+				distanceToLane = Mathf.Abs(position.y - myTransform.position.y);
 			}
-			speed = ((!(timeToArriveAtDestinationLane <= 0f)) ? (num / timeToArriveAtDestinationLane) : 100f);
+			speed = ((!(timeToArriveAtDestinationLane <= 0f)) ? (distanceToLane / timeToArriveAtDestinationLane) : 100f);
 			currentTime = 0f;
 		}
 		isCurrentlyMoving = true;

@@ -58,9 +58,9 @@ public class MoveToObjectAndAttachAsChildBehavior : MonoBehaviour
 			}
 			return;
 		}
-		float num = (target.position.x + localPositionOnArrival.x - myTransform.position.x) / (timeToArrive - currentTime);
-		float num2 = (target.position.y + localPositionOnArrival.y - myTransform.position.y) / (timeToArrive - currentTime);
-		myTransform.Translate(num * Time.deltaTime, num2 * Time.deltaTime, 0f);
+		float xVelocity = (target.position.x + localPositionOnArrival.x - myTransform.position.x) / (timeToArrive - currentTime);
+		float yVelocity = (target.position.y + localPositionOnArrival.y - myTransform.position.y) / (timeToArrive - currentTime);
+		myTransform.Translate(xVelocity * Time.deltaTime, yVelocity * Time.deltaTime, 0f);
 		currentTime += Time.deltaTime;
 		if (currentTime >= timeToArrive || myTransform.position.x == target.position.x + localPositionOnArrival.x)
 		{

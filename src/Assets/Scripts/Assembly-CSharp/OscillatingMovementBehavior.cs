@@ -58,17 +58,17 @@ public class OscillatingMovementBehavior : MonoBehaviour
 		if (move == null || !move.isCurrentlyMoving)
 		{
 			currentTime += Time.deltaTime / ((!ignoreTimeScale) ? 1f : Mathf.Max(Time.timeScale, 0.0001f));
-			float num = (!useLocal) ? ((move != null) ? LaneManager.instance.lanes[move.currentLane].transform.position.y : myTransform.position.y) : myTransform.localPosition.y;
+			float baseY = (!useLocal) ? ((move != null) ? LaneManager.instance.lanes[move.currentLane].transform.position.y : myTransform.position.y) : myTransform.localPosition.y;
 			float time = currentTime / timeToExecuteCurve;
-			float num2 = movementCurve.Evaluate(time);
-			float num3 = num + num2 * yAmountToOscillate;
+			float curveValue = movementCurve.Evaluate(time);
+			float newY = baseY + curveValue * yAmountToOscillate;
 			if (!useLocal)
 			{
-				myTransform.position = new Vector3(myTransform.position.x, num3, myTransform.position.z);
+				myTransform.position = new Vector3(myTransform.position.x, newY, myTransform.position.z);
 			}
 			else
 			{
-				myTransform.localPosition = new Vector3(myTransform.localPosition.x, num3, myTransform.localPosition.z);
+				myTransform.localPosition = new Vector3(myTransform.localPosition.x, newY, myTransform.localPosition.z);
 			}
 			if (currentTime >= timeToExecuteCurve)
 			{
