@@ -90,17 +90,17 @@ public class PowerupBumpBehavior : MonoBehaviour
 			return;
 		}
 		float x = cameraTransform.position.x + destinationXModifier + GameScreenCameraAspectRatioBehavior.instance.distanceToAdd;
-		Vector3 vector = new Vector3(x, myTransform.position.y, myTransform.position.z);
+		Vector3 destination = new Vector3(x, myTransform.position.y, myTransform.position.z);
 		currentTime += Time.deltaTime;
-		float num = speed;
+		float currentSpeed = speed;
 		if (currentTime >= 4f * Constants.instance.TIME_TO_RETURN_TO_RIGHT / 5f)
 		{
 			float t = (currentTime - 4f * Constants.instance.TIME_TO_RETURN_TO_RIGHT / 5f) / (Constants.instance.TIME_TO_RETURN_TO_RIGHT / 5f);
-			num = Mathf.Lerp(speed, 0f, t);
+			currentSpeed = Mathf.Lerp(speed, 0f, t);
 		}
 		float deltaTime = Time.deltaTime;
-		myTransform.position = Vector3.MoveTowards(myTransform.position, vector, num * deltaTime * (2f - slowModifier));
-		if (!(myTransform.position.x >= vector.x) && !(num == 0f))
+		myTransform.position = Vector3.MoveTowards(myTransform.position, destination, currentSpeed * deltaTime * (2f - slowModifier));
+		if (!(myTransform.position.x >= destination.x) && !(currentSpeed == 0f))
 		{
 			return;
 		}
@@ -109,10 +109,10 @@ public class PowerupBumpBehavior : MonoBehaviour
 		{
 			return;
 		}
-		StandBehindBraumPickupCollisionBehavior component = GetComponent<StandBehindBraumPickupCollisionBehavior>();
-		if (component != null)
+		StandBehindBraumPickupCollisionBehavior standBehindBraumPickup = GetComponent<StandBehindBraumPickupCollisionBehavior>();
+		if (standBehindBraumPickup != null)
 		{
-			component.oldLane = component.newLane;
+			standBehindBraumPickup.oldLane = standBehindBraumPickup.newLane;
 		}
 		base.enabled = false;
 	}

@@ -46,28 +46,28 @@ public class RemovePastBoundaryBehavior : MonoBehaviour
 
 	private void SoftUpdate(GameObject dispatcher)
 	{
-		float num = cameraTransform.position.x - 1.5f - poroWidth - GameScreenCameraAspectRatioBehavior.instance.distanceToAdd;
+		float leftBoundaryX = cameraTransform.position.x - 1.5f - poroWidth - GameScreenCameraAspectRatioBehavior.instance.distanceToAdd;
 		if (baseName.Contains("iceShot"))
 		{
-			num -= 0.75f;
+			leftBoundaryX -= 0.75f;
 		}
 		else if (baseName.Contains("eventHorizon"))
 		{
-			num -= 0.25f;
+			leftBoundaryX -= 0.25f;
 		}
 		else if (baseName == "whimsyShot")
 		{
-			num -= 0.25f;
+			leftBoundaryX -= 0.25f;
 		}
 		else if (baseName == "hole" && BackgroundManager.instance.currentBackground == Enums.BackgroundAreas.Shurima)
 		{
-			num -= 0.25f;
+			leftBoundaryX -= 0.25f;
 		}
 		else if (baseName == "underConstructionSign")
 		{
-			num -= 0.75f;
+			leftBoundaryX -= 0.75f;
 		}
-		if (myTransform.position.x < num && !BossManager.instance.bossIsBeingHit)
+		if (myTransform.position.x < leftBoundaryX && !BossManager.instance.bossIsBeingHit)
 		{
 			RemoveObject(true, !TutorialSequenceBehavior.instance.enabled);
 		}
@@ -77,29 +77,29 @@ public class RemovePastBoundaryBehavior : MonoBehaviour
 	{
 		if (baseName == "poro")
 		{
-			PoroCollisionBehavior component = GetComponent<PoroCollisionBehavior>();
-			if (!component.hasBeenPulled && loseLife)
+			PoroCollisionBehavior poroCollision = GetComponent<PoroCollisionBehavior>();
+			if (!poroCollision.hasBeenPulled && loseLife)
 			{
 				ChampionManager.instance.player.GetComponent<GuardianAngelBehavior>().deathPosition = objectToRemove.transform.position;
 				HealthManager.instance.LoseLife(playNewNashorSound, false);
 				Vector3 relativeScreenPosition = ChampionManager.instance.playerTransform.position - Camera.main.transform.position;
 				GameObject gameObject = PrefabManager.instance.ObjectPool("lifeLostIndicator").Spawn(new Vector3(relativeScreenPosition.x, relativeScreenPosition.y + 0.2f, 0f));
-				ExtraLifeMovementBehavior component2 = gameObject.GetComponent<ExtraLifeMovementBehavior>();
-				component2.enabled = false;
-				component2.enabled = true;
+				ExtraLifeMovementBehavior lifeLostMovement = gameObject.GetComponent<ExtraLifeMovementBehavior>();
+				lifeLostMovement.enabled = false;
+				lifeLostMovement.enabled = true;
 			}
-			MagePoroBehavior component3 = objectToRemove.GetComponent<MagePoroBehavior>();
-			component3.EndSelf();
-			BarrieredPoroBehavior component4 = baseTransform.FindChild("barrier").GetComponent<BarrieredPoroBehavior>();
-			component4.ActivateSelf(false);
-			PoisonPoroBehavior component5 = objectToRemove.GetComponent<PoisonPoroBehavior>();
-			if (component5.poisonCloud != null)
+			MagePoroBehavior magePoro = objectToRemove.GetComponent<MagePoroBehavior>();
+			magePoro.EndSelf();
+			BarrieredPoroBehavior barrieredPoro = baseTransform.FindChild("barrier").GetComponent<BarrieredPoroBehavior>();
+			barrieredPoro.ActivateSelf(false);
+			PoisonPoroBehavior poisonPoro = objectToRemove.GetComponent<PoisonPoroBehavior>();
+			if (poisonPoro.poisonCloud != null)
 			{
-				component5.isOn = false;
-				component5.enabled = false;
+				poisonPoro.isOn = false;
+				poisonPoro.enabled = false;
 			}
-			FatPoroSpeedBehavior component6 = baseTransform.GetComponent<FatPoroSpeedBehavior>();
-			component6.enabled = false;
+			FatPoroSpeedBehavior fatPoroSpeed = baseTransform.GetComponent<FatPoroSpeedBehavior>();
+			fatPoroSpeed.enabled = false;
 			Transform transform = baseTransform.FindChildRecursive("minion(Clone)");
 			if (transform != null)
 			{
@@ -142,73 +142,73 @@ public class RemovePastBoundaryBehavior : MonoBehaviour
 
 	private void SetLostStat()
 	{
-		IAmPoroBehavior component = objectToRemove.GetComponent<IAmPoroBehavior>();
-		if (component != null)
+		IAmPoroBehavior poro = objectToRemove.GetComponent<IAmPoroBehavior>();
+		if (poro != null)
 		{
-			string text = string.Empty;
-			switch (component.poroType)
+			string lostStatKey = string.Empty;
+			switch (poro.poroType)
 			{
 			case Enums.SpecialPoroType.White:
 			case Enums.SpecialPoroType.WhiteMinion:
-				text = StatisticsManager.numWhitePorosLostKey;
+				lostStatKey = StatisticsManager.numWhitePorosLostKey;
 				break;
 			case Enums.SpecialPoroType.Tan:
 			case Enums.SpecialPoroType.TanMinion:
-				text = StatisticsManager.numTanPorosLostKey;
+				lostStatKey = StatisticsManager.numTanPorosLostKey;
 				break;
 			case Enums.SpecialPoroType.Brown:
 			case Enums.SpecialPoroType.BrownMinion:
-				text = StatisticsManager.numBrownPorosLostKey;
+				lostStatKey = StatisticsManager.numBrownPorosLostKey;
 				break;
 			case Enums.SpecialPoroType.WhiteGraffiti:
-				text = StatisticsManager.numWhiteGraffitiPorosLostKey;
+				lostStatKey = StatisticsManager.numWhiteGraffitiPorosLostKey;
 				break;
 			case Enums.SpecialPoroType.TanGraffiti:
-				text = StatisticsManager.numTanGraffitiPorosLostKey;
+				lostStatKey = StatisticsManager.numTanGraffitiPorosLostKey;
 				break;
 			case Enums.SpecialPoroType.BrownGraffiti:
-				text = StatisticsManager.numBrownGraffitiPorosLostKey;
+				lostStatKey = StatisticsManager.numBrownGraffitiPorosLostKey;
 				break;
 			case Enums.SpecialPoroType.Armor:
-				text = StatisticsManager.numArmoredPorosLostKey;
+				lostStatKey = StatisticsManager.numArmoredPorosLostKey;
 				break;
 			case Enums.SpecialPoroType.Mage:
-				text = StatisticsManager.numMagePorosLostKey;
+				lostStatKey = StatisticsManager.numMagePorosLostKey;
 				break;
 			case Enums.SpecialPoroType.Fire:
-				text = StatisticsManager.numFirePorosLostKey;
+				lostStatKey = StatisticsManager.numFirePorosLostKey;
 				break;
 			case Enums.SpecialPoroType.Ghost:
-				text = StatisticsManager.numGhostPorosLostKey;
+				lostStatKey = StatisticsManager.numGhostPorosLostKey;
 				break;
 			case Enums.SpecialPoroType.Pirate:
-				text = StatisticsManager.numPiratePorosLostKey;
+				lostStatKey = StatisticsManager.numPiratePorosLostKey;
 				break;
 			case Enums.SpecialPoroType.WarMage:
-				text = StatisticsManager.numWarMagePorosLostKey;
+				lostStatKey = StatisticsManager.numWarMagePorosLostKey;
 				break;
 			case Enums.SpecialPoroType.Trap:
-				text = StatisticsManager.numTrapPorosLostKey;
+				lostStatKey = StatisticsManager.numTrapPorosLostKey;
 				break;
 			case Enums.SpecialPoroType.Fat:
-				text = StatisticsManager.numFatPorosLostKey;
+				lostStatKey = StatisticsManager.numFatPorosLostKey;
 				break;
 			case Enums.SpecialPoroType.Poison:
-				text = StatisticsManager.numPoisonPorosLostKey;
+				lostStatKey = StatisticsManager.numPoisonPorosLostKey;
 				break;
 			case Enums.SpecialPoroType.Angel:
-				text = StatisticsManager.numAngelPorosLostKey;
+				lostStatKey = StatisticsManager.numAngelPorosLostKey;
 				break;
 			}
-			if (!string.IsNullOrEmpty(text))
+			if (!string.IsNullOrEmpty(lostStatKey))
 			{
-				StatisticsManager.IncrementStatistic(text);
+				StatisticsManager.IncrementStatistic(lostStatKey);
 			}
 		}
 		else
 		{
-			PowerupBumpBehavior component2 = GetComponent<PowerupBumpBehavior>();
-			if (component2 != null)
+			PowerupBumpBehavior powerupBump = GetComponent<PowerupBumpBehavior>();
+			if (powerupBump != null)
 			{
 				EventManager.instance.QueueEvent(new PowerupLostEvent(objectToRemove));
 			}

@@ -56,18 +56,18 @@ public class RotateAroundTargetBehavior : MonoBehaviour
 
 	private void SoftUpdate(GameObject dispatcher)
 	{
-		float num = radius * Mathf.Cos(currentAngle);
-		float num2 = radius * Mathf.Sin(currentAngle);
+		float cosOffset = radius * Mathf.Cos(currentAngle);
+		float sinOffset = radius * Mathf.Sin(currentAngle);
 		switch (axis)
 		{
 		case Axis.X:
-			myTransform.position = new Vector3(myTransform.position.x, target.position.y + num, target.position.z + num2);
+			myTransform.position = new Vector3(myTransform.position.x, target.position.y + cosOffset, target.position.z + sinOffset);
 			break;
 		case Axis.Y:
-			myTransform.position = new Vector3(target.position.x + num, myTransform.position.y, target.position.z + num2);
+			myTransform.position = new Vector3(target.position.x + cosOffset, myTransform.position.y, target.position.z + sinOffset);
 			break;
 		case Axis.Z:
-			myTransform.position = new Vector3(target.position.x + num, target.position.y + num2, myTransform.position.z);
+			myTransform.position = new Vector3(target.position.x + cosOffset, target.position.y + sinOffset, myTransform.position.z);
 			break;
 		}
 		if (!rotateClockwise)

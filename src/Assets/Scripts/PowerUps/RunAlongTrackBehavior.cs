@@ -37,13 +37,13 @@ public class RunAlongTrackBehavior : MonoBehaviour
 
 	private void SoftUpdate(GameObject dispatcher)
 	{
-		float num = SpeedManager.instance.currentSpeed * individualFactor;
+		float runSpeed = SpeedManager.instance.currentSpeed * individualFactor;
 		if (keepRunningOnGameOver && EndGameBehavior.instance.gameIsOver)
 		{
-			num = Constants.instance.GAME_OVER_SPEED;
+			runSpeed = Constants.instance.GAME_OVER_SPEED;
 		}
 		Vector3 position = myTransform.position;
-		position.x += num * TimeManager.DeltaTimeForObject(localTimeScale);
+		position.x += runSpeed * TimeManager.DeltaTimeForObject(localTimeScale);
 		myTransform.position = position;
 	}
 }
