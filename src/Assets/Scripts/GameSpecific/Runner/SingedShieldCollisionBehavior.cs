@@ -32,13 +32,13 @@ public class SingedShieldCollisionBehavior : MonoBehaviour
 		this.particles.Emit((this.numHitsLeft <= 0) ? 80 : 20);
 		SingedAnimationController.instance.UpdateShield();
 		string key = Constants.instance.SINGED_SHIELD_CRACK_SOUND;
-		float num = 0.275f;
+		float volume = 0.275f;
 		if (this.numHitsLeft <= 0)
 		{
 			this.box.enabled = false;
 			key = Constants.instance.SINGED_SHIELD_SHATTER_SOUND;
-			num = 0.5f;
+			volume = 0.5f;
 		}
-		BPRSoundManager.instance.PlaySound(key, num, null);
+		BPRSoundManager.instance.PlaySound(key, volume, null);
 	}
 }

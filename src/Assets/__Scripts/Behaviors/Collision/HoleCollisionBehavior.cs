@@ -13,17 +13,17 @@ public class HoleCollisionBehavior : MonoBehaviour
 		else if (BackgroundManager.instance.currentBackground != Enums.BackgroundAreas.Shurima && (trig.name == "poro(Clone)" || trig.name == "pirateCoin(Clone)" || trig.name == "extraLifePickup(Clone)" || trig.name == "standBehindBraumPickup(Clone)") && trig.transform.parent == null && ((trig.GetComponent(typeof(PoroCollisionBehavior)) == null) || (!((PoroCollisionBehavior)trig.GetComponent(typeof(PoroCollisionBehavior))).hasBeenPulled)))
 		{
 			GameObject gameObject = PrefabManager.instance.ObjectPool("poroGrabPoof").Spawn(trig.transform.position);
-			UnspawnAfterAnimationCompleteBehavior component = gameObject.GetComponent<UnspawnAfterAnimationCompleteBehavior>();
-			component.enabled = true;
-			FollowTargetScript component2 = gameObject.GetComponent<FollowTargetScript>();
-			component2.enabled = false;
+			UnspawnAfterAnimationCompleteBehavior poofUnspawn = gameObject.GetComponent<UnspawnAfterAnimationCompleteBehavior>();
+			poofUnspawn.enabled = true;
+			FollowTargetScript poofFollow = gameObject.GetComponent<FollowTargetScript>();
+			poofFollow.enabled = false;
 			gameObject.transform.Translate(0.045f, 0.025f, 0f);
 			gameObject.transform.Rotate(0f, 0f, 90f);
-			GameObject gameObject2 = PrefabManager.instance.ObjectPool("cannonballSplash").Spawn(trig.transform.position);
-			gameObject2.transform.Translate(0f, 0f, -0.0001f);
-			UnspawnAfterAnimationCompleteBehavior component3 = gameObject2.GetComponent<UnspawnAfterAnimationCompleteBehavior>();
-			component3.enabled = false;
-			component3.enabled = true;
+			GameObject cannonballSplash = PrefabManager.instance.ObjectPool("cannonballSplash").Spawn(trig.transform.position);
+			cannonballSplash.transform.Translate(0f, 0f, -0.0001f);
+			UnspawnAfterAnimationCompleteBehavior splashUnspawn = cannonballSplash.GetComponent<UnspawnAfterAnimationCompleteBehavior>();
+			splashUnspawn.enabled = false;
+			splashUnspawn.enabled = true;
 			trig.GetComponent<RemovePastBoundaryBehavior>().RemoveObject(false, false, true);
 		}
 	}

@@ -80,8 +80,8 @@ public class IceClawCollisionBehavior : MonoBehaviour
 		followTargetScript.enabled = false;
 		followTargetScript.target = trig.transform;
 		followTargetScript.enabled = true;
-		float num = ((!player) ? 1.5f : 2f);
-		((tk2dSprite)gameObject.GetComponent(typeof(tk2dSprite))).scale = new Vector3(num, num, 1f);
+		float hitEffectScale = ((!player) ? 1.5f : 2f);
+		((tk2dSprite)gameObject.GetComponent(typeof(tk2dSprite))).scale = new Vector3(hitEffectScale, hitEffectScale, 1f);
 		((UnspawnAfterAnimationCompleteBehavior)gameObject.GetComponent(typeof(UnspawnAfterAnimationCompleteBehavior)))
 			.enabled = true;
 	}

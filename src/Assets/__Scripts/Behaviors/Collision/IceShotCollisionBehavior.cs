@@ -33,12 +33,12 @@ public class IceShotCollisionBehavior : MonoBehaviour
 			((UnspawnAfterAnimationCompleteBehavior)gameObject.GetComponent(typeof(UnspawnAfterAnimationCompleteBehavior)))
 				.enabled = true;
 			((tk2dSprite)gameObject.GetComponent(typeof(tk2dSprite))).scale = new Vector3(-1f, 1f, 1f);
-			GameObject gameObject2 = GameObject.Find("iceShotParticles(Clone)");
-			if (gameObject2 != null)
+			GameObject iceShotParticles = GameObject.Find("iceShotParticles(Clone)");
+			if (iceShotParticles != null)
 			{
-				((FollowTargetScript)gameObject2.GetComponent(typeof(FollowTargetScript))).enabled = false;
-				((ParticleSystem)gameObject2.GetComponent(typeof(ParticleSystem))).enableEmission = false;
-				((DestroyAfterDelayBehavior)gameObject2.GetComponent(typeof(DestroyAfterDelayBehavior))).enabled = true;
+				((FollowTargetScript)iceShotParticles.GetComponent(typeof(FollowTargetScript))).enabled = false;
+				((ParticleSystem)iceShotParticles.GetComponent(typeof(ParticleSystem))).enableEmission = false;
+				((DestroyAfterDelayBehavior)iceShotParticles.GetComponent(typeof(DestroyAfterDelayBehavior))).enabled = true;
 			}
 			shotPool.Unspawn(base.gameObject);
 			EventManager.instance.QueueEvent(new HitByBossAttackEvent(BossManager.instance.currentBoss));
