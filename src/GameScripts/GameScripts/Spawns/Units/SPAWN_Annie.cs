@@ -39,9 +39,9 @@ public class AnnieSpawn : SpawnBehavior
 			gameObject.GetComponent<MoveToLaneBehavior>().enabled = false;
 			gameObject.GetComponent<MoveToLaneBehavior>().enabled = true;
 			gameObject.GetComponent<RunAlongTrackBehavior>().enabled = true;
-			GameObject gameObject2 = tibbersPool.Spawn(Vector3.zero, Quaternion.identity);
-			gameObject2.transform.parent = gameObject.transform;
-			gameObject2.transform.localPosition = new Vector3(0.1561325f, 0.1126422f, 0.03f);
+			GameObject tibbers = tibbersPool.Spawn(Vector3.zero, Quaternion.identity);
+			tibbers.transform.parent = gameObject.transform;
+			tibbers.transform.localPosition = new Vector3(0.1561325f, 0.1126422f, 0.03f);
 			AnnieAnimationController.instance.enabled = true;
 			TibbersAnimationController.instance.enabled = true;
 		}

@@ -38,9 +38,9 @@ public class LuluSpawn : SpawnBehavior
 			gameObject.GetComponent<MoveToLaneBehavior>().currentLane = currentLane;
 			gameObject.GetComponent<MoveToLaneBehavior>().enabled = false;
 			gameObject.GetComponent<RunAlongTrackBehavior>().enabled = true;
-			GameObject gameObject2 = pixPool.Spawn(Vector3.zero, Quaternion.identity);
-			gameObject2.transform.parent = gameObject.transform;
-			gameObject2.transform.localPosition = new Vector3(-0.15f, 0.275f, -0.25f);
+			GameObject pix = pixPool.Spawn(Vector3.zero, Quaternion.identity);
+			pix.transform.parent = gameObject.transform;
+			pix.transform.localPosition = new Vector3(-0.15f, 0.275f, -0.25f);
 			PixAnimationController.instance.enabled = true;
 			LuluAnimationController.instance.SetPixInfo();
 			LuluAnimationController.instance.enabled = true;

@@ -38,46 +38,46 @@ public class MinionInPoroSuitSpawn : SpawnBehavior
 			gameObject.GetComponent<RunAwayFromPlayerBehavior>().enabled = true;
 			if (isIntro)
 			{
-				int num = 0;
+				int staggerSteps = 0;
 				switch (currentLane)
 				{
 				case 1:
-					num = 1;
+					staggerSteps = 1;
 					break;
 				case 2:
-					num = 4;
+					staggerSteps = 4;
 					break;
 				case 3:
-					num = 3;
+					staggerSteps = 3;
 					break;
 				case 4:
-					num = 5;
+					staggerSteps = 5;
 					break;
 				case 5:
-					num = 2;
+					staggerSteps = 2;
 					break;
 				}
-				gameObject.transform.Translate(num * -0.1f - 1.15f, 0f, 0f);
+				gameObject.transform.Translate(staggerSteps * -0.1f - 1.15f, 0f, 0f);
 				gameObject.GetComponent<RunAwayFromPlayerBehavior>().matchPlayer = true;
 			}
 			gameObject.GetComponent<FollowTargetScript>().enabled = false;
-			RunAlongTrackBehavior component = gameObject.GetComponent<RunAlongTrackBehavior>();
-			component.enabled = false;
-			TossedMinionMovementBehavior component2 = gameObject.GetComponent<TossedMinionMovementBehavior>();
-			component2.enabled = false;
-			PunchedMinionMovementBehavior component3 = gameObject.GetComponent<PunchedMinionMovementBehavior>();
-			component3.enabled = false;
+			RunAlongTrackBehavior runAlongTrack = gameObject.GetComponent<RunAlongTrackBehavior>();
+			runAlongTrack.enabled = false;
+			TossedMinionMovementBehavior tossedMovement = gameObject.GetComponent<TossedMinionMovementBehavior>();
+			tossedMovement.enabled = false;
+			PunchedMinionMovementBehavior punchedMovement = gameObject.GetComponent<PunchedMinionMovementBehavior>();
+			punchedMovement.enabled = false;
 			gameObject.GetComponent<BoxCollider>().enabled = true;
-			Transform transform2 = gameObject.transform.Find("teleport base");
-			transform2.GetComponent<MeshRenderer>().enabled = false;
-			Transform transform3 = gameObject.transform.Find("teleport beam");
-			transform3.GetComponent<MeshRenderer>().enabled = false;
-			transform3.GetComponent<tk2dSprite>().SetSprite("poro-teleport-01");
-			ShadowBehavior component4 = gameObject.GetComponent<ShadowBehavior>();
-			component4.followParent = true;
-			component4.followBlitz = false;
-			component4.baseY = -0.08695138f;
-			component4.enabled = true;
+			Transform teleportBase = gameObject.transform.Find("teleport base");
+			teleportBase.GetComponent<MeshRenderer>().enabled = false;
+			Transform teleportBeam = gameObject.transform.Find("teleport beam");
+			teleportBeam.GetComponent<MeshRenderer>().enabled = false;
+			teleportBeam.GetComponent<tk2dSprite>().SetSprite("poro-teleport-01");
+			ShadowBehavior shadow = gameObject.GetComponent<ShadowBehavior>();
+			shadow.followParent = true;
+			shadow.followBlitz = false;
+			shadow.baseY = -0.08695138f;
+			shadow.enabled = true;
 			LaneManager.instance.spawns[currentLane].laneContents.Add(gameObject);
 			gameObject.GetComponent<tk2dSpriteAnimator>().PlayFrom("idle", 0f);
 		}

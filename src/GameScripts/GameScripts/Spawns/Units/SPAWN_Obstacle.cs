@@ -22,28 +22,28 @@ public class ObstacleSpawn : SpawnBehavior
 			return;
 		}
 		isSpawning = true;
-		string text = "yordleSnapTrap";
-		string text2 = "snap_trap_open";
+		string poolName = "yordleSnapTrap";
+		string clipName = "snap_trap_open";
 		switch (obstacleType)
 		{
 		case Enums.ObstacleType.Mud:
-			text = "mud";
-			text2 = string.Empty;
+			poolName = "mud";
+			clipName = string.Empty;
 			break;
 		case Enums.ObstacleType.Boulder:
-			text = "boulder";
-			text2 = "boulder_roll";
+			poolName = "boulder";
+			clipName = "boulder_roll";
 			break;
 		case Enums.ObstacleType.TreeStump:
-			text = "treeStump";
-			text2 = "stump_idle";
+			poolName = "treeStump";
+			clipName = "stump_idle";
 			break;
 		case Enums.ObstacleType.IcePillar:
-			text = "icePillar";
-			text2 = "ice_idle";
+			poolName = "icePillar";
+			clipName = "ice_idle";
 			break;
 		}
-		pool = PrefabManager.instance.ObjectPool(text);
+		pool = PrefabManager.instance.ObjectPool(poolName);
 		if (pool != null)
 		{
 			Transform transform = LaneManager.instance.lanes[currentLane].transform;
@@ -54,7 +54,7 @@ public class ObstacleSpawn : SpawnBehavior
 				gameObject.GetComponent<MoveToLaneBehavior>().currentLane = currentLane;
 				gameObject.GetComponent<MoveToLaneBehavior>().enabled = false;
 				gameObject.GetComponent<MoveToLaneBehavior>().enabled = true;
-				if (text != "boulder")
+				if (poolName != "boulder")
 				{
 					gameObject.GetComponent<RunAwayFromPlayerBehavior>().SetType(Enums.SpecialPoroType.Static, false);
 					gameObject.GetComponent<RunAwayFromPlayerBehavior>().enabled = true;
@@ -63,9 +63,9 @@ public class ObstacleSpawn : SpawnBehavior
 				{
 					gameObject.GetComponent<MissileMovementBehavior>().enabled = true;
 				}
-				if (text2 != string.Empty)
+				if (clipName != string.Empty)
 				{
-					gameObject.GetComponent<tk2dSpriteAnimator>().Play(text2);
+					gameObject.GetComponent<tk2dSpriteAnimator>().Play(clipName);
 				}
 				LaneManager.instance.spawns[currentLane].laneContents.Add(gameObject);
 			}
