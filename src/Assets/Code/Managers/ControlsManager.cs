@@ -171,12 +171,12 @@ public class ControlsManager : MonoBehaviour
 
 	public static bool PlayerCanGrab()
 	{
-		bool num = !EndGameBehavior.instance.gameIsOver && !PlayerAnimationController.instance.isPunching && !PlayerAnimationController.instance.isGrabbing && !PlayerAnimationController.instance.bodyAnimator.CurrentClip.name.Contains("victory") && !playerMovement.isOnFire && IntroSequenceBehavior.instance.canGrab && !GameManager.instance.isSummoningBoss && (BossManager.instance.currentManager == null || !BossManager.instance.currentManager.isBeingHit) && canGrab && canControl && (_forcedLane <= 0 || _forcedLane > 5);
+		bool grabAllowed = !EndGameBehavior.instance.gameIsOver && !PlayerAnimationController.instance.isPunching && !PlayerAnimationController.instance.isGrabbing && !PlayerAnimationController.instance.bodyAnimator.CurrentClip.name.Contains("victory") && !playerMovement.isOnFire && IntroSequenceBehavior.instance.canGrab && !GameManager.instance.isSummoningBoss && (BossManager.instance.currentManager == null || !BossManager.instance.currentManager.isBeingHit) && canGrab && canControl && (_forcedLane <= 0 || _forcedLane > 5);
 		if (shoot != null)
 		{
-			num = num && !shoot.enabled && !retract.enabled && !stunned.enabled && !frozen.enabled && !whimsy.enabled;
+			grabAllowed = grabAllowed && !shoot.enabled && !retract.enabled && !stunned.enabled && !frozen.enabled && !whimsy.enabled;
 		}
-		return num;
+		return grabAllowed;
 	}
 
 	public static bool PlayerIsGrabbing()

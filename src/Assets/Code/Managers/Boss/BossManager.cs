@@ -66,10 +66,10 @@ public class BossManager : MonoBehaviour
 	{
 		get
 		{
-			string text = currentBoss.ToString().ToLower();
-			if (text != string.Empty && text != "none")
+			string bossName = currentBoss.ToString().ToLower();
+			if (bossName != string.Empty && bossName != "none")
 			{
-				return Localization.Get(text + "titlecard name");
+				return Localization.Get(bossName + "titlecard name");
 			}
 			return string.Empty;
 		}
@@ -365,16 +365,16 @@ public class BossManager : MonoBehaviour
 		{
 			return 1000;
 		}
-		int num2 = 0;
+		int streakBonus = 0;
 		for (int i = 3; i <= num; i++)
 		{
-			num2 += 2500;
+			streakBonus += 2500;
 		}
 		if (num == 11)
 		{
-			num2 += 2500;
+			streakBonus += 2500;
 		}
-		return num2;
+		return streakBonus;
 	}
 
 	public int CalculateBreakthroughBonusForBoss(Enums.BossType boss, Enums.BasePlayableChampions champion)
@@ -406,9 +406,9 @@ public class BossManager : MonoBehaviour
 
 	private string GetDefeatBossWithChampionKey(Enums.BossType boss, Enums.BasePlayableChampions champion)
 	{
-		string text = "breakthrough_bonus_defeat";
-		string arg = (string)Convert.ChangeType(boss, typeof(string));
-		string arg2 = (string)Convert.ChangeType(champion, typeof(string));
-		return string.Format("{0}-{1}-{2}", text, arg, arg2);
+		string keyPrefix = "breakthrough_bonus_defeat";
+		string bossName = (string)Convert.ChangeType(boss, typeof(string));
+		string championName = (string)Convert.ChangeType(champion, typeof(string));
+		return string.Format("{0}-{1}-{2}", keyPrefix, bossName, championName);
 	}
 }
