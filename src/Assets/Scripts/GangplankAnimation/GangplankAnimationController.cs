@@ -108,9 +108,9 @@ public class GangplankAnimationController : BossAnimationController
 		headTransform = transform.Find("head");
 		headMesh = headTransform.GetComponent<MeshRenderer>();
 		headAnimator = headTransform.GetComponent<tk2dSpriteAnimator>();
-		Transform transform2 = transform.Find("legs");
-		legsMesh = transform2.GetComponent<MeshRenderer>();
-		legsAnimator = transform2.GetComponent<tk2dSpriteAnimator>();
+		Transform legsTransform = transform.Find("legs");
+		legsMesh = legsTransform.GetComponent<MeshRenderer>();
+		legsAnimator = legsTransform.GetComponent<tk2dSpriteAnimator>();
 		frontArmTransform = transform.Find("front arm");
 		frontArmMesh = frontArmTransform.GetComponent<MeshRenderer>();
 		frontArmAnimator = frontArmTransform.GetComponent<tk2dSpriteAnimator>();
@@ -120,15 +120,15 @@ public class GangplankAnimationController : BossAnimationController
 		ropeTransform = transform.Find("rope");
 		ropeMesh = ropeTransform.GetComponent<MeshRenderer>();
 		ropeAnimator = ropeTransform.GetComponent<tk2dSpriteAnimator>();
-		Transform transform3 = frontArmTransform.Find("parrley burst");
-		parrleyBurstMesh = transform3.GetComponent<MeshRenderer>();
-		parrleyBurstAnimator = transform3.GetComponent<tk2dSpriteAnimator>();
+		Transform parrleyBurstTransform = frontArmTransform.Find("parrley burst");
+		parrleyBurstMesh = parrleyBurstTransform.GetComponent<MeshRenderer>();
+		parrleyBurstAnimator = parrleyBurstTransform.GetComponent<tk2dSpriteAnimator>();
 		tossedMovement = GetComponent<GangplankTossedBodyMovementBehavior>();
 		punchedMovement = GetComponent<GangplankPunchedBodyMovementBehavior>();
 		movement = GetComponent<GangplankMoveTowardsPlayerBehavior>();
 		moveToLane = GetComponent<MoveToLaneBehavior>();
-		Transform transform4 = PrefabManager.instance.ObjectPool("gangplank").GetPrefab().transform.FindChildRecursive("shadow");
-		originalShadowY = transform4.transform.localPosition.y;
+		Transform prefabShadowTransform = PrefabManager.instance.ObjectPool("gangplank").GetPrefab().transform.FindChildRecursive("shadow");
+		originalShadowY = prefabShadowTransform.transform.localPosition.y;
 		shadow = GetComponent<ShadowBehavior>();
 		shadow.followParent = true;
 		shadow.followBlitz = false;
@@ -170,73 +170,73 @@ public class GangplankAnimationController : BossAnimationController
 			UpdateFPS();
 		}
 		lastGameSpeed = SpeedManager.instance.currentSpeed;
-		float x = 0f;
-		float y = 0f;
-		float x2 = startingHeadPosition.x;
-		float y2 = startingHeadPosition.y;
-		float x3 = startingFrontArmPosition.x;
-		float y3 = startingFrontArmPosition.y;
-		float x4 = startingBackArmPosition.x;
-		float y4 = startingBackArmPosition.y;
+		float bodyX = 0f;
+		float bodyY = 0f;
+		float headX = startingHeadPosition.x;
+		float headY = startingHeadPosition.y;
+		float frontArmX = startingFrontArmPosition.x;
+		float frontArmY = startingFrontArmPosition.y;
+		float backArmX = startingBackArmPosition.x;
+		float backArmY = startingBackArmPosition.y;
 		if (bodyAnimator.CurrentClip.name.Contains("entrance_body_swing"))
 		{
-			float num = 0f;
+			float swingX = 0f;
 			switch (bodyAnimator.CurrentFrame)
 			{
 			case 0:
-				num = -1.425f;
+				swingX = -1.425f;
 				break;
 			case 1:
-				num = -1.3375f;
+				swingX = -1.3375f;
 				break;
 			case 2:
-				num = -0.8875f;
+				swingX = -0.8875f;
 				break;
 			case 3:
-				num = -0.1875f;
+				swingX = -0.1875f;
 				break;
 			case 4:
-				num = 0.35f;
+				swingX = 0.35f;
 				break;
 			case 5:
-				num = 0.5625f;
+				swingX = 0.5625f;
 				break;
 			}
-			myTransform.position = new Vector3(cameraTransform.position.x + num, 1.05f, -1f);
+			myTransform.position = new Vector3(cameraTransform.position.x + swingX, 1.05f, -1f);
 		}
 		else if (bodyAnimator.CurrentClip.name.Contains("entrance_body_fall"))
 		{
-			float num2 = Mathf.Lerp(0.7f, 0.825f, (float)bodyAnimator.CurrentFrame / 5f);
-			float y5 = 0.55f;
-			float item = -0.57f;
-			float num3 = 0.65f;
-			myTransform.position = new Vector3(cameraTransform.position.x + num2, cameraTransform.position.y + y5, -1f);
-			ropeTransform.localPosition = new Vector3(item, num3, 0f);
+			float fallX = Mathf.Lerp(0.7f, 0.825f, bodyAnimator.CurrentFrame / 5f);
+			float fallY = 0.55f;
+			float ropeX = -0.57f;
+			float ropeY = 0.65f;
+			myTransform.position = new Vector3(cameraTransform.position.x + fallX, cameraTransform.position.y + fallY, -1f);
+			ropeTransform.localPosition = new Vector3(ropeX, ropeY, 0f);
 		}
 		else if (bodyAnimator.CurrentClip.name.Contains("entrance_body_end_fall"))
 		{
-			float num4 = Mathf.Lerp(0.825f, 0.9f, (float)bodyAnimator.CurrentFrame / 5f);
-			float y6 = 0f;
-			float item2 = 0f;
-			float item3 = 0f;
+			float endFallX = Mathf.Lerp(0.825f, 0.9f, bodyAnimator.CurrentFrame / 5f);
+			float endFallY = 0f;
+			float ropeX = 0f;
+			float ropeY = 0f;
 			switch (bodyAnimator.CurrentFrame)
 			{
 			case 0:
-				item2 = -0.57f;
-				item3 = 0.65f;
+				ropeX = -0.57f;
+				ropeY = 0.65f;
 				break;
 			case 1:
-				item2 = -0.57f;
-				item3 = 0.65f;
+				ropeX = -0.57f;
+				ropeY = 0.65f;
 				break;
 			case 2:
-				item2 = -0.57f;
-				item3 = 0.65f;
+				ropeX = -0.57f;
+				ropeY = 0.65f;
 				break;
 			}
-			y6 = Mathf.Lerp(0.55f, lane3Y, (float)bodyAnimator.CurrentFrame / 4f);
-			myTransform.position = new Vector3(cameraTransform.position.x + num4, cameraTransform.position.y + y6, -1f);
-			ropeTransform.localPosition = new Vector3(item2, item3, 0f);
+			endFallY = Mathf.Lerp(0.55f, lane3Y, bodyAnimator.CurrentFrame / 4f);
+			myTransform.position = new Vector3(cameraTransform.position.x + endFallX, cameraTransform.position.y + endFallY, -1f);
+			ropeTransform.localPosition = new Vector3(ropeX, ropeY, 0f);
 			shadow.baseY = Mathf.Lerp(-0.45f, originalShadowY, (float)bodyAnimator.CurrentFrame / 5f);
 		}
 		else if (bodyAnimator.CurrentClip.name.Contains("cannon_barrage"))
@@ -244,40 +244,40 @@ public class GangplankAnimationController : BossAnimationController
 			switch (legsAnimator.CurrentFrame)
 			{
 			case 0:
-				x = 3.874302E-06f;
-				y = 0.006254658f;
+				bodyX = 3.874302E-06f;
+				bodyY = 0.006254658f;
 				break;
 			case 1:
-				x = 3.576279E-06f;
-				y = -0.0312515f;
+				bodyX = 3.576279E-06f;
+				bodyY = -0.0312515f;
 				break;
 			case 2:
-				x = 3.159046E-06f;
-				y = 0.01250891f;
+				bodyX = 3.159046E-06f;
+				bodyY = 0.01250891f;
 				break;
 			case 3:
-				x = -1.102686E-05f;
-				y = 0.01875451f;
+				bodyX = -1.102686E-05f;
+				bodyY = 0.01875451f;
 				break;
 			case 4:
-				x = 6.556511E-07f;
-				y = 0.006250903f;
+				bodyX = 6.556511E-07f;
+				bodyY = 0.006250903f;
 				break;
 			case 5:
-				x = 9.834766E-06f;
-				y = -0.03124548f;
+				bodyX = 9.834766E-06f;
+				bodyY = -0.03124548f;
 				break;
 			case 6:
-				x = -7.212162E-06f;
-				y = 0.01249634f;
+				bodyX = -7.212162E-06f;
+				bodyY = 0.01249634f;
 				break;
 			case 7:
-				x = 5.364418E-06f;
-				y = 0.03124378f;
+				bodyX = 5.364418E-06f;
+				bodyY = 0.03124378f;
 				break;
 			case 8:
-				x = 9.596348E-06f;
-				y = 0.02499615f;
+				bodyX = 9.596348E-06f;
+				bodyY = 0.02499615f;
 				break;
 			}
 		}
@@ -294,75 +294,75 @@ public class GangplankAnimationController : BossAnimationController
 			switch (bodyAnimator.CurrentFrame)
 			{
 			case 1:
-				x2 = 0.0562498f;
-				y2 = 0.24374f;
-				x3 = -0.0687446f;
-				y3 = 0.1874975f;
-				x4 = 0.09375454f;
-				y4 = 0.2124983f;
+				headX = 0.0562498f;
+				headY = 0.24374f;
+				frontArmX = -0.0687446f;
+				frontArmY = 0.1874975f;
+				backArmX = 0.09375454f;
+				backArmY = 0.2124983f;
 				break;
 			case 2:
-				x2 = 0.05624616f;
-				y2 = 0.2812343f;
-				x3 = -0.06874478f;
-				y3 = 0.250006f;
-				x4 = 0.09375401f;
-				y4 = 0.256248f;
+				headX = 0.05624616f;
+				headY = 0.2812343f;
+				frontArmX = -0.06874478f;
+				frontArmY = 0.250006f;
+				backArmX = 0.09375401f;
+				backArmY = 0.256248f;
 				break;
 			case 3:
-				x2 = 0.05624557f;
-				y2 = 0.2937677f;
-				x3 = -0.06875235f;
-				y3 = 0.25625f;
-				x4 = 0.09375401f;
-				y4 = 0.2631267f;
+				headX = 0.05624557f;
+				headY = 0.2937677f;
+				frontArmX = -0.06875235f;
+				frontArmY = 0.25625f;
+				backArmX = 0.09375401f;
+				backArmY = 0.2631267f;
 				break;
 			case 4:
-				x2 = 0.05624557f;
-				y2 = 0.281259f;
-				x3 = -0.06875664f;
-				y3 = 0.2500048f;
-				x4 = 0.09375077f;
-				y4 = 0.2500009f;
+				headX = 0.05624557f;
+				headY = 0.281259f;
+				frontArmX = -0.06875664f;
+				frontArmY = 0.2500048f;
+				backArmX = 0.09375077f;
+				backArmY = 0.2500009f;
 				break;
 			case 5:
-				x2 = 0.05625767f;
-				y2 = 0.2437494f;
-				x3 = -0.068748f;
-				y3 = 0.1875032f;
-				x4 = 0.09375791f;
-				y4 = 0.1999998f;
+				headX = 0.05625767f;
+				headY = 0.2437494f;
+				frontArmX = -0.068748f;
+				frontArmY = 0.1875032f;
+				backArmX = 0.09375791f;
+				backArmY = 0.1999998f;
 				break;
 			case 6:
-				x2 = 0.05624741f;
-				y2 = 0.2812683f;
-				x3 = -0.06875271f;
-				y3 = 0.2500044f;
-				x4 = 0.09374806f;
-				y4 = 0.2562513f;
+				headX = 0.05624741f;
+				headY = 0.2812683f;
+				frontArmX = -0.06875271f;
+				frontArmY = 0.2500044f;
+				backArmX = 0.09374806f;
+				backArmY = 0.2562513f;
 				break;
 			case 7:
-				x2 = 0.05621088f;
-				y2 = 0.30625f;
-				x3 = -0.06875831f;
-				y3 = 0.268755f;
-				x4 = 0.09374925f;
-				y4 = 0.2750081f;
+				headX = 0.05621088f;
+				headY = 0.30625f;
+				frontArmX = -0.06875831f;
+				frontArmY = 0.268755f;
+				backArmX = 0.09374925f;
+				backArmY = 0.2750081f;
 				break;
 			case 8:
-				x2 = 0.05623507f;
-				y2 = 0.2999713f;
-				x3 = -0.06875724f;
-				y3 = 0.2625101f;
-				x4 = 0.09375455f;
-				y4 = 0.2687505f;
+				headX = 0.05623507f;
+				headY = 0.2999713f;
+				frontArmX = -0.06875724f;
+				frontArmY = 0.2625101f;
+				backArmX = 0.09375455f;
+				backArmY = 0.2687505f;
 				break;
 			}
 		}
-		bodyTransform.localPosition = new Vector3(x, y, bodyTransform.localPosition.z);
-		headTransform.localPosition = new Vector3(x2, y2, headTransform.localPosition.z);
-		frontArmTransform.localPosition = new Vector3(x3, y3, frontArmTransform.localPosition.z);
-		backArmTransform.localPosition = new Vector3(x4, y4, backArmTransform.localPosition.z);
+		bodyTransform.localPosition = new Vector3(bodyX, bodyY, bodyTransform.localPosition.z);
+		headTransform.localPosition = new Vector3(headX, headY, headTransform.localPosition.z);
+		frontArmTransform.localPosition = new Vector3(frontArmX, frontArmY, frontArmTransform.localPosition.z);
+		backArmTransform.localPosition = new Vector3(backArmX, backArmY, backArmTransform.localPosition.z);
 		if (isBlinking)
 		{
 			currentBlinkTime -= Time.deltaTime;
@@ -399,10 +399,10 @@ public class GangplankAnimationController : BossAnimationController
 		bodyAnimator.AnimationCompleted -= OnBodySwingAnimationComplete;
 		if (clip.name == "entrance_body_swing")
 		{
-			MoveToLaneBehavior component = GetComponent<MoveToLaneBehavior>();
-			component.currentLane = 3;
-			component.enabled = false;
-			component.enabled = true;
+			MoveToLaneBehavior laneMovement = GetComponent<MoveToLaneBehavior>();
+			laneMovement.currentLane = 3;
+			laneMovement.enabled = false;
+			laneMovement.enabled = true;
 			bodyAnimator.Play("entrance_body_fall");
 			bodyAnimator.AnimationCompleted += OnBodyFallAnimationComplete;
 			ropeMesh.enabled = true;
@@ -514,18 +514,18 @@ public class GangplankAnimationController : BossAnimationController
 			parrleyBurstAnimator.AnimationCompleted -= OnParrleyShootAnimationComplete;
 			return;
 		}
-		int num = int.Parse(clip.name.Substring(clip.name.Length - 1));
-		switch (num)
+		int shotNumber = int.Parse(clip.name.Substring(clip.name.Length - 1));
+		switch (shotNumber)
 		{
 		case 1:
 			parrleyBurstAnimator.Play("parrley_shoot_2");
 			GameObject gameObject = parrleyPool.Spawn(myTransform.position);
 			gameObject.transform.eulerAngles = Vector3.zero;
 			gameObject.transform.Translate(0.5f * ((!(myTransform.position.x >= playerTransform.position.x)) ? 1 : (-1)), 0.31f, 0f);
-			MissileMovementBehavior component = gameObject.GetComponent<MissileMovementBehavior>();
-			component.enabled = false;
-			component.speed = Mathf.Abs(component.speed) * ((!(myTransform.position.x < playerTransform.position.x)) ? 1 : (-1));
-			component.enabled = true;
+			MissileMovementBehavior parrleyMovement = gameObject.GetComponent<MissileMovementBehavior>();
+			parrleyMovement.enabled = false;
+			parrleyMovement.speed = Mathf.Abs(parrleyMovement.speed) * ((!(myTransform.position.x < playerTransform.position.x)) ? 1 : (-1));
+			parrleyMovement.enabled = true;
 			BPRSoundManager.instance.PlaySound(Constants.instance.GANGPLANK_PARRLEY_IMPACT_SOUND, 1.5f);
 			break;
 		case 2:
@@ -702,8 +702,8 @@ public class GangplankAnimationController : BossAnimationController
 			{
 				tossedMovement.enabled = false;
 			}
-			bool flag = GangplankBossManager.instance.currentHealth <= 0;
-			if (flag)
+			bool isDefeated = GangplankBossManager.instance.currentHealth <= 0;
+			if (isDefeated)
 			{
 				Time.timeScale = GameManager.instance.gameTimeScale * 0.2f;
 			}
@@ -728,8 +728,8 @@ public class GangplankAnimationController : BossAnimationController
 	private void OnPunchedBodyEndAnimationComplete(tk2dSpriteAnimator animator, tk2dSpriteAnimationClip clip)
 	{
 		bodyAnimator.AnimationCompleted -= OnPunchedBodyEndAnimationComplete;
-		bool flag = GangplankBossManager.instance.currentHealth <= 0;
-		if (flag)
+		bool isDefeated = GangplankBossManager.instance.currentHealth <= 0;
+		if (isDefeated)
 		{
 			bodyAnimator.Play("defeated_body_start");
 			bodyAnimator.AnimationCompleted += OnPunchedBodyEndBounceAnimationCompleted;
