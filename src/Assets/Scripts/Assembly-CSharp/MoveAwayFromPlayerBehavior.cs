@@ -24,9 +24,9 @@ public class MoveAwayFromPlayerBehavior : MonoBehaviour
 	{
 		myTransform = base.transform;
 		player = ChampionManager.instance.playerTransform;
-		BoundedMovement component = player.GetComponent<BoundedMovement>();
-		top = component.TOP_BOUND;
-		bottom = component.BOTTOM_BOUND;
+		BoundedMovement boundedMovement = player.GetComponent<BoundedMovement>();
+		top = boundedMovement.TOP_BOUND;
+		bottom = boundedMovement.BOTTOM_BOUND;
 	}
 
 	private void OnEnable()

@@ -75,13 +75,13 @@ public class ResumeCountdownBehavior : MonoBehaviour
 		
 		if (!hasCountedDown)
 		{
-			int num = Mathf.CeilToInt(currentTime);
+			int secondsLeft = Mathf.CeilToInt(currentTime);
 			int currentNum = int.Parse(label.text);
-			if (num != currentNum)
+			if (secondsLeft != currentNum)
 			{
-				if (num > 0)
+				if (secondsLeft > 0)
 				{
-					label.text = num.ToString();
+					label.text = secondsLeft.ToString();
 					scaleTween.ResetToBeginning();
 					alphaTween.ResetToBeginning();
 					scaleTween.PlayForward();
