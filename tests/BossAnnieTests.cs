@@ -9,7 +9,7 @@ using Xunit;
 //	levels" and "skip to boss", then Blitzcrank driven with the arrow keys and the space bar.
 static class BossFightIII
 {
-	//	The first run (the tutorial marked seen, another issue's) is lost with the up arrow held; on the setup screen the
+	//	The first run (the tutorial marked seen: TutorialTests plays it) is lost with the up arrow held; on the setup screen the
 	//	long reach and the boots are bought, then the area before the boss is chosen on the map.
 	public static void ToBoss(string area)
 	{

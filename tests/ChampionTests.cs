@@ -27,7 +27,7 @@ public class ChampionTests
 		Game.RunUntil(delegate { return false; }, 0.2f);
 	}
 
-	//	The advance button starts the run; the tutorial (another issue's) is marked seen, and the run goes on once the
+	//	The advance button starts the run; the tutorial (TutorialTests plays it) is marked seen, and the run goes on once the
 	//	intro is over and the lanes let their poros go.
 	static void StartRun()
 	{

@@ -8,7 +8,7 @@ using Xunit;
 public class PlayerTests
 {
 	//	The title's play button, the intro comic's six pages, then the game screen with the tutorial marked seen
-	//	(another issue's); returns once the intro is over and the lanes let their poros go.
+	//	(TutorialTests plays it); returns once the intro is over and the lanes let their poros go.
 	static void StartRun()
 	{
 		Game.ToTitleScreen();

@@ -18,7 +18,7 @@ public class PoroKindsTests
 	}
 
 	//	The first run of a new save, in the area the map would have chosen: the title's play button, the intro comic,
-	//	the game screen; the tutorial is marked seen (another issue's), and the run waits until Blitzcrank has control.
+	//	the game screen; the tutorial is marked seen (TutorialTests plays it), and the run waits until Blitzcrank has control.
 	void StartRunIn(Enums.BackgroundAreas area)
 	{
 		StartRunIn(area, false);

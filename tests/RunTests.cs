@@ -8,7 +8,7 @@ using Xunit;
 public class RunTests
 {
 	//	The first run of a new save: the title's play button, the six pages of the intro comic, then the game screen.
-	//	The tutorial (another issue's) is marked seen once the screen is there, so the run goes on as for a player
+	//	The tutorial (TutorialTests plays it) is marked seen once the screen is there, so the run goes on as for a player
 	//	who has done it; the run waits until Blitzcrank has control (the intro is over).
 	static void StartRun()
 	{
