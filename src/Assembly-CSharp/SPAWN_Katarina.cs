@@ -29,10 +29,10 @@ public class KatarinaSpawn : SpawnBehavior
 		for (int i = 0; i < maxSpawns; i++)
 		{
 			GameObject gameObject = pool.Spawn(new Vector3(transform.position.x + 0.25f + GameScreenCameraAspectRatioBehavior.instance.distanceToAdd, 0.525f, 3f), Quaternion.identity);
-			MoveToLaneBehavior component = gameObject.GetComponent<MoveToLaneBehavior>();
-			component.currentLane = currentLane;
-			component.enabled = false;
-			component.enabled = true;
+			MoveToLaneBehavior laneMovement = gameObject.GetComponent<MoveToLaneBehavior>();
+			laneMovement.currentLane = currentLane;
+			laneMovement.enabled = false;
+			laneMovement.enabled = true;
 			gameObject.GetComponent<RunAlongTrackBehavior>().enabled = true;
 			KatarinaAnimationController.instance.enabled = true;
 		}

@@ -72,10 +72,10 @@ public class PoroSkeletonCollisionBehavior : MonoBehaviour
 		{
 			int currentLane = base.GetComponent<MoveToLaneBehavior>().currentLane;
 			GameObject gameObject = PrefabManager.instance.ObjectPool("poroSkeletonLane" + currentLane + "Explosion").Spawn(new Vector3(this.myTransform.position.x, this.myTransform.position.y, -12f), Quaternion.identity, default(Vector3), null);
-			ParticleSystem component = gameObject.transform.FindChild("blood").GetComponent<ParticleSystem>();
-			component.Emit(30);
-			ParticleSystem component2 = gameObject.transform.FindChild("bones").GetComponent<ParticleSystem>();
-			component2.Emit(30);
+			ParticleSystem blood = gameObject.transform.FindChild("blood").GetComponent<ParticleSystem>();
+			blood.Emit(30);
+			ParticleSystem bones = gameObject.transform.FindChild("bones").GetComponent<ParticleSystem>();
+			bones.Emit(30);
 			base.enabled = false;
 		}
 	}

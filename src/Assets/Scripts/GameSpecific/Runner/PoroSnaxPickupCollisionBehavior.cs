@@ -130,11 +130,11 @@ public class PoroSnaxPickupCollisionBehavior : GrabbableCollisionBehavior
 						{
 							(UnityEngine.Random.Range(0, 100) <= 50) ? "1" : "2"
 						}));
-						MoveToPositionRelativeToTargetBehavior component = transform.GetComponent<MoveToPositionRelativeToTargetBehavior>();
-						component.enabled = false;
-						component.target = laneContents[j].transform;
-						component.OnArrival += this.OnSnaxArrival;
-						component.enabled = true;
+						MoveToPositionRelativeToTargetBehavior snaxMovement = transform.GetComponent<MoveToPositionRelativeToTargetBehavior>();
+						snaxMovement.enabled = false;
+						snaxMovement.target = laneContents[j].transform;
+						snaxMovement.OnArrival += this.OnSnaxArrival;
+						snaxMovement.enabled = true;
 					}
 				}
 			}
@@ -156,10 +156,10 @@ public class PoroSnaxPickupCollisionBehavior : GrabbableCollisionBehavior
 
 	private void OnSnaxArrival(GameObject e)
 	{
-		MoveToPositionRelativeToTargetBehavior component = e.GetComponent<MoveToPositionRelativeToTargetBehavior>();
-		component.OnArrival -= this.OnSnaxArrival;
-		PoroSnaxBehavior component2 = component.target.GetComponent<PoroSnaxBehavior>();
-		component2.enabled = true;
+		MoveToPositionRelativeToTargetBehavior snaxMovement = e.GetComponent<MoveToPositionRelativeToTargetBehavior>();
+		snaxMovement.OnArrival -= this.OnSnaxArrival;
+		PoroSnaxBehavior poroSnax = snaxMovement.target.GetComponent<PoroSnaxBehavior>();
+		poroSnax.enabled = true;
 		this.tinySnaxPool.Unspawn(e);
 	}
 

@@ -30,9 +30,9 @@ public class PrimordialBurstCollisionBehavior : MonoBehaviour
 			trig.transform.parent.GetComponent<StunnedBehavior>().enabled = true;
 			GameObject gameObject = this.hitPool.Spawn(new Vector3(this.playerTransform.position.x + 0.3f, this.myTransform.position.y, -3f), Quaternion.identity, default(Vector3), null);
 			gameObject.transform.localScale = new Vector3((float)((this.myTransform.position.x >= this.playerTransform.position.x) ? 1 : -1), 1f, 1f);
-			FollowTargetScript component = gameObject.GetComponent<FollowTargetScript>();
-			component.target = this.targetTransform;
-			component.enabled = true;
+			FollowTargetScript followTarget = gameObject.GetComponent<FollowTargetScript>();
+			followTarget.target = this.targetTransform;
+			followTarget.enabled = true;
 			gameObject.GetComponent<UnspawnAfterAnimationCompleteBehavior>().enabled = true;
 			this.primordialBurstPool.Unspawn(base.gameObject);
 			EventManager.instance.QueueEvent(new HitByBossAttackEvent(BossManager.instance.currentBoss));

@@ -170,11 +170,11 @@ public class GrabCollisionBehavior : MonoBehaviour
 			}
 			if (obj.name.Contains("poro(Clone)"))
 			{
-				PoroCollisionBehavior component = (PoroCollisionBehavior)obj.GetComponent(typeof(PoroCollisionBehavior));
-				BarrieredPoroBehavior barrier = component.barrier;
+				PoroCollisionBehavior poro = (PoroCollisionBehavior)obj.GetComponent(typeof(PoroCollisionBehavior));
+				BarrieredPoroBehavior barrier = poro.barrier;
 				if (!barrier.isActive || UpgradeManager.instance.canGrabMagic)
 				{
-					FirePoroOnOffBehavior fire = component.fire;
+					FirePoroOnOffBehavior fire = poro.fire;
 					if (fire.enabled && fire.isOn && !UpgradeManager.instance.canGrabFire)
 					{
 						stunned.enabled = true;
@@ -184,10 +184,10 @@ public class GrabCollisionBehavior : MonoBehaviour
 					}
 					else
 					{
-						PiratePoroBehavior pirate = component.pirate;
+						PiratePoroBehavior pirate = poro.pirate;
 						if (pirate.enabled && pirate.currentHits < pirate.numHits)
 						{
-							component.BumpPoros(component.moveToLane.currentLane, false, false, 0f);
+							poro.BumpPoros(poro.moveToLane.currentLane, false, false, 0f);
 							grabs = (grabsFinished = UpgradeManager.instance.grabStrength);
 							grab.hasStartedWaiting = true;
 							grab.timeLeftToEnd = grab.timeToWaitAfterMiss;
@@ -195,13 +195,13 @@ public class GrabCollisionBehavior : MonoBehaviour
 						}
 						else
 						{
-							ArmoredPoroBehavior armor = component.armor;
-							IcePoroBehavior ice = component.ice;
-							ShieldedPoroBehavior shield = component.shield;
+							ArmoredPoroBehavior armor = poro.armor;
+							IcePoroBehavior ice = poro.ice;
+							ShieldedPoroBehavior shield = poro.shield;
 							if ((armor == null || armor.topArmor == null) && (ice == null || ice.ice == null || ice.iceIsDestroyed) && (shield == null || shield.topShield == null))
 							{
-								component.adjustZ.enabled = false;
-								component.PrepSqueeze(myTransform);
+								poro.adjustZ.enabled = false;
+								poro.PrepSqueeze(myTransform);
 								if (TutorialSequenceBehavior.instance.enabled && TutorialSequenceBehavior.instance.hasShownLeft)
 								{
 									TutorialSequenceBehavior.instance.numGrabs++;
@@ -253,7 +253,7 @@ public class GrabCollisionBehavior : MonoBehaviour
 					float distanceFromCamera = obj.transform.position.x - cameraTransform.position.x;
 					float shiftedDistance = distanceFromCamera + 1f;
 					float bumpOffset = shiftedDistance - 1.45f;
-					component.BumpPoros(component.moveToLane.currentLane, false, false, bumpOffset);
+					poro.BumpPoros(poro.moveToLane.currentLane, false, false, bumpOffset);
 					grabs = (grabsFinished = UpgradeManager.instance.grabStrength);
 					grab.hasStartedWaiting = true;
 					grab.timeLeftToEnd = grab.timeToWaitAfterMiss;
@@ -358,13 +358,13 @@ public class GrabCollisionBehavior : MonoBehaviour
 			grabsFinished++;
 			if (mesh.enabled && obj.name.Contains("poro(Clone)"))
 			{
-				PoroCollisionBehavior component = (PoroCollisionBehavior)obj.GetComponent(typeof(PoroCollisionBehavior));
-				BarrieredPoroBehavior barrier = component.barrier;
+				PoroCollisionBehavior poro = (PoroCollisionBehavior)obj.GetComponent(typeof(PoroCollisionBehavior));
+				BarrieredPoroBehavior barrier = poro.barrier;
 				if (!barrier.isActive)
 				{
 					if (grabbedArmor == null && grabbedIce == null && grabbedShield == null)
 					{
-						component.SqueezeSelf();
+						poro.SqueezeSelf();
 						if (grabsFinished == grabs)
 						{
 							BossManager.instance.GrabPoroForMovement();
