@@ -259,7 +259,7 @@ public class PiratePoroBehavior : MonoBehaviour
 
     private void SpawnCoins() {
         List<int> lanes = new List<int>();
-        for (int i = 1; i <= 5; i ++) {
+        for (int i = 1; i <= Constants.instance.NUM_LANES; i ++) {
             lanes.Add(i);
         }
 

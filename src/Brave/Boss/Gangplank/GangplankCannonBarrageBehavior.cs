@@ -27,9 +27,9 @@ public class GangplankCannonBarrageBehavior : MonoBehaviour
 	{
 		this.markerPool = PrefabManager.instance.ObjectPool("cannonballMarker");
 		this.cameraTransform = Camera.main.transform;
-		this.lanes = new Transform[5];
+		this.lanes = new Transform[Constants.instance.NUM_LANES];
 		this.laneIndices = new List<int>();
-		for (int i = 1; i <= 5; i++)
+		for (int i = 1; i <= Constants.instance.NUM_LANES; i++)
 		{
 			this.lanes[i - 1] = LaneManager.instance.lanes[i].transform;
 			this.laneIndices.Add(i);

@@ -49,7 +49,7 @@ public class FillScreenWithGhostsAchievement : BPRAchievement
 		if (!completed && (e as NewPoroSpawnedEvent).poroType == Enums.SpecialPoroType.Ghost)
 		{
 			int numGhostPoros = 0;
-			for (int i = 1; i <= 5; i++)
+			for (int i = 1; i <= Constants.instance.NUM_LANES; i++)
 			{
 				List<GameObject> poros = LaneManager.instance.spawns[i].laneContents;
 				if (poros.Count > 0 && poros[0].name.Contains ("poro(Clone)") && poros[0].GetComponent<IAmPoroBehavior>().poroType == Enums.SpecialPoroType.Ghost)

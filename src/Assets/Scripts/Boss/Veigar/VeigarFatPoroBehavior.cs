@@ -41,7 +41,7 @@ public class VeigarFatPoroBehavior : MonoBehaviour {
             bool valid = true;
             int numLanesWithFatPoros = 0;
             validLanes.Clear();
-            for(int i = 1; i <= 5; i++)
+            for(int i = 1; i <= Constants.instance.NUM_LANES; i++)
             {
                 List<GameObject> thisLane = spawns[i].laneContents;
                 if(thisLane.Count <= 0)

@@ -117,7 +117,7 @@ public class PoroSnaxPickupCollisionBehavior : GrabbableCollisionBehavior
 		this.myTransform.parent = null;
 		if (activate)
 		{
-			for (int i = 1; i <= 5; i++)
+			for (int i = 1; i <= Constants.instance.NUM_LANES; i++)
 			{
 				List<GameObject> laneContents = LaneManager.instance.spawns[i].laneContents;
 				for (int j = 0; j < laneContents.Count; j++)

@@ -55,7 +55,7 @@ public class SingedFlingBehavior : MonoBehaviour{
 
         spawns = LaneManager.instance.spawns;
         lanes = new List<int> ();
-        for (int i = 1; i <= 5; i++){
+        for (int i = 1; i <= Constants.instance.NUM_LANES; i++){
             lanes.Add (i);
         }
 

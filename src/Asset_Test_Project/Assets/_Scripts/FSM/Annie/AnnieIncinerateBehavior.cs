@@ -57,7 +57,7 @@ public class AnnieIncinerateBehavior : MonoBehaviour {
 				
 				validLanes.Clear();
 				
-				for(int i = 1; i <= 5; i++) {	
+				for(int i = 1; i <= Constants.instance.NUM_LANES; i++) {	
 					List<GameObject> laneContents = spawns[i].laneContents;
 					
 					if(laneContents.Count <= 0) {
