@@ -580,22 +580,28 @@ public class PoroKindsTests
 		Assert.Equal(1f, glittering.transform.localScale.x);
 	}
 
-	//	The pickup of an extra life, that a number of poros saved brings (PowerupManager.CreatePowerup, called as a
-	//	caught poro calls it): grabbed, it gives a life back.
+	//	The pickup of an extra life is made at a poro coming in its lane (PowerupManager.CreatePowerup, called as a caught
+	//	poro calls it); it falls into the lane, and the player grabs it.
+	void GrabTheLifePickup(string name)
+	{
+		GameObject poro = PlayUntilALaneHolds(delegate(GameObject o) { return Poro(o) != null && Ahead(o) > 1.5f && !Poro(o).run.matchCamera; }, 10f);
+		PowerupManager.instance.CreatePowerup(true, poro.transform, LaneOf(poro));
+		GameObject pickup = GameObject.Find(name);
+		Assert.NotNull(pickup);
+		spare = null;
+		Assert.True(Game.RunUntil(delegate { return !pickup.GetComponent<FallToLaneBehavior>().enabled; }, 2f));
+		goal = pickup;
+		Assert.True(PlayUntil(delegate { return !pickup.activeSelf; }, 10f));
+	}
+
+	//	The pickup of an extra life, that a number of poros saved brings: grabbed, it gives a life back.
 	[Fact]
 	public void AnExtraLifePickupGrabbedGivesALifeBack()
 	{
 		StartRunIn(Enums.BackgroundAreas.SummonersRift);
 		int lives = HealthManager.instance.lives;
 		Assert.True(lives < Constants.instance.MAX_LIVES);
-		GameObject poro = PlayUntilALaneHolds(delegate(GameObject o) { return Poro(o) != null && Ahead(o) > 1.5f && !Poro(o).run.matchCamera; }, 10f);
-		PowerupManager.instance.CreatePowerup(true, poro.transform, LaneOf(poro));
-		GameObject life = GameObject.Find("extraLifePickup(Clone)");
-		Assert.NotNull(life);
-		spare = null;
-		Assert.True(Game.RunUntil(delegate { return !life.GetComponent<FallToLaneBehavior>().enabled; }, 2f));
-		goal = life;
-		Assert.True(PlayUntil(delegate { return !life.activeSelf; }, 10f));
+		GrabTheLifePickup("extraLifePickup(Clone)");
 		Assert.Equal(lives + 1, HealthManager.instance.lives);
 	}
 
@@ -605,14 +611,7 @@ public class PoroKindsTests
 	public void BraumBumpsAPoroThatGotPastBlitzcrankOnce()
 	{
 		StartRunIn(Enums.BackgroundAreas.Freljord);
-		GameObject poro = PlayUntilALaneHolds(delegate(GameObject o) { return Poro(o) != null && Ahead(o) > 1.5f && !Poro(o).run.matchCamera; }, 10f);
-		PowerupManager.instance.CreatePowerup(true, poro.transform, LaneOf(poro));
-		GameObject pickup = GameObject.Find("standBehindBraumPickup(Clone)");
-		Assert.NotNull(pickup);
-		spare = null;
-		Assert.True(Game.RunUntil(delegate { return !pickup.GetComponent<FallToLaneBehavior>().enabled; }, 2f));
-		goal = pickup;
-		Assert.True(PlayUntil(delegate { return !pickup.activeSelf; }, 10f));
+		GrabTheLifePickup("standBehindBraumPickup(Clone)");
 		GameObject braum = GameObject.Find("standBehindBraum(Clone)");
 		StayInPositionRelativeToTargetBehavior stay = braum.GetComponent<StayInPositionRelativeToTargetBehavior>();
 		Assert.True(Game.RunUntil(delegate { return stay.enabled; }, 2f));
